@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// One step of a scripted move: from which view, to which camera, and in how many seconds.
+/// </summary>
+public class CameraConData {
+	public Camera fromCamera = new Camera();
+	public Camera toCamera = new Camera();
+	public float duation = 1;
+}

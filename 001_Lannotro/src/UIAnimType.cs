@@ -1,0 +1,10 @@
+/// <summary>
+/// Unity serializes enums by number, so reordering these members changes saved choices.
+/// </summary>
+[System.Serializable]
+public enum UIAnimType
+{
+    None,
+    Scale,
+    Position
+}
