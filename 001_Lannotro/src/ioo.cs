@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Static access to the managers on the GameManager object.
+/// </summary>
+public static class ioo
+{
+    static GameObject _manager;
+
+    static GameObject manager
+    {
+        get
+        {
+            if (_manager == null)
+            {
+                _manager = GameObject.FindWithTag(Tag.kGameManager);
+            }
+            return _manager;
+        }
+    }
+
+    public static GameManager gameManager
+    {
+        get { return manager == null ? null : manager.GetComponent<GameManager>(); }
+    }
+}

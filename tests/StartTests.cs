@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void BootCreatesCameraAndGameManagerAndRunsFrames()
+    {
+        var log = new List<string>();
+        Game.Boot(false);
+        Application.logMessageReceived += (c, s, t) => log.Add(c);
+        Player.Boot(typeof(GameManager).Assembly);
+        Player.RunFrames(3);
+        Assert.NotNull(Camera.main);
+        Assert.NotNull(ioo.gameManager);
+        Assert.Equal(3, Time.frameCount);
+        Assert.Contains(log, l => l.StartsWith("GameManager start"));
+    }
+
+    [Fact]
+    public void GameManagerServices()
+    {
+        Game.Boot();
+        Player.RunFrames(61);
+        GameManager gm = ioo.gameManager;
+
+        gm.SetServerTm(1000.0);
+        double tm = gm.GetServerTm();
+        Assert.InRange(tm, 1000.0, 1001.0);
+
+        gm.SetLocalStringData("account", "guest");
+        PlayerPrefs.Reload();
+        Assert.Equal("guest", gm.GetLocalStringData("account"));
+        Assert.Equal("", gm.GetLocalStringData("missing"));
+
+        Assert.Equal(60, gm.GetFps());
+
+        Assert.False(gm.HasPlayedLogoVideo());
+        gm.SetPlayLogoVideoEnd();
+        Assert.True(gm.HasPlayedLogoVideo());
+
+        gm.MarkDealClickEvent();
+        Assert.True(gm.HasDealClickEvent());
+        Player.RunFrame();
+        Assert.False(gm.HasDealClickEvent());
+
+        gm.SetVersionTip("v1.2.3");
+        Assert.Equal("v1.2.3", gm.GetComponentInChildren<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void DelayTipShowsHidesAndIsDestroyed()
+    {
+        Game.Boot();
+        Player.RunFrame();
+        GameManager gm = ioo.gameManager;
+        gm.HideDelayTip();
+        gm.ShowDelayTip("connecting");
+        var tip = Object.FindObjectOfType<NetWorkDelay>();
+        Assert.True(tip.gameObject.activeSelf);
+        Assert.Equal("connecting", tip.transform.Find("TxtC_NetworkDelayTips").GetComponent<UnityEngine.UI.Text>().text);
+        gm.HideDelayTip();
+        Assert.False(tip.gameObject.activeSelf);
+        gm.DestroyDelayTip();
+        Player.RunFrame();
+        Assert.True(tip == null);
+        gm.ShowDelayTip("again");
+        Assert.NotNull(Object.FindObjectOfType<NetWorkDelay>());
+    }
+
+    [Fact]
+    public void ReloadGameRestartsTheStartAndDropsTheTip()
+    {
+        var log = new List<string>();
+        Game.Boot();
+        Application.logMessageReceived += (c, s, t) => log.Add(c);
+        Player.RunFrame();
+        ioo.gameManager.ShowDelayTip("x");
+        ioo.gameManager.ReloadGame("relogin");
+        Player.RunFrame();
+        Assert.Null(Object.FindObjectOfType<NetWorkDelay>());
+        Assert.Equal(2, log.Count(l => l.StartsWith("GameManager start")));
+    }
+}
