@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// each part of the game, and keeps the small services that Lua reads: server time, local strings,
 /// fps, the logo-video and click flags, and the version and delay tips.
 /// </summary>
-public class GameManager : MonoTracker
+public partial class GameManager : MonoTracker
 {
     public const string kGameObjectName = Tag.kGameManager;
     public const string kGameObjectTag = Tag.kGameManager;

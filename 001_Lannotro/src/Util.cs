@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 /// <summary>
 /// The game's static helpers and the delegate types its UI and Lua callbacks use.
 /// </summary>
-public static class Util
+public static partial class Util
 {
     public delegate void VoidDelegate(GameObject go, PointerEventData eventData);
     public delegate void DragDelegate(PointerEventData eventData);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Static access to the managers on the GameManager object.
 /// </summary>
-public static class ioo
+public static partial class ioo
 {
     static GameObject _manager;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Component : Object
+    public partial class Component : Object
     {
         internal GameObject _gameObject;
         public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
@@ -50,7 +50,7 @@ namespace UnityEngine
         }
     }
 
-    public class Behaviour : Component
+    public partial class Behaviour : Component
     {
         internal bool enabledField = true;
         internal bool awoken, started;
@@ -68,7 +68,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return enabledField && _gameObject != null && _gameObject.activeInHierarchy; } }
     }
 
-    public class MonoBehaviour : Behaviour
+    public partial class MonoBehaviour : Behaviour
     {
         public bool useGUILayout { get; set; } = true;
 

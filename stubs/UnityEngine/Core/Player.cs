@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Player
+    public static partial class Player
     {
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Object> s_destroyQueue = new List<Object>();
@@ -203,7 +203,7 @@ namespace UnityEngine
     public interface IWaitCondition { bool Waiting { get; } }
 
     public class YieldInstruction { }
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;

@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public class TextAsset : Object
+    public partial class TextAsset : Object
     {
         readonly byte[] _bytes;
         public TextAsset() : this("") { }
@@ -19,7 +19,7 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
-    public static class Resources
+    public static partial class Resources
     {
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
 

@@ -7,7 +7,7 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public static class Time
+    public static partial class Time
     {
         static readonly Stopwatch s_clock = Stopwatch.StartNew();
         public static float time { get; private set; }
@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
-    public static class Debug
+    public static partial class Debug
     {
         public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Application.Emit(message?.ToString() ?? "Null", Environment.StackTrace, LogType.Log); }
@@ -58,7 +58,7 @@ namespace UnityEngine
     public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
-    public static class Application
+    public static partial class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
@@ -95,7 +95,7 @@ namespace UnityEngine
         }
     }
 
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         static Dictionary<string, JsonElement> s_values;
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }

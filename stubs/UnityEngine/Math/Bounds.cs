@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Bounds : IEquatable<Bounds>
+    public partial struct Bounds : IEquatable<Bounds>
     {
         Vector3 m_Center;
         Vector3 m_Extents;

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Plane
+    public partial struct Plane
     {
         Vector3 m_Normal;
         float m_Distance;

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Ray
+    public partial struct Ray
     {
         Vector3 m_Origin;
         Vector3 m_Direction;

@@ -5,7 +5,7 @@ using System.Globalization;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
+    public partial struct Vector2 : IEquatable<Vector2>
     {
         public const float kEpsilon = 0.00001f;
 
@@ -41,6 +41,7 @@ namespace UnityEngine
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public float sqrMagnitude => x * x + y * y;
+        public float SqrMagnitude() => x * x + y * y;
 
         public void Set(float newX, float newY) { x = newX; y = newY; }
 
