@@ -13,6 +13,7 @@ public partial class GameManager : MonoTracker
     public const string kGameObjectTag = Tag.kGameManager;
     const string kDelayTipPrefab = "Prefabs/UI/NetWorkDelay";
     const string kVersionTipPrefab = "Prefabs/UI/VersionTip";
+    const string kSdkPrefab = "Prefabs/LANRENO";
 
     public string userName;
     public string uid;
@@ -47,6 +48,12 @@ public partial class GameManager : MonoTracker
     IEnumerator StartGame()
     {
         Debugger.Log("GameManager start, version {0}", Application.version);
+        // The publisher's SDK object, made once: it outlives a reload.
+        if (DalneRio.LANRENO.Instance == null)
+        {
+            GameObject sdk = Instantiate(Resources.Load<GameObject>(kSdkPrefab));
+            sdk.name = "LANRENO";
+        }
         yield break;
     }
 

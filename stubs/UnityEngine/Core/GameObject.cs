@@ -84,6 +84,7 @@ namespace UnityEngine
             }
             c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            InitEvents(c);
             components.Add(c);
             if (activeInHierarchy) Player.Wake(c);
             return c;
@@ -202,6 +203,7 @@ namespace UnityEngine
                 {
                     copy = (Component)Activator.CreateInstance(c.GetType(), true);
                     copy.gameObject = go;
+                    InitEvents(copy);
                     go.components.Add(copy);
                 }
                 if (c is Behaviour b) ((Behaviour)copy).enabledField = b.enabledField;

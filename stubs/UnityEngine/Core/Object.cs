@@ -104,10 +104,18 @@ namespace UnityEngine
             foreach (var f in SerializedFields(src.GetType()))
             {
                 object v = f.GetValue(src);
+                if (v is Events.UnityEventBase) continue;
                 if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
                 else if (v is Array arr && arr.GetType().GetElementType().IsValueType) v = arr.Clone();
                 f.SetValue(dst, v);
             }
+        }
+
+        /// <summary>Unity's serializer gives each new component its own instance of each serialized UnityEvent field.</summary>
+        internal static void InitEvents(Component c)
+        {
+            foreach (var f in SerializedFields(c.GetType()))
+                if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
         }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
