@@ -23,6 +23,21 @@ namespace UnityEngine
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
+        public int pixelWidth { get { return Screen.width; } }
+        public int pixelHeight { get { return Screen.height; } }
+        public float aspect { get { return pixelWidth / (float)pixelHeight; } }
+
+        /// <summary>The ray from the camera through a screen point (pixels, origin bottom left), starting on the near plane.</summary>
+        public Ray ScreenPointToRay(Vector3 pos)
+        {
+            float nx = pos.x / pixelWidth * 2f - 1f, ny = pos.y / pixelHeight * 2f - 1f;
+            Transform t = transform;
+            if (orthographic)
+                return new Ray(t.position + t.right * (nx * orthographicSize * aspect) + t.up * (ny * orthographicSize) + t.forward * nearClipPlane, t.forward);
+            float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 dir = t.forward + t.right * (nx * tan * aspect) + t.up * (ny * tan);
+            return new Ray(t.position + dir * nearClipPlane, dir);
+        }
     }
 }
 

@@ -138,7 +138,7 @@ namespace com.amap.api
         public void SetSize(int w ,int h)
         {
             if (mapControlObj != null){
-                mapControlObj.Call("setSize",new object[] {width, height});
+                mapControlObj.Call("setSize",new object[] {w, h});
             }
         }
 

@@ -151,9 +151,7 @@ namespace com.amap.api
                 if (IsTouchOn(Input.GetTouch(0).position))
                     if (IsTouchOn(Input.GetTouch(1).position))
                     {
-                        // The first touch's phase is passed for both fingers, so a pinch counts as
-                        // moving whenever finger one moves.
-                        touch.TouchTwo(Input.GetTouch(0).phase, Input.GetTouch(0).position, Input.GetTouch(0).phase, Input.GetTouch(1).position);
+                        touch.TouchTwo(Input.GetTouch(0).phase, Input.GetTouch(0).position, Input.GetTouch(1).phase, Input.GetTouch(1).position);
                     }
             }
         }

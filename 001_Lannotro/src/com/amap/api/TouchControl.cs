@@ -156,8 +156,7 @@ namespace com.amap.api
 
         public void SetDoubleTouch(bool isDoubleTouch)
         {
-            // The argument is ignored; this always clears the double-tap state.
-            this.isDoubleTouch = false;
+            this.isDoubleTouch = isDoubleTouch;
         }
         Vector2 touchStartPos;
         Vector2 preTouchPos;

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: RaycastHit, what a ray hit.
+namespace UnityEngine
+{
+    public partial struct RaycastHit
+    {
+        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
+        public float distance { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+}

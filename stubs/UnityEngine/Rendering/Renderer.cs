@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine: Renderer; it holds its material (an instance of its own on first use of material).
+namespace UnityEngine
+{
+    public partial class Renderer : Component
+    {
+        Material _shared;
+        Material _instance;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get { return _shared; } set { _shared = value; _instance = null; } }
+        public Material material
+        {
+            get
+            {
+                if (_instance == null) { _instance = _shared != null ? new Material(_shared) : new Material(); _shared = _instance; }
+                return _instance;
+            }
+            set { _shared = _instance = value; }
+        }
+    }
+}

@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using com.amap.api;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The map: AMapView shows AMap (the map SDK stand-in's Java side) under an orthographic camera, places markers and
+/// turns scripted touches into scrolls and zooms.
+/// </summary>
+public class Area11MapTests
+{
+    AMapView _view;
+    readonly List<float> _scales = new List<float>();
+    readonly List<Vector2> _moves = new List<Vector2>();
+
+    AMap Map()
+    {
+        Game.Boot();
+        Screen.width = Screen.height = 1280;
+        var cam = new GameObject("MapCamera", typeof(Camera)).GetComponent<Camera>();
+        cam.orthographicSize = 640;
+        cam.transform.position = new Vector3(0, 0, -10);
+        var go = new GameObject("AMapView");
+        go.SetActive(false);
+        go.layer = LayerMask.NameToLayer(LayerName.kMovie);
+        go.AddComponent<MeshRenderer>();
+        go.AddComponent<BoxCollider>().size = new Vector3(1, 1, 0);
+        _view = go.AddComponent<AMapView>();
+        _view.targetCamera = cam;
+        _view.targetLayer = new GameObject("Markers").transform;
+        _view.targetImage = new GameObject("MapImage", typeof(RawImage)).GetComponent<RawImage>();
+        go.SetActive(true);
+        AMap map = AMap.Instance;
+        map.MoveToLatLng(31.23, 121.47);
+        map.ZoomTo(12);
+        map.OnScaleChanged = _scales.Add;
+        map.OnPositionChanged = (lng, lat) => _moves.Add(new Vector2(lng, lat));
+        Player.RunFrame();
+        return map;
+    }
+
+    static void Touch(params (TouchPhase phase, float x, float y)[] fingers)
+    {
+        var t = new Touch[fingers.Length];
+        for (int i = 0; i < t.Length; i++) t[i] = new Touch { fingerId = i, phase = fingers[i].phase, position = new Vector2(fingers[i].x, fingers[i].y) };
+        Input.SetTouches(t);
+        Player.RunFrame();
+        Input.SetTouches();
+    }
+
+    [Fact]
+    public void MapShowsMarkersAndFollowsTheFingers()
+    {
+        AMap map = Map();
+        Assert.Same(_view.targetImage.texture, _view.GetComponent<Renderer>().material.mainTexture);
+        Assert.Equal(new Vector3(1280, 1280, 1), _view.transform.localScale);
+        Assert.Equal(12f, map.GetCurrentZoom());
+        Assert.Equal(12f, _scales[0]);
+        Assert.Equal(121.47f, _moves[0].x, 3);
+
+        var marker = new GameObject("Marker").transform;
+        map.layer.Add(marker, 31.24, 121.47);
+        Assert.Equal(0f, marker.localPosition.x);
+        Assert.InRange(marker.localPosition.y, 30f, 40f); // 0.01 degree north at zoom 12
+        float north = marker.localPosition.y;
+
+        // Ignored while the map is not interactable.
+        Touch((TouchPhase.Began, 640, 640));
+        Touch((TouchPhase.Moved, 600, 640));
+        Assert.Equal(121.47f, map.GetCameraPosition().longitude, 4);
+
+        // One finger drags the map: it follows the finger.
+        map.interactable = true;
+        Touch((TouchPhase.Began, 640, 640));
+        Touch((TouchPhase.Moved, 600, 650));
+        Touch((TouchPhase.Ended, 600, 650));
+        Assert.Equal(-40f, marker.localPosition.x, 0);
+        Assert.Equal(north + 10, marker.localPosition.y, 0);
+        Assert.Equal(2, _moves.Count);
+
+        // Two fingers spreading from 200 to 220 pixels zoom in by 0.1 about their midpoint.
+        Touch((TouchPhase.Began, 540, 640), (TouchPhase.Began, 740, 640));
+        Touch((TouchPhase.Moved, 530, 640), (TouchPhase.Moved, 750, 640));
+        Assert.Equal(12.1f, map.GetCurrentZoom(), 3);
+        Assert.Equal(12.1f, _scales[_scales.Count - 1], 3);
+        // A jump of 30% or more in one frame is dropped.
+        Touch((TouchPhase.Moved, 400, 640), (TouchPhase.Moved, 900, 640));
+        Assert.Equal(12.1f, map.GetCurrentZoom(), 3);
+
+        // A double tap zooms in one step at the tap.
+        Touch((TouchPhase.Began, 700, 700));
+        Touch((TouchPhase.Ended, 700, 700));
+        Touch((TouchPhase.Began, 700, 700));
+        Assert.Equal(13.1f, map.GetCurrentZoom(), 3);
+
+        map.layer.RemoveAll();
+        Assert.Equal(0, map.layer.Count);
+    }
+
+    [Fact]
+    public void EachFingersOwnPhaseCounts()
+    {
+        AMap map = Map();
+        map.interactable = true;
+        Touch((TouchPhase.Began, 540, 640), (TouchPhase.Began, 740, 640));
+        // The second finger has lifted: no pinch.
+        Touch((TouchPhase.Moved, 530, 640), (TouchPhase.Ended, 750, 640));
+        Assert.Equal(12f, map.GetCurrentZoom());
+    }
+
+    [Fact]
+    public void DoubleTapCanBeArmedAndSizeIsPassedOn()
+    {
+        AMap map = Map();
+        map.interactable = true;
+        Touch((TouchPhase.Began, 640, 640));
+        Touch((TouchPhase.Moved, 650, 640));
+        map.SetDoubleTouch(true);
+        Touch((TouchPhase.Began, 640, 640));
+        Assert.Equal(13f, map.GetCurrentZoom());
+
+        map.SetSize(800, 600);
+        Assert.Equal(800, AMapJava.UnityGLRenderer.getInstance().getMap().width);
+
+        map.SetZoomRange(15, 5);
+        map.ZoomTo(18);
+        Assert.Equal(15f, map.GetCurrentZoom());
+        Assert.Equal(1112f, map.CalculateLineDistance(31.23, 121.47, 31.24, 121.47), 0);
+        Vector2 gcj = map.CoordinateConvert(31.23, 121.47);
+        Assert.InRange(gcj.x - 31.23f, -0.003f, -0.001f);
+        Assert.InRange(gcj.y - 121.47f, 0.004f, 0.005f);
+    }
+}
