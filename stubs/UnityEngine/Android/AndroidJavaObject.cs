@@ -131,7 +131,7 @@ namespace UnityEngine
 
         static object Construct(Type t, object[] args)
         {
-            var c = t.GetConstructors().FirstOrDefault(x => x.GetParameters().Length == args.Length);
+            var c = t.GetConstructors().Where(x => x.GetParameters().Length == args.Length).OrderByDescending(x => Fits(x.GetParameters(), args)).FirstOrDefault();
             if (c == null) throw new AndroidJavaException("no constructor of " + t.Name + " takes " + args.Length + " arguments", null);
             return c.Invoke(ToParameters(c.GetParameters(), args));
         }
