@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Screen, the device's screen size, set by the player.
+// Stand-in for Unity's Screen: the screen size in pixels, set by the player.
 namespace UnityEngine
 {
     public static partial class Screen

@@ -1,13 +1,10 @@
-// Stand-in for the Unity engine: Input. Touches are scripted by the player or a test (SetTouches) and read by the
-// game as the device's.
-using System.Collections.Generic;
-
+// Stand-in for Unity's Input: touches, scripted by the player or a test (SetTouches) and read by the game as the
+// device's; they stay until set again.
 namespace UnityEngine
 {
     public static partial class Input
     {
         static Touch[] s_touches = new Touch[0];
-        static Input() { Player.ResetHooks += () => s_touches = new Touch[0]; }
 
         /// <summary>The fingers on the screen from now on (until set again).</summary>
         public static void SetTouches(params Touch[] touches) { s_touches = touches ?? new Touch[0]; }
