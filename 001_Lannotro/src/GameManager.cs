@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using LuaInterface;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,6 +49,7 @@ public partial class GameManager : MonoTracker
     IEnumerator StartGame()
     {
         Debugger.Log("GameManager start, version {0}", Application.version);
+        StartLua();
         yield break;
     }
 
@@ -168,5 +171,48 @@ public partial class GameManager : MonoTracker
             Destroy(_delayTip.gameObject);
             _delayTip = null;
         }
+    }
+
+    /// <summary>
+    /// Brings up a fresh Lua main state: the LuaClient on this object makes it, binds the wraps and
+    /// runs the game's Main.lua.
+    /// </summary>
+    void StartLua()
+    {
+        LuaClient client = GetComponent<LuaClient>();
+        if (client != null) DestroyImmediate(client);
+        gameObject.AddComponent<LuaClient>();
+    }
+
+    /// <summary>
+    /// Calls the global Lua function of that name with the arguments and returns its results, or
+    /// null when there is no Lua state or no such function.
+    /// </summary>
+    public object[] CallLuaMethod(string func, params object[] args)
+    {
+        LuaState luaState = LuaClient.GetMainState();
+        if (luaState == null) return null;
+        LuaFunction function = luaState.GetFunction(func, false);
+        if (function == null) return null;
+        object[] results = function.LazyCall(args);
+        function.Dispose();
+        return results;
+    }
+
+    public void ExeLuaGC()
+    {
+        LuaState luaState = LuaClient.GetMainState();
+        if (luaState != null) luaState.LuaGC(LuaGCOptions.LUA_GCCOLLECT);
+    }
+
+    /// <summary>
+    /// Opens the debug console: its DebugDraw component on this object, in builds that carry it.
+    /// </summary>
+    public void ActiveConsoleWindow()
+    {
+#if DEBUG_DRAW
+        Type console = typeof(GameManager).Assembly.GetType("DebugDraw");
+        if (console != null && GetComponent(console) == null) gameObject.AddComponent(console);
+#endif
     }
 }
