@@ -100,6 +100,39 @@ public class Area11MapTests
     }
 
     [Fact]
+    public void ScriptsReachTheMapThroughItsWraps()
+    {
+        AMap map = Map();
+        var L = new LuaInterface.LuaState();
+        L.Start();
+        L.BeginModule(null);
+        ObjectTrackerWrap.Register(L);
+        L.BeginModule("com"); L.BeginModule("amap"); L.BeginModule("api");
+        com_amap_api_AMapWrap.Register(L);
+        com_amap_api_AMapLayerWrap.Register(L);
+        com_amap_api_AMapMarkerWrap.Register(L);
+        com_amap_api_CameraPrositionWrap.Register(L);
+        L.EndModule(); L.EndModule(); L.EndModule(); L.EndModule();
+        L.DoString(@"
+            local api = com.amap.api
+            local map = api.AMap.Instance
+            map:SetZoomRange(4, 16)
+            map:ZoomTo(8)
+            zoom = map:GetCameraPosition().zoom
+            markers = map.layer.Count
+            local p = api.CameraProsition.New()
+            p.tilt = 30
+            tilt = p.tilt
+            km = math.floor(map:CalculateLineDistance(31.23, 121.47, 31.24, 121.47))");
+        Assert.Equal(8.0, L.GetTable("_G")["zoom"]);
+        Assert.Equal(0.0, L.GetTable("_G")["markers"]);
+        Assert.Equal(30.0, L.GetTable("_G")["tilt"]);
+        Assert.Equal(1111.0, L.GetTable("_G")["km"]);
+        Assert.Equal(8f, map.GetCurrentZoom());
+        L.Dispose();
+    }
+
+    [Fact]
     public void EachFingersOwnPhaseCounts()
     {
         AMap map = Map();
