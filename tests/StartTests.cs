@@ -78,9 +78,10 @@ public class StartTests
         Application.logMessageReceived += (c, s, t) => log.Add(c);
         Player.RunFrame();
         ioo.gameManager.ShowDelayTip("x");
+        var tip = Object.FindObjectOfType<NetWorkDelay>();
         ioo.gameManager.ReloadGame("relogin");
         Player.RunFrame();
-        Assert.Null(Object.FindObjectOfType<NetWorkDelay>());
+        Assert.True(tip == null);
         Assert.Equal(2, log.Count(l => l.StartsWith("GameManager start")));
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using I18nTool = I18n.I18nTool;
 #endregion
 /// <summary>
 /// Launch-screen view that shows update progress and dialogs while an update runs. isDone becomes

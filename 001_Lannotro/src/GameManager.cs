@@ -47,7 +47,8 @@ public partial class GameManager : MonoTracker
     IEnumerator StartGame()
     {
         Debugger.Log("GameManager start, version {0}", Application.version);
-        yield break;
+        yield return StartCoroutine(UpdateAndLoadResources());
+        StartFirstScene();
     }
 
     /// <summary>

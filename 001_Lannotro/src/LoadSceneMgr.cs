@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Const = Constant.Constant;
 
 /// <summary>
 /// Drives one scene change at a time. The loading process starts, the empty scene is loaded, the

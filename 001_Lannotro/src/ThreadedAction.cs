@@ -8,16 +8,15 @@ public class ThreadedAction
 	private bool _isDone = false;
 
 	/// <summary>
-	/// Runs the action with delegate BeginInvoke. _isDone is set only once EndInvoke returns. If
-	/// the action throws, EndInvoke rethrows and _isDone stays false.
+	/// Runs the action on a worker task. _isDone is set only once it returns. If the action throws,
+	/// the exception is logged and _isDone stays false.
 	/// </summary>
 	public ThreadedAction(System.Action action)
 	{
-		action.BeginInvoke(
-			(ar)=>{
-			action.EndInvoke(ar);
-			_isDone = true;
-			},null);
+		System.Threading.Tasks.Task.Run(action).ContinueWith(
+			(t)=>{
+			if (t.IsFaulted) Debug.LogException(t.Exception.InnerException); else _isDone = true;
+			});
 	}
 
 	public IEnumerator WaitForComplete()
@@ -40,11 +39,10 @@ public class WaitForActionComplete : CustomYieldInstruction
 		public WaitForActionComplete (System.Action action)
 		{
 			_isDone = false;
-			action.BeginInvoke(
-				(ar)=>{
-				action.EndInvoke(ar);
-				_isDone = true;
-				},null);
+			System.Threading.Tasks.Task.Run(action).ContinueWith(
+				(t)=>{
+				if (t.IsFaulted) Debug.LogException(t.Exception.InnerException); else _isDone = true;
+				});
 		}
 		
 		public override bool keepWaiting 

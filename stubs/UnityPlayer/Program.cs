@@ -31,26 +31,38 @@ public static class Program
         Application.platform = RuntimePlatform.Android;
         Application.identifier = Const.kIdentifier;
         Application.version = "1.0.0";
+        UpdateServer.InstallStreamingAssets(gameRoot);
     }
 
     public static int Main(string[] args)
     {
         int frames = 600;
         string dataDir = Path.Combine(Path.GetTempPath(), "unityplayer");
+        int updatePort = 0;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--frames") frames = int.Parse(args[++i]);
             else if (args[i] == "--data") dataDir = Path.GetFullPath(args[++i]);
             else if (args[i] == "--version") Application.version = args[++i];
+            else if (args[i] == "--update-server") updatePort = int.Parse(args[++i]);
         }
         string version = Application.version;
         Setup(FindGameRoot(AppContext.BaseDirectory), dataDir);
         Application.version = version;
+        UpdateServer server = updatePort != 0 ? UpdateServer.Start(FindGameRoot(AppContext.BaseDirectory), dataDir, updatePort) : null;
         Console.WriteLine("[player] boot, data in " + dataDir);
         Player.Boot(typeof(GameManager).Assembly);
         foreach (var go in Player.SceneObjects())
             if (go.transform.parent == null) Console.WriteLine("[player] created " + go.name);
-        for (int i = 0; i < frames && !Application.QuitRequested; i++) Player.RunFrame();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < frames && !Application.QuitRequested; i++)
+        {
+            Player.RunFrame();
+            // A player keeps to the target frame rate.
+            double wait = Application.targetFrameRate > 0 ? (i + 1) * 1000.0 / Application.targetFrameRate - clock.Elapsed.TotalMilliseconds : 0;
+            if (wait > 0) System.Threading.Thread.Sleep((int)wait);
+        }
+        server?.Dispose();
         Console.WriteLine("[player] ran " + Time.frameCount + " frames, game time " + Time.time.ToString("0.00") + "s");
         return 0;
     }

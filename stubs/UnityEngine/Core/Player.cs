@@ -67,10 +67,10 @@ namespace UnityEngine
             OnFrameStart?.Invoke();
             foreach (var b in Behaviours().ToArray())
                 if (!b.started && Live(b)) { b.started = true; SendMessageTo(b, "Start"); }
-            foreach (var b in Behaviours().ToArray()) if (Live(b)) SendMessageTo(b, "Update");
+            foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "Update");
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
-            foreach (var b in Behaviours().ToArray()) if (Live(b)) SendMessageTo(b, "LateUpdate");
+            foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
             foreach (var d in s_delayed.Where(d => d.Key <= Time.time).ToArray()) { s_delayed.Remove(d); DestroyAtEndOfFrame(d.Value); }
@@ -172,7 +172,7 @@ namespace UnityEngine
                 else if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
                 else if (y is WaitForSeconds ws) c.wait = new WaitForSecondsMarker { until = Time.time + ws.seconds };
                 else if (y is Coroutine other) c.wait = new CoroutineWait(other);
-                else c.wait = y;
+                else c.wait = y is WaitForEndOfFrame ? y : null;
                 return;
             }
         }

@@ -1,0 +1,41 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The assets part of the start: remote config, the hot update on its screen, the resource
+/// manager, then the first scene.
+/// </summary>
+public partial class GameManager
+{
+    const string kUpdateScreenPrefab = "Prefabs/UI/AssetUpdateMessage";
+    const string kFirstScene = "login";
+
+    /// <summary>
+    /// Loads the remote config, shows the update screen until the update is done, then reads the
+    /// manifest and the asset list from the update folder.
+    /// </summary>
+    IEnumerator UpdateAndLoadResources()
+    {
+        RemoteConfig.LoadRemoteConfig();
+
+        GameObject screen = (GameObject)Instantiate(Resources.Load<GameObject>(kUpdateScreenPrefab));
+        AssetUpdateMessage message = screen.GetComponent<AssetUpdateMessage>();
+        message.BeginUpdate();
+        yield return new WaitUntil(() => message.isDone);
+        Destroy(screen);
+        HideDelayTip();
+
+        ioo.resourceManager.AddSearchPath(Util.CombinePath(Const.persistentDataPath, Const.kLocalRootName));
+        yield return StartCoroutine(ioo.resourceManager.Initialize());
+        Debugger.Log("ResourceManager initialized");
+    }
+
+    /// <summary>
+    /// The first scene, behind the cloud loading screen; the scripts take the load on from
+    /// OnLoadSceneBegin.
+    /// </summary>
+    void StartFirstScene()
+    {
+        ioo.loadSceneMgr.StartLoadScene(kFirstScene, null, true, null, null, null, null);
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: Screen (the part the assets area reads: sleep timeout).
+namespace UnityEngine
+{
+    public static partial class Screen
+    {
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public sealed partial class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+}
