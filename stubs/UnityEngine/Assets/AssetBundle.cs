@@ -95,7 +95,7 @@ namespace UnityEngine
                 var e = doc.RootElement;
                 string stem = Path.GetFileNameWithoutExtension(key);
                 if (type == typeof(AssetBundleManifest) || key == "assetbundlemanifest") return type.IsAssignableFrom(typeof(AssetBundleManifest)) ? new AssetBundleManifest(e) { name = "AssetBundleManifest" } : null;
-                if (e.ValueKind == JsonValueKind.Object && (e.TryGetProperty("components", out _) || e.TryGetProperty("children", out _)))
+                if (e.ValueKind == JsonValueKind.Object)
                 {
                     if (!type.IsAssignableFrom(typeof(GameObject))) return null;
                     GameObject go = Prefab.Parse(json);
