@@ -35,6 +35,19 @@ public sealed class Area3Site : IDisposable
     public string Served(string name) { return Directory.GetFiles(Path.Combine(Platform, "asset_bundle"), Path.GetFileName(name) + ".*", SearchOption.AllDirectories).Single(); }
     public string[] BundleRequests() { lock (Server.Requests) return Server.Requests.Select(r => r.Key).Where(p => p.Contains(".assetbundle.")).ToArray(); }
 
+    /// <summary>Adds a bundle holding one asset (a prefab description when it starts with '{') to the site's source.</summary>
+    public void AddBundle(string name, string assetPath, string asset, params string[] depends)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(Bundle(name)));
+        File.WriteAllText(Bundle(name), "{ \"assets\": { \"" + assetPath + "\": " + asset + " } }");
+        var list = Util.Json2Object<AssetList>(File.ReadAllText(Path.Combine(Src, "asset_list.json")));
+        list.files[assetPath] = name;
+        File.WriteAllText(Path.Combine(Src, "asset_list.json"), Util.Object2Json(list));
+        var manifest = Util.Json2Object<Dictionary<string, List<string>>>(File.ReadAllText(Path.Combine(Src, "manifest.json")));
+        manifest[name] = depends.ToList();
+        File.WriteAllText(Path.Combine(Src, "manifest.json"), Util.Object2Json(manifest));
+    }
+
     public void Build(string version = null)
     {
         if (version != null) File.WriteAllText(Path.Combine(Src, "version"), version);
