@@ -39,7 +39,7 @@ public class SceneBarProcess : LoadProcessBase
         thisCv.overrideSorting = true;
 
         // 让loading层级比弹窗高
-        _topDialogCanvas = transform.parent.gameObject;
+        _topDialogCanvas = transform.parent ? transform.parent.gameObject : null;
         if (_topDialogCanvas)
         {
             Canvas[] topCanvas = _topDialogCanvas.GetComponentsInChildren<Canvas>(true);
