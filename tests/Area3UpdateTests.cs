@@ -203,4 +203,21 @@ public class Area3UpdateTests
             Assert.Equal(UpdateError.ConnectFailure, UpdateInfo.Instance.error);
         }
     }
+
+    [Fact]
+    public void PauseDuringTheDownloadsKeepsTheFinishedOnesAndResumes()
+    {
+        using (var site = new Area3Site())
+        {
+            site.Boot();
+            Assert.True(Player.RunUntil(() => UpdateInfo.Instance.numBundleUpdated == 4, 1000000));
+            GameObject updater = GameObject.Find("AssetUpdater");
+            updater.SendMessage("OnApplicationPause", true);
+            Assert.True(UpdateInfo.Instance.isPause);
+            updater.SendMessage("OnApplicationPause", false);
+            Area3Site.RunToResources();
+            Assert.Equal(4, site.BundleRequests().Length);
+            Assert.Equal(4, UpdateInfo.Instance.numBundleUpdated);
+        }
+    }
 }

@@ -625,7 +625,7 @@ public class AssetUpdater : MonoBehaviour {
             // update state 队列
             if (updateInfo.state == UpdateInfo.UpdateState.Updating) {
                 foreach (UpdateThread thread in threads) {
-                    thread.Abort();
+                    if (!thread.isDone) thread.Abort();
                 }
                 File.WriteAllText(tempVersionPath, Util.Object2Json(tempVersion));
                 File.WriteAllText(localVersionPath, Util.Object2Json(localVersion));

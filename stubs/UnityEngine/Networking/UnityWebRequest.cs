@@ -121,12 +121,4 @@ namespace UnityEngine.Networking
 
         public void Dispose() { if (!_done) _cancel.Cancel(); }
     }
-
-    public partial class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; }
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-        public override bool isDone { get { return webRequest.isDone; } }
-        public override float progress { get { return webRequest.downloadProgress; } }
-    }
 }
