@@ -210,7 +210,7 @@ public class Area3UpdateTests
         using (var site = new Area3Site())
         {
             site.Boot();
-            Assert.True(Player.RunUntil(() => UpdateInfo.Instance.numBundleUpdated == 4, 1000000));
+            Assert.True(Player.RunUntil(() => UpdateInfo.Instance.state == UpdateInfo.UpdateState.Updating && UpdateInfo.Instance.numBundleUpdated == 4, 1000000));
             GameObject updater = GameObject.Find("AssetUpdater");
             updater.SendMessage("OnApplicationPause", true);
             Assert.True(UpdateInfo.Instance.isPause);

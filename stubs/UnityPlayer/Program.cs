@@ -38,7 +38,7 @@ public static class Program
     {
         int frames = 600;
         string dataDir = Path.Combine(Path.GetTempPath(), "unityplayer");
-        int updatePort = 0;
+        int updatePort = UpdateServer.ConfiguredPort(FindGameRoot(AppContext.BaseDirectory));
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--frames") frames = int.Parse(args[++i]);

@@ -113,7 +113,14 @@ public sealed class UpdateServer : IDisposable
         }
     }
 
-    /// <summary>The player's --serve option: builds stubs/UpdateServer into a folder and serves it on the given port.</summary>
+    /// <summary>The port of the update root that Resources/remote_config names (on this machine).</summary>
+    public static int ConfiguredPort(string gameRoot)
+    {
+        JsonData config = JsonMapper.ToObject(File.ReadAllText(Path.Combine(gameRoot, "001_Lannotro", "Resources", "remote_config.json")));
+        return new Uri((string)config["resource_ip"]).Port;
+    }
+
+    /// <summary>The player's update server (option --update-server PORT, 0 for none): builds stubs/UpdateServer into a folder and serves it on the given port.</summary>
     public static UpdateServer Start(string gameRoot, string dataDir, int port)
     {
         string root = Path.Combine(dataDir, "update-server");
