@@ -26,7 +26,7 @@ public class Area3SceneTests
             var cloud = (SceneCloudProcess)ioo.loadSceneMgr.LoadProcess;
             Animator animator = cloud.transform.Find("Nego_Cloud").GetComponent<Animator>();
             Assert.True(animator.gameObject.activeSelf);
-            Assert.True(Player.RunUntil(() => animator.currentStateName == "Nego_Cloud_idle", 60));
+            Assert.True(Player.RunUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsName("Nego_Cloud_idle"), 60));
             Assert.True(ioo.loadSceneMgr.isLoading);
 
             FinishLoad(cloud);
@@ -63,7 +63,7 @@ public class Area3SceneTests
             ioo.loadSceneMgr.StartLoadScene("login", null, true, null, null, null, null);
             var cloud = ioo.loadSceneMgr.LoadProcess;
             Animator animator = cloud.transform.Find("Nego_Cloud").GetComponent<Animator>();
-            Assert.True(Player.RunUntil(() => animator.currentStateName == "Nego_Cloud_idle", 60));
+            Assert.True(Player.RunUntil(() => animator.GetCurrentAnimatorStateInfo(0).IsName("Nego_Cloud_idle"), 60));
             FinishLoad(cloud);
             Assert.Equal("login", SceneManager.GetActiveScene().name);
             Assert.DoesNotContain("town.assetbundle", AssetBundle.GetAllLoadedAssetBundles().Select(b => b.name));

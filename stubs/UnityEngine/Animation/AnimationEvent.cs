@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AnimationEvent, a message sent at a time of a clip.
+// Stand-in for the Unity engine: AnimationEvent, a named call at a time of a clip.
 namespace UnityEngine
 {
     public sealed partial class AnimationEvent
@@ -8,5 +8,6 @@ namespace UnityEngine
         public string stringParameter { get; set; } = "";
         public float floatParameter { get; set; }
         public int intParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
     }
 }

@@ -99,7 +99,7 @@ namespace UnityEngine
                 {
                     if (!type.IsAssignableFrom(typeof(GameObject))) return null;
                     GameObject go = Prefab.Parse(json);
-                    RuntimeAnimatorController.ApplyClips(e, go);
+                    AnimatorControllerBinding.Apply(e, go);
                     return go;
                 }
                 if (e.ValueKind == JsonValueKind.String && type.IsAssignableFrom(typeof(TextAsset)))
