@@ -118,4 +118,29 @@ public class Area3ResourceTests
             Assert.Equal(0, ioo.resourceManager.GetLoadingBundlesCount());
         }
     }
+
+    [Fact]
+    public void LanguageBundlesAreReadFromTheAppLanguagesFile()
+    {
+        var site = new Area3Site();
+        using (site)
+        {
+            site.AddBundle("assets/i18n/text.english", "assets/i18n/text/title.txt", "\"Kingdoms\"");
+            site.AddBundle("assets/i18n/text.japanese", "assets/i18n/text/title.txt", "\"Oukoku\"");
+            var list = Util.Json2Object<AssetList>(File.ReadAllText(Path.Combine(site.Src, "asset_list.json")));
+            list.files["assets/i18n/text/title.txt"] = "assets/i18n/text.assetbundle";
+            File.WriteAllText(Path.Combine(site.Src, "asset_list.json"), Util.Object2Json(list));
+            site.Build();
+            try
+            {
+                Application.systemLanguage = SystemLanguage.Japanese;
+                site.Boot();
+                Area3Site.RunToResources();
+                var text = (TextAsset)ioo.resourceManager.SpawnRawResources("Assets/I18n/Text/title.txt", typeof(TextAsset));
+                Assert.Equal("Oukoku", text.text);
+                Assert.Contains("text.japanese", LoadedBundles());
+            }
+            finally { Application.systemLanguage = SystemLanguage.English; }
+        }
+    }
 }
