@@ -122,8 +122,8 @@ public partial class NetSession {
     private void _ConnectServer(string ip, int port) {
         try {
             _InitSocket();
-            _socket.BeginConnect(ip, port, OnConnect, this);
             _state = ConnectionState.kConnectioning;
+            _socket.BeginConnect(ip, port, OnConnect, this);
         } catch (Exception ex) {
             Debug.Log("connect server exception");
             if (_socket != null) {
@@ -222,7 +222,7 @@ public partial class NetSession {
         NetSession self = (NetSession)result.AsyncState;
         Socket socket = self._socket;
 
-        if(null == socket || null == self || !socket.Connected){
+        if(null == socket || null == self){
             UnityEngine.Debug.LogWarning("Socket Is Close ");
             return ;
         }
@@ -388,6 +388,7 @@ public partial class NetSession {
         int count = _lzwReader.Push(readBuf, cacheDataSize);
         Asession.raw_recv_buf_drain(_dataCache, (uint)cacheDataSize);
 
+        try {
         for (int i = 0; i < count; ++i) {
             byte[]  bytes = _lzwReader.PullUp(i);
             switch (_state) {
@@ -411,9 +412,10 @@ public partial class NetSession {
                     return "session init fail, state error";
             }
         }
-
+        } finally {
         /// 因为外部处理会使用这个读缓存，所以clear要尽量快，不判断返回值
         _lzwReader.Clear();
+        }
         return String.Empty;
     }
 
