@@ -106,9 +106,10 @@ public class Area9NetTests : IDisposable
     [Fact]
     public void ReconnectToAServerWithoutTheSessionFails()
     {
-        ConnectAndReconnect();
-        _server.Dispose();
+        _server.Kick(ConnectAndReconnect(), abort: true);
         Next(_disconnects);
+        Assert.True(_session.AllowReconnect());
+        _server.Dispose();
         using (new GameServer(_server.Port))
         {
             _session.Reconnect();
