@@ -206,8 +206,8 @@ public partial class NetSession {
             byte[] reconnectInfo = self.GetReconnectInfo();
             socket.Send(PackMessage(reconnectInfo));
 
-            self.StartReceive();
             self._state = (self._isReconnect ? ConnectionState.kSyncData : ConnectionState.kSessionSign);
+            self.StartReceive();
         } catch (Exception ex) {
             self._CloseSocket();
             self._initCallBack.Invoke(ex.ToString());

@@ -73,6 +73,8 @@ public class GameServer : IDisposable
             }
         } catch (SocketException) {
         } catch (ObjectDisposedException) {
+        } catch (InvalidOperationException) {
+            // stopped
         }
     }
 
@@ -105,6 +107,8 @@ public class GameServer : IDisposable
             }
         } catch (SocketException) {
         } catch (ObjectDisposedException) {
+        } catch (InvalidOperationException) {
+            // closed by Kick or Dispose between two calls
         }
         socket.Close();
     }
