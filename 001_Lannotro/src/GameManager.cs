@@ -56,8 +56,9 @@ public partial class GameManager : MonoTracker
             GameObject sdk = Instantiate(Resources.Load<GameObject>(kSdkPrefab));
             sdk.name = "LANRENO";
         }
+        yield return StartCoroutine(UpdateAndLoadResources());
         StartLua();
-        yield break;
+        StartFirstScene();
     }
 
     /// <summary>

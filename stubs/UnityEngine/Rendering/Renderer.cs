@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Renderer; it holds its material (an instance of its own on first use of material).
+// Stand-in for the Unity engine: Renderer; it holds its settings and material (an instance of its own on first use
+// of material) and draws nothing.
 namespace UnityEngine
 {
     public partial class Renderer : Component
@@ -6,6 +7,8 @@ namespace UnityEngine
         Material _shared;
         Material _instance;
         public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
         public Material sharedMaterial { get { return _shared; } set { _shared = value; _instance = null; } }
         public Material material
         {
