@@ -50,7 +50,7 @@ public class IGIMLoginCallback : AndroidJavaProxy {
         if (this._errorCallback != null)
         {
             this._errorCallback(errorCode);
-            this._successCallback = null;
+            this._errorCallback = null;
         }
     }
 }

@@ -122,7 +122,7 @@ namespace IFlytekIM
             Microphone = new byte[0];
             Directory.CreateDirectory(Path.GetDirectoryName(_recordPath));
             File.WriteAllBytes(_recordPath, pcm);
-            listener.Invoke("onRecordBuffer", new object[] { pcm.Length, pcm.Length == 0 ? 0.0 : pcm.Select(b => (double)Math.Abs((sbyte)b)).Average() });
+            listener.Invoke("onRecordBuffer", new object[] { pcm.Length, pcm.Length == 0 ? 0.0 : pcm.Average(b => (double)Math.Abs((int)(sbyte)b)) });
             listener.Invoke("onRecordFinished", new object[] { _recordPath });
         }
 
