@@ -242,6 +242,21 @@ public class MeshBatchManager : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Rebuilds, once a frame, the merged mesh of each batch whose targets changed.
+    /// </summary>
+    void LateUpdate()
+    {
+        foreach (var materialId in dirty)
+        {
+            if (batchData.ContainsKey(materialId))
+            {
+                batchData[materialId].Batch();
+            }
+        }
+        dirty.Clear();
+    }
+
     public void AddBatch(GameObject go,int layer)
     {
         // The root is created lazily under this manager. CreateNewBatch depends on it existing.

@@ -23,4 +23,14 @@ public static partial class ioo
     {
         get { return manager == null ? null : manager.GetComponent<GameManager>(); }
     }
+
+    public static MeshBatchManager batchManager
+    {
+        get { return manager == null ? null : manager.GetComponent<MeshBatchManager>(); }
+    }
+
+    public static AudioManager audioManager
+    {
+        get { return manager == null ? null : manager.GetComponent<AudioManager>(); }
+    }
 }

@@ -85,11 +85,12 @@ namespace Lannotro.Q5.Base
 		}
 
         /// <summary>
-        /// Returns null for a cell that no setter has touched yet. Unlike the setters, it never
-        /// creates a node.
+        /// Returns null for a cell that no setter has touched yet, or one off the map. Unlike the
+        /// setters, it never creates a node.
         /// </summary>
         public MapNode Get(int x, int y)
         {
+            if (x < 0 || x >= SceneMap.kLength || y < 0 || y >= SceneMap.kWidth) return null;
             return _map[x, y];
         }
 	}

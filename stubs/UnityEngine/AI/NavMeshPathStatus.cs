@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine: NavMeshPathStatus.
+namespace UnityEngine.AI
+{
+    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+}

@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: SkinnedMeshRenderer, a renderer holding its mesh and bones.
+namespace UnityEngine
+{
+    public partial class SkinnedMeshRenderer : Renderer
+    {
+        [SerializeField] Mesh m_Mesh;
+        [SerializeField] Transform[] m_Bones = new Transform[0];
+        [SerializeField] Transform m_RootBone;
+        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
+        public Transform[] bones { get { return m_Bones; } set { m_Bones = value ?? new Transform[0]; } }
+        public Transform rootBone { get { return m_RootBone; } set { m_RootBone = value; } }
+    }
+}
