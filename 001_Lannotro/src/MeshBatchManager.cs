@@ -318,6 +318,7 @@ public class MeshBatchManager : MonoBehaviour
         }
         MeshBatch meshBatch = batchData[materialId];
         meshBatch.PauseTarget(go);
+        dirty.Add(materialId);
     }
 
     public void ResumeBatch(GameObject go)

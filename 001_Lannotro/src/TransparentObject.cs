@@ -37,12 +37,11 @@ public class TransparentObject : MonoBehaviour
         {
             Renderer renderer = _renderers[i];
             int length = renderer.materials.Length;
+            _orgMaterials.Add(new List<Material>());
+            _transMaterials.Add(new List<Material>());
             for (int j = 0; j < length; ++j)
             {
                 Material material = new Material(shader);
-
-                _orgMaterials.Add(new List<Material>());
-                _transMaterials.Add(new List<Material>());
 
                 _orgMaterials[i].Add(renderer.materials[j]);
                 _transMaterials[i].Add(material);

@@ -28,14 +28,18 @@ namespace UnityChan
 
         void Awake()
         {
-            _restLocalRotation = transform.localRotation;
-            _length = child != null ? Vector3.Distance(transform.position, child.position) : 1f;
-            _currTip = _prevTip = RestTip();
             SpringManager manager = SpringManager.GetParentSpringManager(transform, ref depthInHierarchy);
             if (manager != null)
             {
                 manager.AddBone(this);
             }
+        }
+
+        void Start()
+        {
+            _restLocalRotation = transform.localRotation;
+            _length = child != null ? Vector3.Distance(transform.position, child.position) : 1f;
+            _currTip = _prevTip = RestTip();
         }
 
         private Vector3 RestTip()

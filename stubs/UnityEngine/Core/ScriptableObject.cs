@@ -10,6 +10,10 @@ namespace UnityEngine
         {
             var o = (ScriptableObject)Activator.CreateInstance(type, true);
             o.name = "";
+            // As Unity's serializer does, serialized lists and arrays start empty, never null.
+            foreach (var f in SerializedFields(type))
+                if (f.GetValue(o) == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)))
+                    f.SetValue(o, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
             return o;
         }
     }

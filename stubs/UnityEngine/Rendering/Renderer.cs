@@ -31,7 +31,10 @@ namespace UnityEngine
             get { return (Material[])Slots.Clone(); }
             set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
-        /// <summary>Each shared slot is replaced by a copy of its own the first time it is asked for.</summary>
+        /// <summary>
+        /// Each shared slot is replaced by a copy of its own the first time it is asked for; materials given
+        /// through .material/.materials are the renderer's own from then on.
+        /// </summary>
         public Material[] materials
         {
             get
@@ -46,12 +49,12 @@ namespace UnityEngine
                 m_Materials = s;
                 return (Material[])s.Clone();
             }
-            set { sharedMaterials = value; }
+            set { sharedMaterials = value; if (value != null) foreach (var m in value) if (m != null) _instances.Add(m); }
         }
         public Material material
         {
             get { var m = materials; return m.Length > 0 ? m[0] : null; }
-            set { sharedMaterial = value; }
+            set { sharedMaterial = value; if (value != null) _instances.Add(value); }
         }
     }
 }
