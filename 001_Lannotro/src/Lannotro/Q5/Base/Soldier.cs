@@ -229,7 +229,7 @@ namespace Lannotro.Q5.Base
             _navMeshAgent.avoidancePriority = 99;
             _navMeshAgent.baseOffset = 0;
             _navMeshAgent.speed = _speed;
-            _navMeshAgent.areaMask = Battle.BattleUtil.GetAreaMaskByLocationType((ObjectLocationType) value);
+            _navMeshAgent.areaMask = BattleUtil.GetAreaMaskByLocationType((ObjectLocationType) value);
             _navMeshAgent.autoTraverseOffMeshLink = false;
             _navMeshAgent.autoRepath = true;
         }
