@@ -1,5 +1,4 @@
 using UnityEngine;
-using Util = Lannotro.Q5.Base.Util;
 using System.Collections.Generic;
  
 /// <summary>

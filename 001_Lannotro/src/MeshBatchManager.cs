@@ -24,8 +24,9 @@ public class MeshBatchManager : MonoBehaviour
         public void OnDisable()
         {
             // AddComponent on an active object runs OnEnable before Initialize. The tracker is not
-            // yet in batchTargets then, so a lookup would throw KeyNotFoundException.
-            if (!_initialized)
+            // yet in batchTargets then, so a lookup would throw KeyNotFoundException. A tracker that
+            // DelBatchTarget destroys is disabled too, and must not pause the object's next tracker.
+            if (!_initialized || isDestroy)
             {
                 return;
             }

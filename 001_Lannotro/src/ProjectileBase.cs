@@ -1,5 +1,5 @@
 using UnityEngine;
-using Util;
+using static Util;
 
 /// <summary>
 /// Shared contract: call SetStartPosition before SetEndPosition, which launches in the subclasses.

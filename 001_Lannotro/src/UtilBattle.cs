@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -57,65 +59,48 @@ public static partial class Util
 
     /// <summary>
     /// Tweens the alpha of every UI graphic under go to alpha: it waits delay seconds, takes duration
-    /// seconds, then calls onEnd. A new tween on the same object replaces the running one.
+    /// seconds, then calls onEnd. The tween runs on the game manager, so it also runs while go is hidden;
+    /// a new tween on the same object replaces the running one.
     /// </summary>
     public static void AllAlphaTween(GameObject go, float delay, float duration, float alpha, Action onEnd)
     {
-        AlphaTween tween = go.GetComponent<AlphaTween>();
-        if (tween == null)
-        {
-            tween = go.AddComponent<AlphaTween>();
-        }
-        tween.Begin(delay, duration, alpha, onEnd);
+        int token;
+        _alphaTweens.TryGetValue(go, out token);
+        _alphaTweens[go] = ++token;
+        ioo.gameManager.StartCoroutine(AlphaTween(go, token, delay, duration, alpha, onEnd));
     }
 
-    public class AlphaTween : MonoBehaviour
+    private static readonly Dictionary<GameObject, int> _alphaTweens = new Dictionary<GameObject, int>();
+
+    private static IEnumerator AlphaTween(GameObject go, int token, float delay, float duration, float alpha, Action onEnd)
     {
-        private float _delay;
-        private float _duration;
-        private float _from;
-        private float _to;
-        private float _time;
-        private bool _running;
-        private Action _onEnd;
-
-        public void Begin(float delay, float duration, float alpha, Action onEnd)
+        Graphic first = go.GetComponentInChildren<Graphic>(true);
+        float from = first != null ? first.color.a : 1f;
+        float time = 0f;
+        while (true)
         {
-            Graphic first = GetComponentInChildren<Graphic>(true);
-            _from = first != null ? first.color.a : 1f;
-            _to = alpha;
-            _delay = delay;
-            _duration = duration;
-            _time = 0f;
-            _onEnd = onEnd;
-            _running = true;
-        }
-
-        void Update()
-        {
-            if (!_running)
+            yield return null;
+            if (go == null || _alphaTweens[go] != token)
             {
-                return;
+                yield break;
             }
-            _time += Time.deltaTime;
-            if (_time < _delay)
+            time += Time.deltaTime;
+            if (time < delay)
             {
-                return;
+                continue;
             }
-            float t = _duration > 0f ? Mathf.Clamp01((_time - _delay) / _duration) : 1f;
-            float a = Mathf.Lerp(_from, _to, t);
-            foreach (Graphic g in GetComponentsInChildren<Graphic>(true))
+            float t = duration > 0f ? Mathf.Clamp01((time - delay) / duration) : 1f;
+            foreach (Graphic g in go.GetComponentsInChildren<Graphic>(true))
             {
                 Color c = g.color;
-                c.a = a;
+                c.a = Mathf.Lerp(from, alpha, t);
                 g.color = c;
             }
             if (t >= 1f)
             {
-                _running = false;
-                Action onEnd = _onEnd;
-                _onEnd = null;
+                _alphaTweens.Remove(go);
                 if (onEnd != null) onEnd();
+                yield break;
             }
         }
     }

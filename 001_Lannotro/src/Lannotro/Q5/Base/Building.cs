@@ -1113,7 +1113,7 @@ namespace Lannotro.Q5.Base
 		public void HideBase(bool flag)
 		{
 			if (_base) {
-				_base.SetActive (false);
+				_base.SetActive (!flag);
 			}
 		}
 

@@ -497,7 +497,7 @@ namespace Lannotro.Q5.Base
 		//设置Buff效果，true代表显示，false代表隐藏
 		public virtual void SetEffectState(bool state)
 		{
-            if (_buffTransform == null)
+            if (BuffTransform == null)
             {
                 return;
             }
