@@ -1,10 +1,12 @@
-// Stand-in for the Unity engine: Collider, the base of the colliders; its world bounds are what Physics tests.
+// Stand-in for the Unity engine: Collider, the base of the collider kinds; its world bounds.
 namespace UnityEngine
 {
     public partial class Collider : Component
     {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
+        [SerializeField] bool m_Enabled = true;
+        [SerializeField] bool m_IsTrigger;
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 }

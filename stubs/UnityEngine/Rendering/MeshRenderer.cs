@@ -1,5 +1,7 @@
-// Stand-in for the Unity engine: MeshRenderer, the renderer of a mesh; draws nothing.
+// Stand-in for the Unity engine: MeshRenderer, the renderer of a MeshFilter's mesh.
 namespace UnityEngine
 {
-    public partial class MeshRenderer : Renderer { }
+    public partial class MeshRenderer : Renderer
+    {
+    }
 }
