@@ -270,6 +270,7 @@ public class DebugDraw : MonoBehaviour, IDragHandler
             // This tab and the SDK tab leave mSearchStr as it is, unlike the other tabs, which
             // reset it.
             mCurrDebug = DebugTracker.Ins;
+            SetDirty();
         });
 
         RegisterButton(kBtn_Sdktool, "SDK_Tool", string.Empty, delegate(string key)
@@ -277,6 +278,7 @@ public class DebugDraw : MonoBehaviour, IDragHandler
             CallLuaAdapter("Debug_OpenDirtyTimer", true);
             mCurrLogType = ELogType.Sdk;
             mCurrDebug = DebugSDK.Ins;
+            SetDirty();
         });
     }
 

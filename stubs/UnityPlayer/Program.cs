@@ -42,6 +42,7 @@ public static class Program
             if (args[i] == "--frames") frames = int.Parse(args[++i]);
             else if (args[i] == "--data") dataDir = Path.GetFullPath(args[++i]);
             else if (args[i] == "--version") Application.version = args[++i];
+            else ScriptedInput.Parse(args, ref i);
         }
         string version = Application.version;
         Setup(FindGameRoot(AppContext.BaseDirectory), dataDir);
@@ -50,7 +51,7 @@ public static class Program
         Player.Boot(typeof(GameManager).Assembly);
         foreach (var go in Player.SceneObjects())
             if (go.transform.parent == null) Console.WriteLine("[player] created " + go.name);
-        for (int i = 0; i < frames && !Application.QuitRequested; i++) Player.RunFrame();
+        for (int i = 0; i < frames && !Application.QuitRequested; i++) { ScriptedInput.BeforeFrame(); Player.RunFrame(); ScriptedInput.AfterFrame(); }
         Console.WriteLine("[player] ran " + Time.frameCount + " frames, game time " + Time.time.ToString("0.00") + "s");
         return 0;
     }

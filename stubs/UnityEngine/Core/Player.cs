@@ -71,6 +71,7 @@ namespace UnityEngine
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b)) SendMessageTo(b, "LateUpdate");
+            foreach (var b in Behaviours().ToArray()) if (Live(b)) SendMessageTo(b, "OnGUI");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
             foreach (var d in s_delayed.Where(d => d.Key <= Time.time).ToArray()) { s_delayed.Remove(d); DestroyAtEndOfFrame(d.Value); }

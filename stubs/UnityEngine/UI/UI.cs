@@ -30,6 +30,8 @@ namespace UnityEngine.EventSystems
     public partial class BaseEventData { }
     public partial class PointerEventData : BaseEventData
     {
+        public PointerEventData() { }
+        public PointerEventData(EventSystem eventSystem) { }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }

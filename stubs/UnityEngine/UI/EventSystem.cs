@@ -1,0 +1,7 @@
+// Stand-in for Unity's EventSystem component.
+namespace UnityEngine.EventSystems
+{
+    public partial class EventSystem : UIBehaviour
+    {
+    }
+}
