@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void Boot(params Assembly[] assemblies)
         {
             Booted = true;
+            Application.mainThreadId = Environment.CurrentManagedThreadId;
             var methods = assemblies.SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 .Select(m => (m, a: m.GetCustomAttribute<RuntimeInitializeOnLoadMethodAttribute>()))

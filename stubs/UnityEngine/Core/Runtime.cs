@@ -88,10 +88,13 @@ namespace UnityEngine
         public static string LastOpenedURL { get; private set; }
         public static void OpenURL(string url) { LastOpenedURL = url; Debug.Log("OpenURL " + url); }
 
+        /// <summary>The thread that boots the player and runs its frames.</summary>
+        internal static int mainThreadId = Environment.CurrentManagedThreadId;
         internal static void Emit(string condition, string stack, LogType type)
         {
             LogWriter?.WriteLine((type == LogType.Log ? "" : "[" + type + "] ") + condition);
-            logMessageReceived?.Invoke(condition, stack, type);
+            // As in Unity, only messages logged on the main thread reach logMessageReceived.
+            if (Environment.CurrentManagedThreadId == mainThreadId) logMessageReceived?.Invoke(condition, stack, type);
         }
     }
 
