@@ -54,6 +54,11 @@ public class Area2LuaTests
 
         var e = Assert.Throws<LuaException>(() => Run("function Run() error('boom') end"));
         Assert.Contains("boom", e.Message);
+
+        LuaState first = LuaClient.GetMainState();
+        Run("function Run(gm) gm:ReloadGame('test') return 1 end", ioo.gameManager);
+        Assert.NotSame(first, LuaClient.GetMainState());
+        Assert.Null(ioo.gameManager.CallLuaMethod("Run"));
     }
 
     [Fact]
@@ -108,7 +113,7 @@ function Run(root, other)
   TransformUtil.SetParent(other, root)
   TransformUtil.SetAsFirstSibling(other)
   TransformUtil.Rotate(other, 0, 90, 0)
-  local p = TransformUtil.GetPosition(TransformUtil.GetChild(root, 1))
+  local p = coroutine.wrap(function() return TransformUtil.GetPosition(TransformUtil.GetChild(root, 1)) end)()
   local f = TransformUtil.GetForward(other)
   local bad, err = pcall(TransformUtil.SetPosition, root, 'x', 2, 3)
   local badParent, err2 = pcall(TransformUtil.SetParent, other, 5)
