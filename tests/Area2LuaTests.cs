@@ -9,12 +9,20 @@ using Xunit;
 /// The Lua bridge: the main state the start brings up, with the area 2 wraps bound into it at the
 /// module paths LuaBinder gives them; scripts reach C# through the wraps and C# reaches Lua.
 /// </summary>
-public class Area2LuaTests
+public class Area2LuaTests : IDisposable
 {
-    static LuaState Boot()
+    readonly Area3Site site = new Area3Site();
+
+    public void Dispose()
     {
-        Game.Boot();
-        Player.RunFrame();
+        site.Dispose();
+    }
+
+    /// <summary>Starts the game against the update server until its start brings up the Lua main state.</summary>
+    LuaState Boot()
+    {
+        site.Boot();
+        Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != null, 1000000), "the start did not bring up Lua");
         LuaState L = LuaClient.GetMainState();
         L.BeginModule(null);
         LayerNameWrap.Register(L);
@@ -57,7 +65,7 @@ public class Area2LuaTests
 
         LuaState first = LuaClient.GetMainState();
         Run("function Run(gm) gm:ReloadGame('test') return 1 end", ioo.gameManager);
-        Assert.NotSame(first, LuaClient.GetMainState());
+        Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != first, 1000000));
         Assert.Null(ioo.gameManager.CallLuaMethod("Run"));
     }
 

@@ -53,22 +53,16 @@ namespace LuaInterface
         public object[] LazyCall(params object[] args)
         {
             Lua s = luaState.lua;
-            LuaState state = luaState;
-            state.BeginCall();
-            try
-            {
-                int top = s.GetTop();
-                Push(state.L);
-                int n = args == null ? 0 : args.Length;
-                s.CheckStack(n + 1);
-                for (int i = 0; i < n; i++) ToLua.Push(state.L, args[i]);
-                state.PCall(top, n);
-                int count = s.GetTop() - top;
-                object[] results = ToLua.ToParamsObject(state.L, top + 1, count);
-                s.SetTop(top);
-                return results;
-            }
-            finally { state.EndCall(); }
+            int top = s.GetTop();
+            Push(luaState.L);
+            int n = args == null ? 0 : args.Length;
+            s.CheckStack(n + 1);
+            for (int i = 0; i < n; i++) ToLua.Push(luaState.L, args[i]);
+            luaState.PCall(top, n);
+            int count = s.GetTop() - top;
+            object[] results = ToLua.ToParamsObject(luaState.L, top + 1, count);
+            s.SetTop(top);
+            return results;
         }
 
         public void Call(params object[] args)

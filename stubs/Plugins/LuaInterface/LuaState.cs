@@ -167,16 +167,11 @@ return R
 
         public void DoString(string chunk, string chunkName = "LuaState.cs")
         {
-            BeginCall();
-            try
-            {
-                int top = lua.GetTop();
-                LuaStatus status = lua.LoadString(chunk, chunkName);
-                if (status != LuaStatus.OK) ThrowError(top);
-                PCall(top, 0);
-                lua.SetTop(top);
-            }
-            finally { EndCall(); }
+            int top = lua.GetTop();
+            LuaStatus status = lua.LoadString(chunk, chunkName);
+            if (status != LuaStatus.OK) ThrowError(top);
+            PCall(top, 0);
+            lua.SetTop(top);
         }
 
         public void DoFile(string fileName)
@@ -188,16 +183,11 @@ return R
 
         public void Require(string fileName)
         {
-            BeginCall();
-            try
-            {
-                int top = lua.GetTop();
-                lua.GetGlobal("require");
-                lua.PushString(fileName);
-                PCall(top, 1);
-                lua.SetTop(top);
-            }
-            finally { EndCall(); }
+            int top = lua.GetTop();
+            lua.GetGlobal("require");
+            lua.PushString(fileName);
+            PCall(top, 1);
+            lua.SetTop(top);
         }
 
         public LuaFunction GetFunction(string funcName, bool beLogMiss = true)
@@ -212,22 +202,17 @@ return R
 
         LuaBaseRef GetRef(string name, LuaType type, bool beLogMiss, Func<int, LuaBaseRef> make)
         {
-            BeginCall();
-            try
+            int top = lua.GetTop();
+            PushRuntime("find");
+            lua.PushString(name);
+            PCall(top, 1);
+            if (lua.Type(-1) != type)
             {
-                int top = lua.GetTop();
-                PushRuntime("find");
-                lua.PushString(name);
-                PCall(top, 1);
-                if (lua.Type(-1) != type)
-                {
-                    lua.SetTop(top);
-                    if (beLogMiss) Debugger.LogWarning("Lua {0} {1} not exists", type == LuaType.Function ? "function" : "table", name);
-                    return null;
-                }
-                return make(lua.Ref(LuaRegistry.Index));
+                lua.SetTop(top);
+                if (beLogMiss) Debugger.LogWarning("Lua {0} {1} not exists", type == LuaType.Function ? "function" : "table", name);
+                return null;
             }
-            finally { EndCall(); }
+            return make(lua.Ref(LuaRegistry.Index));
         }
 
         public int LuaGC(LuaGCOptions what, int data = 0)
@@ -248,18 +233,9 @@ return R
             if (lua.GetTop() != 0) Debugger.LogWarning("Lua stack top is {0}", lua.GetTop());
         }
 
-        /// <summary>
-        /// Closes the state, or, when a call into it is still running (a script that reloads the
-        /// game), once that call has returned.
-        /// </summary>
         public void Dispose()
         {
             if (lua == null) return;
-            if (callDepth > 0)
-            {
-                disposePending = true;
-                return;
-            }
             lua.Close();
             states.Remove(L);
             lua = null;
@@ -269,19 +245,6 @@ return R
         }
 
         // ---- calls from C# into Lua ----
-
-        int callDepth;
-        bool disposePending;
-
-        internal void BeginCall()
-        {
-            callDepth++;
-        }
-
-        internal void EndCall()
-        {
-            if (--callDepth == 0 && disposePending) Dispose();
-        }
 
         /// <summary>Calls the function below the arguments above top in protected mode.</summary>
         internal void PCall(int top, int nargs)
