@@ -1,13 +1,6 @@
-// TEMPORARY, until areas 5 and 10 merge: the members LoadSceneMgr and ResourceManager call from them.
-// Delete this file when main has ioo.batchManager and DebugDraw.
+// TEMPORARY, until area 10 merges: the members LoadSceneMgr and ResourceManager call from them.
+// Delete this file when main has DebugDraw.
 using UnityEngine;
-
-public class MeshBatchManager : MonoBehaviour { public void ClearAll() { } }
-
-public static partial class ioo
-{
-    public static MeshBatchManager batchManager { get { return manager == null ? null : manager.GetComponent<MeshBatchManager>(); } }
-}
 
 public class DebugDraw
 {
