@@ -251,14 +251,15 @@ function OnFail() error('handler failed') end", "test");
 function Fail() error('deep failure') end
 function Run(gm)
   local ok, err = pcall(gm.CallLuaMethod, gm, 'Fail')
-  local ok2, err2 = pcall(function() return gm.userName end)
+  local ok2, err2 = pcall(function() return GameManager.userName end)
   local ok3, err3 = pcall(TransformUtil.GetChildCount)
-  return ok, err, ok2, ok3, err3
+  return ok, err, ok2, err2, ok3, err3
 end", ioo.gameManager);
         Assert.Equal(false, r[0]);
         Assert.Contains("deep failure", (string)r[1]);
-        Assert.Equal(true, r[2]);
-        Assert.Equal(false, r[3]);
-        Assert.Contains("invalid arguments to method: TransformUtil.GetChildCount", (string)r[4]);
+        Assert.Equal(false, r[2]);
+        Assert.Contains("attempt to index userName on a nil value", (string)r[3]);
+        Assert.Equal(false, r[4]);
+        Assert.Contains("invalid arguments to method: TransformUtil.GetChildCount", (string)r[5]);
     }
 }
