@@ -1,9 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Text;
+using LuaInterface;
 
 /// <summary>
-/// The console's Lua object tab.
+/// The console's Lua object tab: the memory of the Lua main state and the number of C# objects the
+/// scripts still hold.
 /// </summary>
 public class DebugLuaObj : DebugBase {
 
@@ -30,5 +29,14 @@ public class DebugLuaObj : DebugBase {
     protected override void UpdateLogic()
     {
         base.UpdateLogic();
+
+        LuaState luaState = LuaClient.GetMainState();
+        if (luaState == null)
+        {
+            mFinalStr = "Lua未启动";
+            return;
+        }
+        mFinalStr = string.Format("Lua Mem : {0} KB\nC# Objects : {1}\n",
+            luaState.LuaGC(LuaGCOptions.LUA_GCCOUNT), luaState.ObjectCount);
     }
 }

@@ -48,6 +48,7 @@ public partial class GameManager : MonoTracker
     /// </summary>
     IEnumerator StartGame()
     {
+        ActiveConsoleWindow();
         Debugger.Log("GameManager start, version {0}", Application.version);
         yield return StartCoroutine(UpdateAndLoadResources());
         StartLua();
@@ -212,8 +213,7 @@ public partial class GameManager : MonoTracker
     public void ActiveConsoleWindow()
     {
 #if DEBUG_DRAW
-        Type console = typeof(GameManager).Assembly.GetType("DebugDraw");
-        if (console != null && GetComponent(console) == null) gameObject.AddComponent(console);
+        if (GetComponent<DebugDraw>() == null) gameObject.AddComponent<DebugDraw>();
 #endif
     }
 }
