@@ -20,8 +20,8 @@ public class Area10ConsoleTests
     static void Start()
     {
         Game.Boot();
-        Log = new List<string>();
-        Application.logMessageReceived += (c, s, t) => Log.Add(c);
+        var log = Log = new List<string>();
+        Application.logMessageReceived += (c, s, t) => log.Add(c);
         Player.RunFrames(5);
     }
 
@@ -178,7 +178,6 @@ public class Area10ConsoleTests
         Press("关闭|Esc");
         Assert.Contains(Lines, l => l.StartsWith("版本 : "));
         Press("Show|Esc");
-        Press("资源统计|4");
         Press("隐藏fps");
         Assert.DoesNotContain(Lines, l => l.StartsWith("版本 : "));
         Assert.Contains("显示fps", Texts("Button"));
