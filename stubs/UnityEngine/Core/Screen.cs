@@ -3,6 +3,8 @@ namespace UnityEngine
 {
     public static partial class Screen
     {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
