@@ -180,7 +180,7 @@ public class Area5ComponentTests
         root.transform.position = new Vector3(1, 0, 0);
         Player.RunFrame();
         Vector3 tipPos = tip.transform.position;
-        Assert.True(tipPos.x < 1f - 0.1f, tipPos.ToString() + hair.transform.rotation); // the tip trails behind the move
+        Assert.True(tipPos.x < 0.9f); // the tip trails behind the move
         Assert.Equal(1f, Vector3.Distance(hair.transform.position, tipPos), 3);
         Player.RunFrames(600);
         Assert.True(Quaternion.Angle(Quaternion.identity, hair.transform.rotation) < 5f);

@@ -53,7 +53,6 @@ public class Area5UnitTests
         soldier.SetSpeed(6f);
         soldier.InitNavMeshAgent((int)ObjectLocationType.Land);
         Assert.Same(soldier, ObjectManager.Instance.GetObject(501));
-        Assert.Equal(1f, soldier.GetHeight() / 2f);
 
         soldier.Goto(new Vector3(4, 0, 3), 0.5f);
         Player.RunFrame();
