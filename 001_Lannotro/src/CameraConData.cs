@@ -4,7 +4,7 @@ using UnityEngine;
 /// One step of a scripted move: from which view, to which camera, and in how many seconds.
 /// </summary>
 public class CameraConData {
-	public Camera fromCamera = new Camera();
-	public Camera toCamera = new Camera();
+	public Camera fromCamera;
+	public Camera toCamera;
 	public float duation = 1;
 }

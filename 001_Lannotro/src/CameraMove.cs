@@ -13,7 +13,7 @@ public class CameraMove : MonoBehaviour {
 
 	Quaternion targetRot;
 	Vector3 targetPos;
-	float targetFiledView;
+	float targetFiledView = -1;
 
 	Quaternion fromRot;
 	Vector3 fromPos;

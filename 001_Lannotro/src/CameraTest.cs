@@ -275,10 +275,10 @@ public class CameraTest : MonoBehaviour {
     /// </summary>
     public void UpdateHashtableByMainData() {
         hashtableData["mainPos"] = mainFactors.mainPos;
-        hashtableData["mainAnimId"] = mainFactors.mainAnimId;
-        hashtableData["mainAgainAnimId"] = mainFactors.mainAgainAnimId;
+        hashtableData["mainAnimId"] = (float)mainFactors.mainAnimId;
+        hashtableData["mainAgainAnimId"] = (float)mainFactors.mainAgainAnimId;
         hashtableData["battlePos"] = mainFactors.battlePos;
-        hashtableData["battleAnimId"] = mainFactors.battleAnimId;
+        hashtableData["battleAnimId"] = (float)mainFactors.battleAnimId;
         hashtableData["minY"] = mainFactors.minY;
         hashtableData["maxY"] = mainFactors.maxY;
         hashtableData["rotateY"] = mainFactors.rotateY;
