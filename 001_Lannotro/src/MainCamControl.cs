@@ -113,21 +113,18 @@ public class MainCamControl : CamCtrlBase
     /// <summary>The base handler passes the centre, the object under it, the change of the gap, the gap and the phase.</summary>
     public override void Pinch(Vector2 vec2, GameObject go, float delta, float gap, int phase)
     {
-        if (_factors == null || !_isMovementEnabled || !_isZoomable)
+        bool canZoom = _factors != null && _isMovementEnabled && _isZoomable;
+        if (phase == (int)ContinuousGesturePhase.Ended)
         {
-            return;
+            _isPinching = false;
+            _isAutoZoom = canZoom && _zoomSpeed != 0f;
         }
-        if (phase == (int)ContinuousGesturePhase.Started || phase == (int)ContinuousGesturePhase.Updated)
+        else if (canZoom && (phase == (int)ContinuousGesturePhase.Started || phase == (int)ContinuousGesturePhase.Updated))
         {
             _isPinching = true;
             _isAutoZoom = false;
             // Parting fingers bring the camera down.
             _zoomSpeed = Zoom(-delta * _factors.zoomFactor) * _factors.autoZoomFactor1;
-        }
-        else if (phase == (int)ContinuousGesturePhase.Ended)
-        {
-            _isPinching = false;
-            _isAutoZoom = _zoomSpeed != 0f;
         }
     }
 
