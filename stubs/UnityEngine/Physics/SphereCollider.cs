@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: SphereCollider, a sphere in the object's local space (hit through its box).
+// Stand-in for the Unity engine: SphereCollider.
 namespace UnityEngine
 {
     public partial class SphereCollider : Collider
@@ -9,12 +9,7 @@ namespace UnityEngine
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public override Bounds bounds
         {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-                return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (2f * r));
-            }
+            get { float d = m_Radius * 2f; return new Bounds(transform.TransformPoint(m_Center), Vector3.Scale(new Vector3(d, d, d), transform.lossyScale)); }
         }
     }
 }
