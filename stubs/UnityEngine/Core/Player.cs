@@ -48,6 +48,7 @@ namespace UnityEngine
             s_objects.Clear(); s_destroyQueue.Clear(); s_delayed.Clear(); s_coroutines.Clear(); s_invokes.Clear();
             OnFrameEnd = null; OnFrameStart = null;
             Time.ResetClock();
+            s_fixedTime = 0f;
             Booted = false;
             ResetHooks?.Invoke();
         }
@@ -62,12 +63,16 @@ namespace UnityEngine
             return condition();
         }
 
+        static float s_fixedTime;
+
         public static void RunFrame()
         {
             Time.Advance(FrameStep);
             OnFrameStart?.Invoke();
             foreach (var b in Behaviours().ToArray())
                 if (!b.started && Live(b)) { b.started = true; SendMessageTo(b, "Start"); }
+            for (s_fixedTime += Time.deltaTime; s_fixedTime >= Time.fixedDeltaTime; s_fixedTime -= Time.fixedDeltaTime)
+                foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "FixedUpdate");
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "Update");
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
