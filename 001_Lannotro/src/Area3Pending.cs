@@ -1,16 +1,6 @@
-// TEMPORARY, until areas 2, 5 and 10 merge: the members LoadSceneMgr and ResourceManager call from them.
-// Delete this file when main has GameManager.CallLuaMethod, Util.LuaGC, ioo.batchManager and DebugDraw.
+// TEMPORARY, until areas 5 and 10 merge: the members LoadSceneMgr calls from them.
+// Delete this file when main has ioo.batchManager (MeshBatchManager) and DebugDraw.
 using UnityEngine;
-
-public partial class GameManager
-{
-    public object[] CallLuaMethod(string name, params object[] args) { Debugger.Log("CallLuaMethod {0}", name); return null; }
-}
-
-public static partial class Util
-{
-    public static void LuaGC() { }
-}
 
 public class MeshBatchManager : MonoBehaviour { public void ClearAll() { } }
 
