@@ -24,8 +24,9 @@ public class MeshBatchManager : MonoBehaviour
         public void OnDisable()
         {
             // AddComponent on an active object runs OnEnable before Initialize. The tracker is not
-            // yet in batchTargets then, so a lookup would throw KeyNotFoundException.
-            if (!_initialized)
+            // yet in batchTargets then, so a lookup would throw KeyNotFoundException. A tracker that
+            // DelBatchTarget destroys is disabled too, and must not pause the object's next tracker.
+            if (!_initialized || isDestroy)
             {
                 return;
             }
@@ -242,6 +243,21 @@ public class MeshBatchManager : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Rebuilds, once a frame, the merged mesh of each batch whose targets changed.
+    /// </summary>
+    void LateUpdate()
+    {
+        foreach (var materialId in dirty)
+        {
+            if (batchData.ContainsKey(materialId))
+            {
+                batchData[materialId].Batch();
+            }
+        }
+        dirty.Clear();
+    }
+
     public void AddBatch(GameObject go,int layer)
     {
         // The root is created lazily under this manager. CreateNewBatch depends on it existing.
@@ -303,6 +319,7 @@ public class MeshBatchManager : MonoBehaviour
         }
         MeshBatch meshBatch = batchData[materialId];
         meshBatch.PauseTarget(go);
+        dirty.Add(materialId);
     }
 
     public void ResumeBatch(GameObject go)
