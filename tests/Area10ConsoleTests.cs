@@ -206,12 +206,12 @@ public class Area10ConsoleTests
         float bottom = DebugDraw.Ins.mScrollPos.y;
         Assert.True(bottom > 1000f);
 
-        Input.mousePosition = new Vector2(600, 300);
-        Input.PressMouse(0);
+        Input.SetMousePosition(new Vector2(600, 300));
+        Input.PressMouseButton(0);
         Player.RunFrames(2);
-        Input.mousePosition = new Vector2(600, 250);
+        Input.SetMousePosition(new Vector2(600, 250));
         Player.RunFrame();
-        Input.ReleaseMouse(0);
+        Input.ReleaseMouseButton(0);
         Player.RunFrame();
         Assert.Equal(bottom - 50f, DebugDraw.Ins.mScrollPos.y);
 

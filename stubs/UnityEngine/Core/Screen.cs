@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Screen (the size in pixels, set by the player, and the sleep timeout).
+// Stand-in for the Unity engine: Screen, the device's screen size in pixels, set by the player, and its sleep timeout.
 namespace UnityEngine
 {
     public static partial class Screen

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Shader, known by name; every shader has a colour and a main texture.
+// Stand-in for the Unity engine: Shader, known by name; every shader has a colour and a main texture, and a level of detail.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Shader> s_shaders = new Dictionary<string, Shader>();
         internal static readonly string[] BaseProperties = { "_Color", "_MainTex" };
+        public int maximumLOD { get; set; } = -1;
 
         public static Shader Find(string name)
         {
