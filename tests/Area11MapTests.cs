@@ -41,13 +41,11 @@ public class Area11MapTests
         return map;
     }
 
-    static void Touch(params (TouchPhase phase, float x, float y)[] fingers)
+    /// <summary>Scripts one frame's touch events, then runs that frame.</summary>
+    static void Frame(Action script)
     {
-        var t = new Touch[fingers.Length];
-        for (int i = 0; i < t.Length; i++) t[i] = new Touch { fingerId = i, phase = fingers[i].phase, position = new Vector2(fingers[i].x, fingers[i].y) };
-        Input.SetTouches(t);
+        script();
         Player.RunFrame();
-        Input.SetTouches();
     }
 
     [Fact]
@@ -67,32 +65,35 @@ public class Area11MapTests
         float north = marker.localPosition.y;
 
         // Ignored while the map is not interactable.
-        Touch((TouchPhase.Began, 640, 640));
-        Touch((TouchPhase.Moved, 600, 640));
-        Assert.Equal(121.47f, map.GetCameraPosition().longitude, 4);
+        Frame(() => Input.BeginTouch(0, new Vector2(640, 640)));
+        Frame(() => Input.MoveTouch(0, new Vector2(600, 640)));
+        Frame(() => Input.EndTouch(0));
+        Assert.Equal(121.47f, (float)map.GetCameraPosition().longitude, 4);
 
         // One finger drags the map: it follows the finger.
         map.interactable = true;
-        Touch((TouchPhase.Began, 640, 640));
-        Touch((TouchPhase.Moved, 600, 650));
-        Touch((TouchPhase.Ended, 600, 650));
+        Frame(() => Input.BeginTouch(0, new Vector2(640, 640)));
+        Frame(() => Input.MoveTouch(0, new Vector2(600, 650)));
+        Frame(() => Input.EndTouch(0));
         Assert.Equal(-40f, marker.localPosition.x, 0);
         Assert.Equal(north + 10, marker.localPosition.y, 0);
         Assert.Equal(2, _moves.Count);
 
         // Two fingers spreading from 200 to 220 pixels zoom in by 0.1 about their midpoint.
-        Touch((TouchPhase.Began, 540, 640), (TouchPhase.Began, 740, 640));
-        Touch((TouchPhase.Moved, 530, 640), (TouchPhase.Moved, 750, 640));
+        Frame(() => { Input.BeginTouch(0, new Vector2(540, 640)); Input.BeginTouch(1, new Vector2(740, 640)); });
+        Frame(() => { Input.MoveTouch(0, new Vector2(530, 640)); Input.MoveTouch(1, new Vector2(750, 640)); });
         Assert.Equal(12.1f, map.GetCurrentZoom(), 3);
         Assert.Equal(12.1f, _scales[_scales.Count - 1], 3);
         // A jump of 30% or more in one frame is dropped.
-        Touch((TouchPhase.Moved, 400, 640), (TouchPhase.Moved, 900, 640));
+        Frame(() => { Input.MoveTouch(0, new Vector2(400, 640)); Input.MoveTouch(1, new Vector2(900, 640)); });
+        Frame(() => { Input.EndTouch(0); Input.EndTouch(1); });
         Assert.Equal(12.1f, map.GetCurrentZoom(), 3);
 
         // A double tap zooms in one step at the tap.
-        Touch((TouchPhase.Began, 700, 700));
-        Touch((TouchPhase.Ended, 700, 700));
-        Touch((TouchPhase.Began, 700, 700));
+        Frame(() => Input.BeginTouch(0, new Vector2(700, 700)));
+        Frame(() => Input.EndTouch(0));
+        Player.RunFrame();
+        Frame(() => Input.BeginTouch(0, new Vector2(700, 700)));
         Assert.Equal(13.1f, map.GetCurrentZoom(), 3);
 
         map.layer.RemoveAll();
@@ -137,9 +138,9 @@ public class Area11MapTests
     {
         AMap map = Map();
         map.interactable = true;
-        Touch((TouchPhase.Began, 540, 640), (TouchPhase.Began, 740, 640));
-        // The second finger has lifted: no pinch.
-        Touch((TouchPhase.Moved, 530, 640), (TouchPhase.Ended, 750, 640));
+        Frame(() => { Input.BeginTouch(0, new Vector2(540, 640)); Input.BeginTouch(1, new Vector2(740, 640)); });
+        // The second finger lifts as the first moves: no pinch.
+        Frame(() => { Input.MoveTouch(0, new Vector2(530, 640)); Input.EndTouch(1); });
         Assert.Equal(12f, map.GetCurrentZoom());
     }
 
@@ -148,10 +149,12 @@ public class Area11MapTests
     {
         AMap map = Map();
         map.interactable = true;
-        Touch((TouchPhase.Began, 640, 640));
-        Touch((TouchPhase.Moved, 650, 640));
+        Frame(() => Input.BeginTouch(0, new Vector2(640, 640)));
+        Frame(() => Input.MoveTouch(0, new Vector2(650, 640)));
+        Frame(() => Input.EndTouch(0));
         map.SetDoubleTouch(true);
-        Touch((TouchPhase.Began, 640, 640));
+        Player.RunFrame();
+        Frame(() => Input.BeginTouch(0, new Vector2(640, 640)));
         Assert.Equal(13f, map.GetCurrentZoom());
 
         map.SetSize(800, 600);

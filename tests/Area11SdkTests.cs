@@ -18,7 +18,7 @@ public class Area11SdkTests : IDisposable
     {
         var account = _s.Servers.AddAccount("guest");
         _s.Start(() => PlayerPrefs.SetString("6wAccessToken", account.token));
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Area11SignInTests.Wait(() => _s.Events.Count == 1);
         Area11SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 1);
     }
@@ -52,12 +52,12 @@ public class Area11SdkTests : IDisposable
         Assert.Empty(_s.Servers.RequestsTo("/trk/rest.php"));
 
         SignedIn();
-        string uid = DranonexManager.Instance.GetOpenId();
+        string uid = QSDKManager.Instance.GetOpenId();
         string access = _s.Servers.RequestsTo("/trk/rest.php")[0];
         Assert.Matches("^/trk/rest.php\\?v=1&appid=YOUR_SW_ANDROID_APP_ID&t=android&ts=\\d+&gudid=" + uid + "&udid=[^&]+&vid=&app_version=1.0.0&event=access$", access);
-        DranonexManager.Instance.LogFtue(3);
-        DranonexManager.Instance.LogLevel(5, "castle town");
-        DranonexManager.Instance.LogViPurchase("sword", 100f, "gem", 2, "shop");
+        QSDKManager.Instance.LogFtue(3);
+        QSDKManager.Instance.LogLevel(5, "castle town");
+        QSDKManager.Instance.LogViPurchase("sword", 100f, "gem", 2, "shop");
         LANRENO.LogFacebookId("fb1");
         Area11SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 5);
         var sent = _s.Servers.RequestsTo("/trk/rest.php").Select(u => u.Substring(u.IndexOf("&event="))).ToList();
@@ -81,9 +81,9 @@ public class Area11SdkTests : IDisposable
         Assert.Contains("activate_app", Facebook.Unity.FB.Sent);
         Assert.Equal(new[] { "install", "session" }, Cyz.Fox.Sent);
 
-        DranonexManager.Instance.LogIapPurchase("gem_600", 4.99f, "USD", "r1");
-        DranonexManager.Instance.LogTutorialComplete();
-        DranonexManager.Instance.LogFtue(2);
+        QSDKManager.Instance.LogIapPurchase("gem_600", 4.99f, "USD", "r1");
+        QSDKManager.Instance.LogTutorialComplete();
+        QSDKManager.Instance.LogFtue(2);
         Assert.Contains("event YOUR_ADJUST_PURCHASE_TOKEN revenue=4.99 USD", com.adjust.sdk.Adjust.Sent);
         Assert.Contains("event YOUR_ADJUST_TUTORIAL_TOKEN", com.adjust.sdk.Adjust.Sent);
         Assert.Contains("af_purchase af_content_id=gem_600,af_revenue=4.99,af_currency=USD,af_quantity=1", AppsFlyer.Sent);
@@ -125,13 +125,13 @@ public class Area11SdkTests : IDisposable
     public void HelpDeskShowsWithTheUsersMetaData()
     {
         SignedIn();
-        string uid = DranonexManager.Instance.GetOpenId();
-        DranonexManager.Instance.SetLanguage("ja");
-        DranonexManager.Instance.ShowFAQs("{\"serverId\":\"s1\",\"userId\":\"u1\",\"userName\":\"Ann\",\"userLevel\":\"5\",\"userVIPLevel\":\"1\",\"userCreationDate\":\"2020\",\"userGuildName\":\"G\"}");
+        string uid = QSDKManager.Instance.GetOpenId();
+        QSDKManager.Instance.SetLanguage("ja");
+        QSDKManager.Instance.ShowFAQs("{\"serverId\":\"s1\",\"userId\":\"u1\",\"userName\":\"Ann\",\"userLevel\":\"5\",\"userVIPLevel\":\"1\",\"userCreationDate\":\"2020\",\"userGuildName\":\"G\"}");
         Assert.Equal("faqs 6w_account_id=" + uid + ",server_id=s1,user_creation_date=2020,user_guild_name=G,user_id=u1,user_level=5,user_name=Ann,user_vip_level=1 lang=ja",
                      Helpshift.HelpshiftSdk.getInstance().Shown.Single());
         // Every value must be a JSON string.
-        Assert.Throws<InvalidCastException>(() => DranonexManager.Instance.ShowConversation("{\"serverId\":\"s1\",\"userId\":5}"));
+        Assert.Throws<InvalidCastException>(() => QSDKManager.Instance.ShowConversation("{\"serverId\":\"s1\",\"userId\":5}"));
         Assert.Single(Helpshift.HelpshiftSdk.getInstance().Shown);
     }
 }

@@ -11,7 +11,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The publisher's sign-in flow through DranonexManager and SWAccessManager against the sign-in server stand-in;
+/// The publisher's sign-in flow through QSDKManager, DranonexManager and SWAccessManager against the sign-in server stand-in;
 /// the test plays the Java side (the webview) with UnitySendMessage, as the Android SDK does.
 /// </summary>
 public class Area11SignInTests : IDisposable
@@ -26,10 +26,10 @@ public class Area11SignInTests : IDisposable
         Game.Boot(false);
         beforeBoot?.Invoke();
         Player.Boot(typeof(GameManager).Assembly);
-        Assert.True(Player.RunUntil(() => LANRENO.Instance != null, 10));
+        Assert.True(Player.RunUntil(() => QSDKManager.Instance != null, 10));
         Player.RunFrame();
-        DranonexManager.Instance.Init();
-        DranonexManager.Instance._QSdkCallback = json => Events.Add(JsonMapper.ToObject(json));
+        Assert.Equal((int)LannotroSDK.EPartnerCorp.Dranonex, QSDKManager.Instance.PartnerCorp);
+        QSDKManager.Instance._QSdkCallback = json => Events.Add(JsonMapper.ToObject(json));
     }
 
     /// <summary>Runs frames until the condition holds, giving the HTTP stand-ins real time to answer.</summary>
@@ -68,7 +68,7 @@ public class Area11SignInTests : IDisposable
     public void GuestSignsInThroughTheWebviewAndGetsAPushToken()
     {
         Start();
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => WebviewUrl() != null);
         Assert.Contains("/v1/YOUR_SW_APP_KEY/entrance?lang=zh-tw&access_token=&u=", Servers.RequestsTo("/v1/")[0]);
 
@@ -80,7 +80,7 @@ public class Area11SignInTests : IDisposable
         Assert.True((bool)login["guestMode"]);
         var account = Servers.Accounts.Values.Single();
         Assert.Equal(account.uid, (string)login["openId"]);
-        Assert.Equal(account.token, DranonexManager.Instance.GetAccessToken());
+        Assert.Equal(account.token, QSDKManager.Instance.GetAccessToken());
         Assert.Equal(account.token, PlayerPrefs.GetString("6wAccessToken"));
         Assert.Contains(AndroidJavaObject.CallLog, c => c.StartsWith("com.dranonex.sdk.NotificationManager.RequestNotification("));
 
@@ -105,11 +105,11 @@ public class Area11SignInTests : IDisposable
     {
         var account = Servers.AddAccount("verified");
         Start(() => PlayerPrefs.SetString("6wAccessToken", account.token));
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => Events.Count == 1);
         Assert.Equal(0, (int)Events[0]["code"]);
         Assert.False((bool)Events[0]["guestMode"]);
-        Assert.Equal(account.uid, DranonexManager.Instance.GetOpenId());
+        Assert.Equal(account.uid, QSDKManager.Instance.GetOpenId());
         Assert.Null(WebviewUrl());
         // The sign-in is logged to the tracking server.
         Wait(() => Servers.RequestsTo("/trk/rest.php").Count == 1);
@@ -120,18 +120,18 @@ public class Area11SignInTests : IDisposable
     public void SignInOnThePageAsVerifiedUser()
     {
         Start();
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => WebviewUrl() != null);
         Webview("OnHandleWebview", SignInOnPage("?user=someone"));
         Assert.Equal(0, (int)Events.Single()["code"]);
-        Assert.False(DranonexManager.Instance.IsGuestMode());
+        Assert.False(QSDKManager.Instance.IsGuestMode());
     }
 
     [Fact]
     public void ClosingTheWebviewWithoutSigningInCancelsTheLogin()
     {
         Start();
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => WebviewUrl() != null);
         Webview("OnWebViewFinished");
         Assert.Empty(Events);
@@ -139,7 +139,7 @@ public class Area11SignInTests : IDisposable
         Assert.Equal(1, (int)Events.Single()["code"]);
         // The flow is over: a new login opens the webview again.
         AndroidJavaObject.CallLog.Clear();
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => WebviewUrl() != null);
     }
 
@@ -147,7 +147,7 @@ public class Area11SignInTests : IDisposable
     public void BadWebviewAnswersAndServerErrorsFailTheLogin()
     {
         Start();
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => WebviewUrl() != null);
         // A uid that is not a number is a login error; the flow ends.
         Webview("OnHandleWebview", "dranonex://token#access_token=t&uid=abc&ingameurl=x&type=guest");
@@ -159,7 +159,7 @@ public class Area11SignInTests : IDisposable
 
         // The sign-in server cannot be reached.
         HostMap.Entries["account-api.game-platform.example"] = "127.0.0.1:1";
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => Events.Count == 2);
         Assert.Equal(-2, (int)Events[1]["code"]);
     }
@@ -169,28 +169,28 @@ public class Area11SignInTests : IDisposable
     {
         var account = Servers.AddAccount("guest");
         Start(() => PlayerPrefs.SetString("6wAccessToken", account.token));
-        DranonexManager.Instance.DoLogin();
+        QSDKManager.Instance.DoLogin();
         Wait(() => Events.Count == 1);
 
         // The user page opens in the webview and its logout ends on the app's scheme.
-        DranonexManager.Instance.BindUser();
+        QSDKManager.Instance.BindUser();
         Assert.EndsWith("/ingame?uid=" + account.uid, WebviewUrl());
         Webview("OnHandleWebview", "dranonex://logout");
         Assert.Equal(2, (int)Events.Last()["event"]);
         Assert.Equal(0, (int)Events.Last()["code"]);
-        Assert.Equal("", DranonexManager.Instance.GetOpenId());
+        Assert.Equal("", QSDKManager.Instance.GetOpenId());
         Assert.False(PlayerPrefs.HasKey("6wAccessToken"));
 
         // Switching user forgets the saved user and starts a new sign-in on the page.
         Webview("OnWebViewFinished");
         AndroidJavaObject.CallLog.Clear();
-        Assert.True(DranonexManager.Instance.SwitchUser(true));
+        Assert.True(QSDKManager.Instance.SwitchUser(true));
         Wait(() => WebviewUrl() != null);
         Assert.EndsWith("/login", WebviewUrl());
 
         // A local logout clears the user at once and sends no event.
-        Assert.True(DranonexManager.Instance.Logout());
+        QSDKManager.Instance.Logout();
         Assert.Equal(2, Events.Count);
-        Assert.Equal("", DranonexManager.Instance.GetAccessToken());
+        Assert.Equal("", QSDKManager.Instance.GetAccessToken());
     }
 }

@@ -49,12 +49,19 @@ public partial class GameManager : MonoTracker
     /// </summary>
     IEnumerator StartGame()
     {
+        ActiveConsoleWindow();
         Debugger.Log("GameManager start, version {0}", Application.version);
-        // The publisher's SDK object, made once: it outlives a reload.
+        // The publisher's SDK object, then the sign-in and payment managers that drive it, made
+        // once: they outlive a reload.
         if (DalneRio.LANRENO.Instance == null)
         {
             GameObject sdk = Instantiate(Resources.Load<GameObject>(kSdkPrefab));
             sdk.name = "LANRENO";
+        }
+        if (QSDKManager.Instance == null)
+        {
+            gameObject.AddComponent<QSDKManager>();
+            gameObject.AddComponent<PaySDKManager>();
         }
         yield return StartCoroutine(UpdateAndLoadResources());
         StartLua();
@@ -219,8 +226,7 @@ public partial class GameManager : MonoTracker
     public void ActiveConsoleWindow()
     {
 #if DEBUG_DRAW
-        Type console = typeof(GameManager).Assembly.GetType("DebugDraw");
-        if (console != null && GetComponent(console) == null) gameObject.AddComponent(console);
+        if (GetComponent<DebugDraw>() == null) gameObject.AddComponent<DebugDraw>();
 #endif
     }
 }
