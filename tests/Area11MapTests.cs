@@ -9,11 +9,14 @@ using Xunit;
 /// The map: AMapView shows AMap (the map SDK stand-in's Java side) under an orthographic camera, places markers and
 /// turns scripted touches into scrolls and zooms.
 /// </summary>
-public class Area11MapTests
+public class Area11MapTests : IDisposable
 {
+    readonly int _screenWidth = Screen.width, _screenHeight = Screen.height;
     AMapView _view;
     readonly List<float> _scales = new List<float>();
     readonly List<Vector2> _moves = new List<Vector2>();
+
+    public void Dispose() { Screen.width = _screenWidth; Screen.height = _screenHeight; }
 
     AMap Map()
     {
