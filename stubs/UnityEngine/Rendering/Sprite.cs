@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: Sprite, a rectangle of a texture.
+namespace UnityEngine
+{
+    public sealed partial class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot }; }
+    }
+}

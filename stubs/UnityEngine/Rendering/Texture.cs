@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: Texture, an image's size.
+namespace UnityEngine
+{
+    public partial class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+}

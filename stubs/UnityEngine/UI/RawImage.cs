@@ -1,0 +1,5 @@
+// Stand-in for Unity's UI: RawImage, a graphic showing a texture through its material (held, not drawn).
+namespace UnityEngine.UI
+{
+    public partial class RawImage : MaskableGraphic { }
+}

@@ -1,0 +1,32 @@
+// Stand-in for the Unity engine: VideoPlayer. Plays its clip in game time (shows nothing): at the end of
+// the clip it raises loopPointReached, then starts over when looping or stops.
+namespace UnityEngine.Video
+{
+    public sealed partial class VideoPlayer : Behaviour
+    {
+        public delegate void EventHandler(VideoPlayer source);
+        public event EventHandler loopPointReached;
+
+        public VideoClip clip { get; set; }
+        public bool isLooping { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        public double time { get; set; }
+
+        void OnEnable() { if (playOnAwake) Play(); }
+        void OnDisable() { Stop(); }
+
+        public void Play() { isPlaying = true; }
+        public void Pause() { isPlaying = false; }
+        public void Stop() { isPlaying = false; time = 0; }
+
+        void Update()
+        {
+            if (!isPlaying || clip == null) return;
+            time += Time.deltaTime;
+            if (time < clip.length) return;
+            if (isLooping) time -= clip.length; else { time = clip.length; isPlaying = false; }
+            loopPointReached?.Invoke(this);
+        }
+    }
+}
