@@ -1,13 +1,16 @@
 // Stand-in for the Unity engine: Renderer, its materials (shared, or per-renderer copies made on first
 // access of material/materials, as Unity does) and its sorting order. Draws nothing.
+using System.Linq;
+
 namespace UnityEngine
 {
     public partial class Renderer : Component
     {
-        Material[] _shared = new Material[0];
-        bool _instanced;
-        public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
+        // Copied by Instantiate like Unity's renderer; never changed in place, so copies may share the array.
+        [SerializeField] Material[] _shared = new Material[0];
+        [SerializeField] bool _instanced;
+        [field: SerializeField] public bool enabled { get; set; } = true;
+        [field: SerializeField] public int sortingOrder { get; set; }
 
         public Material[] sharedMaterials { get { return (Material[])_shared.Clone(); } set { _shared = (Material[])value.Clone(); _instanced = false; } }
         public Material sharedMaterial { get { return _shared.Length > 0 ? _shared[0] : null; } set { sharedMaterials = new[] { value }; } }
@@ -17,7 +20,7 @@ namespace UnityEngine
             {
                 if (!_instanced)
                 {
-                    for (int i = 0; i < _shared.Length; i++) if (_shared[i] != null) _shared[i] = new Material(_shared[i]);
+                    _shared = _shared.Select(m => m != null ? new Material(m) : null).ToArray();
                     _instanced = true;
                 }
                 return (Material[])_shared.Clone();

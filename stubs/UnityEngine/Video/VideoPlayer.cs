@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: VideoPlayer. Plays its clip in game time (shows nothing): at the end of
-// the clip it raises loopPointReached, then starts over when looping or stops.
+// the clip it raises loopPointReached, then starts over when looping, or stops and goes back to the start.
 namespace UnityEngine.Video
 {
     public sealed partial class VideoPlayer : Behaviour
@@ -25,7 +25,7 @@ namespace UnityEngine.Video
             if (!isPlaying || clip == null) return;
             time += Time.deltaTime;
             if (time < clip.length) return;
-            if (isLooping) time -= clip.length; else { time = clip.length; isPlaying = false; }
+            if (isLooping) time -= clip.length; else Stop();
             loopPointReached?.Invoke(this);
         }
     }

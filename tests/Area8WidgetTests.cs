@@ -1,0 +1,284 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Video;
+using Xunit;
+
+public class Area8WidgetTests
+{
+    [Fact]
+    public void TimerFiresEachFrameOnceDueUntilReset()
+    {
+        Game.Boot();
+        var timer = new GameObject("timer").AddComponent<UITimer>();
+        timer.time = 0.5f;
+        int fired = 0;
+        timer.onTimer = a => fired++;
+        Player.RunFrames(29);
+        Assert.Equal(0, fired);
+        Player.RunFrames(3);
+        Assert.Equal(3, fired);
+        timer.ResetTimer();
+        Player.RunFrames(10);
+        Assert.Equal(3, fired);
+    }
+
+    [Fact]
+    public void FadeDrivesGroupAlphaOfGraphicsBelow()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(100, 100));
+        var img = Area8Ui.Rect("icon", panel, new Vector2(50, 50)).gameObject.AddComponent<Image>();
+        img.color = new Color(1, 0, 0, 0.5f);
+        var fade = panel.gameObject.AddComponent<UIFade>();
+        fade.from = 0; fade.to = 1; fade.duration = 1;
+        int started = 0, finished = 0;
+        fade.started = () => started++;
+        fade.finished = () => finished++;
+        fade.StartFade(true);
+        Assert.Equal(0f, img.color.a, 3);
+        Player.RunFrames(30);
+        Assert.Equal(0.5f, panel.GetComponent<UIAlpha>().alpha, 2);
+        Assert.Equal(0.25f, img.color.a, 2);
+        Player.RunFrames(31);
+        Assert.Equal(1, started);
+        Assert.Equal(1, finished);
+        Assert.Equal(0.5f, img.color.a, 3);
+
+        // Locked, the group keeps showing what it showed; unlocking shows the last value.
+        var alpha = panel.GetComponent<UIAlpha>();
+        alpha.LockAlpha(true);
+        fade.SetAlpha(0.2f);
+        Assert.Equal(0.5f, img.color.a, 3);
+        alpha.LockAlpha(false);
+        Assert.Equal(0.1f, img.color.a, 3);
+    }
+
+    [Fact]
+    public void FadeWithoutStartValueOnlyFinishesAndAddsNoAlpha()
+    {
+        Game.Boot();
+        var fade = new GameObject("f").AddComponent<UIFade>();
+        fade.duration = 0.1f;
+        bool done = false;
+        fade.finished = () => done = true;
+        fade.StartFade(true);
+        Player.RunFrames(7);
+        Assert.True(done);
+        Assert.Null(fade.GetComponent<UIAlpha>());
+    }
+
+    [Fact]
+    public void SmoothProgressShiftsBarAndAnimatesToTarget()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var back = Area8Ui.Rect("bar", canvas.transform, new Vector2(200, 20), active: false);
+        var fill = Area8Ui.Rect("fill", back, new Vector2(200, 20));
+        var p = back.gameObject.AddComponent<UISmoothProgress>();
+        p._progress = fill;
+        p.fillAmount = 0.25f;
+        back.gameObject.SetActive(true);
+        Player.RunFrame();
+        Assert.Equal(-150f, fill.localPosition.x, 3);
+
+        p.SetAnimationMove(0.5f);
+        Player.RunFrames(5);
+        Assert.Equal(0.35f, p.fillAmount, 3);
+        Player.RunFrames(20);
+        Assert.Equal(0.5f, p.fillAmount, 3);
+        Assert.Equal(-100f, fill.localPosition.x, 3);
+
+        p._isNegative = true;
+        Player.RunFrame();
+        Assert.Equal(100f, fill.localPosition.x, 3);
+    }
+
+    [Fact]
+    public void ToggleGroupSwitchesSpriteAndTextStatesOnClicks()
+    {
+        Game.Boot();
+        var es = Area8Ui.Events();
+        var canvas = Area8Ui.Canvas();
+        var group = Area8Ui.Rect("tabs", canvas.transform, new Vector2(400, 100));
+        var on = Area8Ui.Sprite("on"); var off = Area8Ui.Sprite("off");
+        var images = new List<Image>(); var texts = new List<Text>();
+        for (int i = 0; i < 2; i++)
+        {
+            var tab = Area8Ui.Rect("tab" + i, group, new Vector2(100, 100), new Vector3(-100 + 200 * i, 0, 0));
+            var toggle = tab.gameObject.AddComponent<Toggle>();
+            toggle.isOn = i == 0;
+            var bg = Area8Ui.Rect("bg", tab, new Vector2(100, 100)).gameObject;
+            var img = bg.AddComponent<Image>();
+            var sc = bg.AddComponent<UISpriteChange>();
+            sc.spriteNormal = off; sc.spriteHighLighted = on;
+            images.Add(img);
+            var label = Area8Ui.Rect("label", tab, new Vector2(80, 30)).gameObject;
+            var text = label.AddComponent<Text>();
+            text.raycastTarget = false;
+            var tc = label.AddComponent<UITextColorChange>();
+            Area8Ui.Set(tc, "_text", text);
+            Area8Ui.Set(tc, "_textFontSize", text);
+            tc.textHighLighted = Color.yellow; tc.textNormal = Color.grey;
+            tc.textFontSizeHighLighted = 30;
+            texts.Add(text);
+        }
+        group.gameObject.AddComponent<UIToggleGroupManager>();
+        Player.RunFrame();
+
+        // At start the first toggle shows its look; the second is untouched until it changes.
+        Assert.Equal(on, images[0].sprite);
+        Assert.Equal(Color.yellow, texts[0].color);
+        Assert.Equal(30, texts[0].fontSize);
+        Assert.Null(images[1].sprite);
+
+        Area8Ui.Click(es, new Vector2(740, 360));
+        Assert.Equal(on, images[1].sprite);
+        Assert.Equal(Color.yellow, texts[1].color);
+        Area8Ui.Click(es, new Vector2(740, 360));
+        Assert.Equal(off, images[1].sprite);
+        Assert.Equal(Color.grey, texts[1].color);
+        Assert.Equal(26, texts[1].fontSize);
+        Assert.Single(group.GetChild(0).GetComponents<UIToggleManager>());
+    }
+
+    [Fact]
+    public void FollowUiTracksTargetWithOffset()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var target = Area8Ui.Rect("target", canvas.transform, new Vector2(10, 10), new Vector3(100, 50, 0));
+        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(10, 10));
+        panel.localScale = new Vector3(2, 2, 1);
+        var tip = Area8Ui.Rect("tip", panel, new Vector2(10, 10));
+        var follow = tip.gameObject.AddComponent<UIFollowUI>();
+        follow.SetFollowUi(target);
+        follow.SetOffset(new Vector2(5, 0));
+        Player.RunFrame();
+        Assert.Equal(target.position + new Vector3(10, 0, 0), tip.position);
+        target.localPosition = new Vector3(-40, 0, 0);
+        Player.RunFrame();
+        Assert.Equal(target.position + new Vector3(10, 0, 0), tip.position);
+    }
+
+    [Fact]
+    public void GeometryGraphicStretchesLineBetweenEnds()
+    {
+        Game.Boot();
+        var camGo = new GameObject("UICamera") { tag = "UICamera" };
+        var cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 360;
+        camGo.transform.position = new Vector3(0, 0, -100);
+        var canvas = Area8Ui.Canvas("main_canvas", cam);
+        var scaler = canvas.gameObject.AddComponent<CanvasScaler>();
+        scaler.referenceResolution = new Vector2(640, 360);
+        scaler.matchWidthOrHeight = 0.5f;
+        var a = Area8Ui.Rect("a", canvas.transform, new Vector2(10, 10), new Vector3(0, 0, 0));
+        var b = Area8Ui.Rect("b", canvas.transform, new Vector2(10, 10), new Vector3(300, 400, 0));
+        var line = Area8Ui.Rect("line", canvas.transform, new Vector2(1, 20)).gameObject.AddComponent<UIGeometryGraphic>();
+        line.SrcTran = a; line.DestTran = b;
+        Player.RunFrame();
+        // 500 screen pixels at twice the reference resolution is 250 canvas units.
+        Assert.Equal(250f, line.transform.localScale.x, 2);
+        Assert.Equal(53.13f, line.transform.localEulerAngles.z, 1);
+        Assert.Equal(250f, line.rectTransform.sizeDelta.x, 2);
+    }
+
+    [Fact]
+    public void LayoutEntryAnimationSpreadsThenSettlesAndReplaysOnEnable()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var list = Area8Ui.Rect("list", canvas.transform, new Vector2(200, 600));
+        for (int i = 0; i < 3; i++) Area8Ui.Rect("item" + i, list, new Vector2(200, 100));
+        var v = list.gameObject.AddComponent<VerticalLayoutGroup>();
+        v.spacing = 10; v.padding.top = 5;
+        var anim = list.gameObject.AddComponent<UIEnterLayoutAnim>();
+        Player.RunFrame();
+        Assert.True(v.spacing > 700f);
+        Assert.True(list.GetChild(1).localPosition.y < -800f);
+        Player.RunFrames(40);
+        Assert.Equal(10f, v.spacing);
+        Assert.Equal(5, v.padding.top);
+        // Item 1 sits below item 0 (100 high) and the spacing: top 300 - 5 - 110 - 50.
+        Assert.Equal(135f, list.GetChild(1).localPosition.y, 3);
+
+        list.gameObject.SetActive(false);
+        list.gameObject.SetActive(true);
+        Player.RunFrame();
+        Assert.True(v.spacing > 700f);
+    }
+
+    [Fact]
+    public void InjuredFadeLerpsColourAndFinishes()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var img = Area8Ui.Rect("blood", canvas.transform, new Vector2(10, 10)).gameObject.AddComponent<Image>();
+        var fx = img.gameObject.AddComponent<UIInjuredFade>();
+        fx.targetImage = img;
+        fx.fromColor = Color.red; fx.toColor = new Color(1, 0, 0, 0); fx.duation = 0.5f;
+        int done = 0;
+        fx.finished = () => done++;
+        fx.StartPlayEffect();
+        Player.RunFrames(15);
+        Assert.Equal(0.5f, img.color.a, 2);
+        Assert.True(fx.IsPlayEffect());
+        Player.RunFrames(16);
+        Assert.Equal(1, done);
+        Assert.False(fx.IsPlayEffect());
+        Assert.Equal(0f, img.color.a, 3);
+    }
+
+    [Fact]
+    public void ParticlePositionsSpreadOnlyOnLargerNarrowerScreens()
+    {
+        Game.Boot();
+        try
+        {
+            Vector3 Place(int w, int h)
+            {
+                Screen.width = w; Screen.height = h;
+                var root = new GameObject("fx");
+                root.SetActive(false);
+                var ps = new GameObject("spark");
+                ps.transform.SetParent(root.transform);
+                ps.transform.localPosition = new Vector3(100, 50, 3);
+                ps.AddComponent<ParticleSystem>();
+                root.AddComponent(Prefab.FindType("UIParticlePosition"));
+                root.SetActive(true);
+                Player.RunFrame();
+                return ps.transform.localPosition;
+            }
+            Vector3 p = Place(2560, 1600);
+            Assert.Equal(100f * Mathf.Sqrt(2f), p.x, 2);
+            Assert.Equal(50f * Mathf.Sqrt(1600f / 720f), p.y, 2);
+            Assert.Equal(3f, p.z);
+            Assert.Equal(new Vector3(100, 50, 3), Place(2560, 1080));
+            Assert.Equal(new Vector3(100, 50, 3), Place(1024, 768));
+        }
+        finally { Screen.width = 1280; Screen.height = 720; }
+    }
+
+    [Fact]
+    public void VideoEventReportsEndOfClip()
+    {
+        Game.Boot();
+        var go = new GameObject("video");
+        var vp = go.AddComponent<VideoPlayer>();
+        vp.clip = new VideoClip { length = 0.5 };
+        var ev = go.AddComponent<UIVideoEvent>();
+        int ends = 0;
+        ev.onEndReached = a => ends++;
+        Player.RunFrames(29);
+        Assert.Equal(0, ends);
+        Player.RunFrames(2);
+        Assert.Equal(1, ends);
+        Assert.False(vp.isPlaying);
+        vp.isLooping = true;
+        vp.Play();
+        Player.RunFrames(61);
+        Assert.Equal(3, ends);
+    }
+}
