@@ -67,7 +67,7 @@ public class Area8GuideTests
     public void GuideCircleSpawnsOnceOnCanvasLayerAndReplays()
     {
         Game.Boot();
-        var prefab = Prefab.Parse("{\"name\":\"circle\",\"components\":[\"Animator\"],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
+        var prefab = Area8Ui.BundlePrefab("circle", "{\"name\":\"circle\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"e_ui_circle02\"}],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
         var canvas = Area8Ui.Canvas();
         canvas.sortingOrder = 7;
         var holder = Area8Ui.Rect("guide", canvas.transform, new Vector2(10, 10));

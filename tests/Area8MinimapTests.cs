@@ -9,7 +9,8 @@ public class Area8MinimapTests
     public void MinimapCallsLuaOnPressDragAndRelease()
     {
         Game.Boot();
-        Player.RunFrame();
+        // The Lua main state, as GameManager brings it up after the update.
+        ioo.gameManager.gameObject.AddComponent<LuaClient>();
         LuaState lua = LuaClient.GetMainState();
         lua.DoString("seen = {} function mark(tag) return function(p) seen[#seen + 1] = tag .. math.floor(p.x) .. ',' .. math.floor(p.y) end end");
         var es = Area8Ui.Events();

@@ -49,8 +49,9 @@ public partial class GameManager : MonoTracker
     IEnumerator StartGame()
     {
         Debugger.Log("GameManager start, version {0}", Application.version);
+        yield return StartCoroutine(UpdateAndLoadResources());
         StartLua();
-        yield break;
+        StartFirstScene();
     }
 
     /// <summary>

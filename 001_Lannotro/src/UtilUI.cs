@@ -19,6 +19,14 @@ public static partial class Util
     }
 
     /// <summary>
+    /// Gives the animator the controller at that asset path, loaded through the resource manager.
+    /// </summary>
+    public static void SetRuntimeAnimatorController(Animator anim, string path)
+    {
+        anim.runtimeAnimatorController = ioo.resourceManager.SpawnRawResources(path, typeof(RuntimeAnimatorController)) as RuntimeAnimatorController;
+    }
+
+    /// <summary>
     /// The point projected on the XZ plane (y set to 0).
     /// </summary>
     public static Vector3 GetXZProj(Vector3 pos)

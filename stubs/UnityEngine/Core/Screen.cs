@@ -1,9 +1,17 @@
-// Stand-in for the Unity engine: Screen, the size of the device's screen in pixels (set by the player or a test).
+// Stand-in for the Unity engine: Screen, the size of the device's screen in pixels (set by the player or a
+// test) and the sleep timeout.
 namespace UnityEngine
 {
     public static partial class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public sealed partial class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
     }
 }

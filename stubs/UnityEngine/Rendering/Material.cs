@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Material, its shader and the property values set on it. The stand-in has
-// no shader source, so a material has the properties that have been given values (HasProperty).
+// no shader source, so a material has the properties that have been given values (HasProperty). Missing art is a blank material.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,5 +22,8 @@ namespace UnityEngine
         public Color GetColor(string name) { object v; return _values.TryGetValue(name, out v) && v is Color c ? c : new Color(0f, 0f, 0f, 0f); }
         public void SetFloat(string name, float value) { _values[name] = value; }
         public float GetFloat(string name) { object v; return _values.TryGetValue(name, out v) && v is float f ? f : 0f; }
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void RegisterPlaceholder() { Placeholders.Makers[typeof(Material)] = n => new Material((Shader)null); }
     }
 }

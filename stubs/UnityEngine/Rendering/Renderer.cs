@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Renderer, its materials (shared, or per-renderer copies made on first
-// access of material/materials, as Unity does) and its sorting order. Draws nothing.
+// access of material/materials, as Unity does) and its sorting settings. Draws nothing.
 using System.Linq;
 
 namespace UnityEngine
@@ -11,6 +11,7 @@ namespace UnityEngine
         [SerializeField] bool _instanced;
         [field: SerializeField] public bool enabled { get; set; } = true;
         [field: SerializeField] public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
 
         public Material[] sharedMaterials { get { return (Material[])_shared.Clone(); } set { _shared = (Material[])value.Clone(); _instanced = false; } }
         public Material sharedMaterial { get { return _shared.Length > 0 ? _shared[0] : null; } set { sharedMaterials = new[] { value }; } }

@@ -1,12 +1,14 @@
-// Stand-in for Unity's UI: Canvas, the root of a UI tree: how it is placed on screen and its sorting order.
+// Stand-in for the Unity engine: Canvas, the root of a UI tree: how it is placed on screen and its sorting
+// settings; it draws nothing.
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
-    public partial class Canvas : Behaviour
+    public sealed partial class Canvas : Behaviour
     {
-        public int sortingOrder { get; set; }
+        public bool pixelPerfect { get; set; }
         public bool overrideSorting { get; set; }
+        public int sortingOrder { get; set; }
         public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
         public Camera worldCamera { get; set; }
     }

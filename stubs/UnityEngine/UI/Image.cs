@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: Image, a graphic showing a sprite (held, not drawn).
+// Stand-in for Unity's UI: Image; it holds its sprite and fill and draws nothing.
 namespace UnityEngine.UI
 {
     public partial class Image : MaskableGraphic
