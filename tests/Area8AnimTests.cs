@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Area8AnimTests
+{
+    [Fact]
+    public void ScaleFadeRevealsChildrenOneAfterAnother()
+    {
+        Game.Boot();
+        var canvas = Area8Ui.Canvas();
+        var panel = Area8Ui.Rect("rewards", canvas.transform, new Vector2(300, 100));
+        var images = new List<Image>();
+        foreach (var n in new[] { "item0", "item1", "item_title", "item2" })
+        {
+            var go = Area8Ui.Rect(n, panel, new Vector2(100, 100)).gameObject;
+            images.Add(go.AddComponent<Image>());
+            go.AddComponent<UIFade>();
+            go.AddComponent<Animator>();
+        }
+        var mgr = panel.gameObject.AddComponent<UIScaleFadeManager>();
+        mgr.childName = "item"; mgr.filterChildName = "title";
+        mgr.animateName = "show"; mgr.animateTag = 2;
+        mgr.endAnimateName = "close"; mgr.endAnimateTag = 1;
+        var once = new List<int>();
+        int finished = 0;
+        mgr.onceFinished = a => once.Add((int)a[0]);
+        mgr.finished = a => finished++;
+        mgr.StartAnimate();
+        Assert.Equal(new[] { 0.5f, 0f, 1f, 0f }, images.ConvertAll(i => i.color.a));
+        Assert.Equal(2, images[0].GetComponent<Animator>().GetInteger("show"));
+
+        Player.RunFrames(13);
+        Assert.Equal(new[] { 0 }, once);
+        Assert.Equal(1f, images[0].color.a);
+        Assert.Equal(0.5f, images[1].color.a);
+        Assert.Equal(1, images[0].GetComponent<Animator>().GetInteger("close"));
+        Player.RunFrames(26);
+        Assert.Equal(new[] { 0, 1, 2 }, once);
+        Assert.Equal(1, finished);
+        Assert.Equal(0, images[2].GetComponent<Animator>().GetInteger("show"));
+
+        // Setting isReStart plays the sequence again from the first child.
+        mgr.isReStart = true;
+        Player.RunFrame();
+        Assert.Equal(0.5f, images[0].color.a);
+        Assert.Equal(0f, images[3].color.a);
+    }
+
+    [Fact]
+    public void SpineControllerShowsLinkedAnimatorsOnEventsAndReportsCompletion()
+    {
+        Game.Boot();
+        var fx = Object.Instantiate(Area8Ui.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
+        var go = new GameObject("hero_spine");
+        go.SetActive(false);
+        fx.transform.SetParent(go.transform);
+        var sg = go.AddComponent<SkeletonGraphic>();
+        var attack = new Spine.Animation("attack", 1f);
+        attack.Events.Add(new Spine.Event(0.5f, new Spine.EventData("hit")));
+        sg.SkeletonData.Animations.Add(attack);
+        var ctrl = go.AddComponent<UISpineControler>();
+        ctrl.skeletonAnims.Add(new SkeletonAnim { skeAnimName = "hit", animatorList = new List<AnimatorEntity> { new AnimatorEntity { animator = fx.GetComponent<Animator>(), state = "idle" } } });
+        go.SetActive(true);
+        Assert.False(fx.activeSelf);
+
+        var done = new List<string>();
+        ctrl.SetSpineAnimatorState("boom");
+        ctrl.RunAnimation("attack", false, a => done.Add("first " + a[0] + "," + a[1]));
+        Player.RunFrames(29);
+        Assert.False(fx.activeSelf);
+        Player.RunFrames(2);
+        Assert.True(fx.activeSelf);
+        Assert.True(fx.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("boom"));
+        Player.RunFrames(30);
+        Assert.Equal(new[] { "first 0,1" }, done);
+
+        // A new run replaces the completion callback; at twice the speed a loop takes half a second.
+        ctrl.SetTimeScale(2f);
+        ctrl.RunAnimation("attack", true, a => done.Add("loop " + a[1]));
+        Player.RunFrames(61);
+        Assert.Equal(new[] { "first 0,1", "loop 1", "loop 2" }, done);
+
+        ctrl.ChangeMaterial("");
+        Assert.Equal(Graphic.defaultGraphicMaterial, sg.material);
+        Object.DestroyImmediate(ctrl);
+        Player.RunFrames(30);
+        Assert.Equal(3, done.Count);
+    }
+}
