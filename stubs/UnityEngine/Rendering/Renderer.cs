@@ -1,33 +1,60 @@
-// Stand-in for the Unity engine: Renderer, its materials (shared, or per-renderer copies made on first
-// access of material/materials, as Unity does) and its sorting settings. Draws nothing.
+// Stand-in for the Unity engine: Renderer, which holds its materials and draws nothing.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
     public partial class Renderer : Component
     {
-        // Copied by Instantiate like Unity's renderer; never changed in place, so copies may share the array.
-        [SerializeField] Material[] _shared = new Material[0];
-        [SerializeField] bool _instanced;
-        [field: SerializeField] public bool enabled { get; set; } = true;
-        [field: SerializeField] public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
+        [SerializeField] Material[] m_Materials;
+        [SerializeField] bool m_Enabled = true;
+        // The copies this renderer made for .material/.materials, so each slot is copied once.
+        readonly HashSet<Material> _instances = new HashSet<Material>();
 
-        public Material[] sharedMaterials { get { return (Material[])_shared.Clone(); } set { _shared = (Material[])value.Clone(); _instanced = false; } }
-        public Material sharedMaterial { get { return _shared.Length > 0 ? _shared[0] : null; } set { sharedMaterials = new[] { value }; } }
+        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
+        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
+        public int sortingOrder { get; set; }
+        public int sortingLayerID { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+
+        /// <summary>A renderer whose art is missing shows Unity's default material.</summary>
+        Material[] Slots { get { return m_Materials ?? (m_Materials = new[] { Material.Default }); } }
+
+        public Material sharedMaterial
+        {
+            get { var s = Slots; return s.Length > 0 ? s[0] : null; }
+            set { var s = (Material[])Slots.Clone(); if (s.Length == 0) s = new Material[1]; s[0] = value; m_Materials = s; }
+        }
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])Slots.Clone(); }
+            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
+        }
+        /// <summary>
+        /// Each shared slot is replaced by a copy of its own the first time it is asked for; materials given
+        /// through .material/.materials are the renderer's own from then on.
+        /// </summary>
         public Material[] materials
         {
             get
             {
-                if (!_instanced)
-                {
-                    _shared = _shared.Select(m => m != null ? new Material(m) : null).ToArray();
-                    _instanced = true;
-                }
-                return (Material[])_shared.Clone();
+                var s = (Material[])Slots.Clone();
+                for (int i = 0; i < s.Length; i++)
+                    if (s[i] != null && !_instances.Contains(s[i]))
+                    {
+                        s[i] = new Material(s[i]) { name = s[i].name + " (Instance)" };
+                        _instances.Add(s[i]);
+                    }
+                m_Materials = s;
+                return (Material[])s.Clone();
             }
-            set { _shared = (Material[])value.Clone(); _instanced = true; }
+            set { sharedMaterials = value; if (value != null) foreach (var m in value) if (m != null) _instances.Add(m); }
         }
-        public Material material { get { var m = materials; return m.Length > 0 ? m[0] : null; } set { materials = new[] { value }; } }
+        public Material material
+        {
+            get { var m = materials; return m.Length > 0 ? m[0] : null; }
+            set { sharedMaterial = value; if (value != null) _instances.Add(value); }
+        }
     }
 }
