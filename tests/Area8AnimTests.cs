@@ -89,4 +89,34 @@ public class Area8AnimTests
         Player.RunFrames(30);
         Assert.Equal(3, done.Count);
     }
+
+    [Fact]
+    public void AlphaFadeBlinksMeshBetweenItsAlphasOnTheBattleClock()
+    {
+        Game.Boot();
+        var go = new GameObject("select_ring");
+        go.SetActive(false);
+        var mr = go.AddComponent<MeshRenderer>();
+        mr.sharedMaterial = new Material(Shader.Find("Unlit/Transparent")) { color = new Color(1, 0.5f, 0, 1) };
+        var fade = go.AddComponent<ImageAlphaFade>();
+        fade.meshRender = mr;
+        fade.MinAlpha = 0.2f; fade.OneTime = 0.5f;
+        go.SetActive(true);
+        Player.RunFrames(15);
+        Assert.Equal(new Color(1, 0.5f, 0, 0.6f), mr.material.color);
+        Player.RunFrames(30);
+        Assert.Equal(0.6f, mr.material.color.a, 3);
+        Player.RunFrames(10);
+        Assert.True(mr.material.color.a < 0.4f);
+        try
+        {
+            FightTime.isPause = true;
+            float a = mr.material.color.a;
+            Player.RunFrames(10);
+            Assert.Equal(a, mr.material.color.a);
+        }
+        finally { FightTime.isPause = false; }
+        Assert.Same(fade, ImageAlphaFade.Get(go));
+        Assert.Null(ImageAlphaFade.Get(new GameObject("no_mesh")));
+    }
 }
