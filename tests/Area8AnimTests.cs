@@ -120,3 +120,42 @@ public class Area8AnimTests
         Assert.Null(ImageAlphaFade.Get(new GameObject("no_mesh")));
     }
 }
+
+public class Area8TipsTests
+{
+    [Fact]
+    public void ProgressTipsFollowAnObjectAndCountDown()
+    {
+        using (var site = new Area3Site())
+        {
+            site.AddBundle("assets/ui/blood/prefab/progbarandtext.assetbundle", "assets/ui/blood/prefab/progbarandtext.prefab",
+                "{\"name\":\"ProgBarAndText\",\"components\":[\"UnityEngine.RectTransform\"],\"children\":[{\"name\":\"ProgTime\",\"components\":[\"UnityEngine.UI.Text\"]},{\"name\":\"ProgBar\",\"components\":[\"UnityEngine.UI.Image\"]}]}");
+            site.Build();
+            site.Boot();
+            Area3Site.RunToResources();
+            var cam = new GameObject("battle_camera").AddComponent<Camera>();
+            var barracks = new GameObject("barracks");
+            barracks.transform.position = new Vector3(0, 0, 10);
+            var top = new GameObject("gua_top").transform;
+            top.SetParent(barracks.transform, false);
+            top.localPosition = new Vector3(0, 1, 0);
+            var tips = barracks.AddComponent<ObjectProgressTips>();
+            tips.Init();
+            var canvas = Area8Ui.Canvas("tips_canvas");
+            tips.SetCanvasAndCamera(canvas.gameObject, cam, null);
+            tips.SetTargetTransform(barracks.transform, "gua_top");
+            tips.SetWorkingInfo(3725.4f, 7200f);
+            Player.RunFrame();
+
+            Transform bar = canvas.transform.GetChild(0);
+            Assert.Equal("01:02:06", bar.GetComponentInChildren<Text>().text);
+            Assert.Equal((7200f - 3725.4f) / 7200f, bar.GetComponentInChildren<Image>().fillAmount, 4);
+            Vector3 expected = cam.WorldToScreenPoint(top.position) + new Vector3(0, 30, 0);
+            Assert.Equal(expected.x, bar.position.x, 2);
+            Assert.Equal(expected.y, bar.position.y, 2);
+            Assert.Equal(new Vector3(1.5f, 1.5f, 1.5f), bar.localScale);
+            tips.SetShow(false);
+            Assert.False(bar.gameObject.activeSelf);
+        }
+    }
+}

@@ -23,26 +23,6 @@ namespace UnityEngine
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-
-        // Camera space: x right, y up, z forward along the view (Unity's screen z is the distance in front).
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfH = orthographic ? orthographicSize : v.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            if (halfH == 0f) halfH = 1e-6f;
-            return new Vector3((v.x / (halfH * aspect) * 0.5f + 0.5f) * Screen.width, (v.y / halfH * 0.5f + 0.5f) * Screen.height, v.z);
-        }
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            float nx = position.x / Screen.width * 2f - 1f, ny = position.y / Screen.height * 2f - 1f;
-            Quaternion rot = transform.rotation;
-            if (orthographic)
-                return new Ray(transform.position + rot * new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, nearClipPlane), rot * Vector3.forward);
-            float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            Vector3 dir = new Vector3(nx * t * aspect, ny * t, 1f);
-            return new Ray(transform.position + rot * (dir * nearClipPlane), rot * dir);
-        }
     }
 }
 
