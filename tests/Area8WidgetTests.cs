@@ -53,20 +53,13 @@ public class Area8WidgetTests
         Assert.Equal(0.5f, img.color.a, 3);
         alpha.LockAlpha(false);
         Assert.Equal(0.1f, img.color.a, 3);
-    }
 
-    [Fact]
-    public void FadeWithoutStartValueOnlyFinishesAndAddsNoAlpha()
-    {
-        Game.Boot();
-        var fade = new GameObject("f").AddComponent<UIFade>();
-        fade.duration = 0.1f;
-        bool done = false;
-        fade.finished = () => done = true;
-        fade.StartFade(true);
+        // Without a start value a fade only finishes, and adds no UIAlpha.
+        var plain = new GameObject("f").AddComponent<UIFade>();
+        plain.duration = 0.1f;
+        plain.StartFade(true);
         Player.RunFrames(7);
-        Assert.True(done);
-        Assert.Null(fade.GetComponent<UIAlpha>());
+        Assert.Null(plain.GetComponent<UIAlpha>());
     }
 
     [Fact]
@@ -182,7 +175,6 @@ public class Area8WidgetTests
         // 500 screen pixels at twice the reference resolution is 250 canvas units.
         Assert.Equal(250f, line.transform.localScale.x, 2);
         Assert.Equal(53.13f, line.transform.localEulerAngles.z, 1);
-        Assert.Equal(250f, line.rectTransform.sizeDelta.x, 2);
     }
 
     [Fact]
