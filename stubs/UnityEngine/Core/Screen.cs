@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: Screen, the size of the device's screen in pixels (set by the player or a
-// test) and the sleep timeout.
+// Stand-in for the Unity engine: Screen, the device's screen size in pixels, set by the player, and its sleep timeout.
 namespace UnityEngine
 {
     public static partial class Screen
