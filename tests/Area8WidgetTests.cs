@@ -126,7 +126,11 @@ public class Area8WidgetTests
         Assert.Equal(30, texts[0].fontSize);
         Assert.Null(images[1].sprite);
 
-        Area8Ui.Click(es, new Vector2(740, 360));
+        // A tap through the Input stand-in reaches the toggle.
+        Input.BeginTouch(0, new Vector2(740, 360));
+        Player.RunFrame();
+        Input.EndTouch(0);
+        Player.RunFrame();
         Assert.Equal(on, images[1].sprite);
         Assert.Equal(Color.yellow, texts[1].color);
         Area8Ui.Click(es, new Vector2(740, 360));

@@ -2,6 +2,8 @@
 // scripts the pointer (PointerDown, PointerMove, PointerUp at screen points); each step raycasts the UI
 // graphics (topmost first: canvas sorting order, then drawing order; ICanvasRaycastFilter may refuse a hit)
 // and calls the pointer handlers of the object hit or its nearest parent that has one, as Unity does.
+// Each frame it also turns the Input stand-in's touches (or else the left mouse button) into those steps,
+// as Unity's input module does.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -15,6 +17,26 @@ namespace UnityEngine.EventSystems
 
         protected virtual void OnEnable() { current = this; }
         protected virtual void OnDisable() { if (current == this) current = null; }
+
+        Vector2 _mouse;
+        void Update()
+        {
+            if (Input.touchCount > 0)
+            {
+                foreach (Touch t in Input.touches)
+                {
+                    if (t.phase == TouchPhase.Began) PointerDown(t.position, t.fingerId);
+                    else if (t.phase == TouchPhase.Moved) PointerMove(t.position, t.fingerId);
+                    else if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) PointerUp(t.position, t.fingerId);
+                }
+                return;
+            }
+            Vector2 m = Input.mousePosition;
+            if (Input.GetMouseButtonDown(0)) PointerDown(m, -1);
+            else if (Input.GetMouseButton(0) && m != _mouse) PointerMove(m, -1);
+            if (Input.GetMouseButtonUp(0)) PointerUp(m, -1);
+            _mouse = m;
+        }
 
         public void PointerDown(Vector2 position, int pointerId = 0)
         {
