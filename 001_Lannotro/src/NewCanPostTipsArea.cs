@@ -11,6 +11,13 @@ public class NewCanPostTipsArea : PostTipsArea
         _mapData.InitMapData(mapDataOrg.width, mapDataOrg.height,
                 mapDataOrg.initMap, mapDataOrg.lockMap);
 		widgets = new int[_mapData.width, _mapData.height];
+        _mapData.AddWidgetCallBack((args) =>
+        {
+            int w1 = (int)args[0];
+            int h1 = (int)args[1];
+            _edgeNullState = GetEdgeNullState(w1, h1);
+            widgets[w1, h1] = _edgeNullState.widget;
+        });
     }
 
 	//update _mapData

@@ -300,14 +300,10 @@ public class PostTipsArea : MonoBehaviour {
             widgets[w1,h1] = _edgeNullState.widget;
         };
 
-        // Returns the count after adding, which is one above this callback's list position.
         _widgetCallBackIndex = _mapData.AddWidgetCallBack(action);
     }
 
-    /// <summary>
-    /// A plain private method, not an engine message.
-    /// </summary>
-    private void Destroy()
+    private void OnDestroy()
     {
         _mapData.RemoveWidgetCallBack(_widgetCallBackIndex);
         _widgetCallBackIndex = -1;

@@ -308,9 +308,7 @@ public class PostTipsMapData
     public int AddWidgetCallBack(Util.VoidDelegateXArgs action)
     {
         _changeWidgetCallBack.Add(action);
-        // The returned value is one above the callback's list position, so removing with it clears
-        // the next slot or does nothing for the last one.
-        return _changeWidgetCallBack.Count;
+        return _changeWidgetCallBack.Count - 1;
     }
 
     /// <summary>

@@ -44,10 +44,8 @@ public class SceneGrid : MonoBehaviour
         {
             if(grids[i] == 0)
             {
-                // The column comes from dividing by height and the row from the remainder by
-                // width. The two agree only when width equals height.
                 var x = i / height;
-                var z = i % width;
+                var z = i % height;
                 int halfW = width / 2;
                 int halfH = height / 2;
 

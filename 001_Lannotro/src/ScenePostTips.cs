@@ -241,7 +241,7 @@ public class ScenePostTips : PostTipsBase {
         return _bottomState;
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         animateFinishedCallBack = null;
         MapData.ClearWidgetCallBack();
