@@ -45,6 +45,7 @@ public static class Program
             else if (args[i] == "--data") dataDir = Path.GetFullPath(args[++i]);
             else if (args[i] == "--version") Application.version = args[++i];
             else if (args[i] == "--update-server") updatePort = int.Parse(args[++i]);
+            else ScriptedInput.Parse(args, ref i);
         }
         string version = Application.version;
         Setup(FindGameRoot(AppContext.BaseDirectory), dataDir);
@@ -57,7 +58,9 @@ public static class Program
         var clock = System.Diagnostics.Stopwatch.StartNew();
         for (int i = 0; i < frames && !Application.QuitRequested; i++)
         {
+            ScriptedInput.BeforeFrame();
             Player.RunFrame();
+            ScriptedInput.AfterFrame();
             // A player keeps to the target frame rate.
             double wait = Application.targetFrameRate > 0 ? (i + 1) * 1000.0 / Application.targetFrameRate - clock.Elapsed.TotalMilliseconds : 0;
             if (wait > 0) System.Threading.Thread.Sleep((int)wait);
