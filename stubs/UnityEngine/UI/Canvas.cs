@@ -1,10 +1,15 @@
-// Stand-in for the Unity engine: Canvas; it holds its sorting settings and draws nothing.
+// Stand-in for the Unity engine: Canvas, the root of a UI tree: how it is placed on screen and its sorting
+// settings; it draws nothing.
 namespace UnityEngine
 {
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+
     public sealed partial class Canvas : Behaviour
     {
         public bool pixelPerfect { get; set; }
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }
+        public RenderMode renderMode { get; set; } = RenderMode.ScreenSpaceOverlay;
+        public Camera worldCamera { get; set; }
     }
 }

@@ -1,7 +1,5 @@
-// Stand-in for Unity's IEventSystemHandler: the base of the pointer event handler interfaces.
+// Stand-in for Unity's event system: IEventSystemHandler, the base of the pointer handler interfaces.
 namespace UnityEngine.EventSystems
 {
-    public partial interface IEventSystemHandler
-    {
-    }
+    public interface IEventSystemHandler { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI: RawImage, a graphic showing a texture; it holds it and draws nothing.
+// Stand-in for Unity's UI: RawImage, a graphic showing a texture through its material (held, not drawn).
 namespace UnityEngine.UI
 {
     public partial class RawImage : MaskableGraphic
