@@ -2,7 +2,6 @@
 // Text that is not JSON gives a NULL object, unless strict, which throws.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.Json;
 
 public class JSONObject
@@ -61,31 +60,9 @@ public class JSONObject
     }
 
     public bool IsNull { get { return type == Type.NULL; } }
-    public bool IsString { get { return type == Type.STRING; } }
     public bool IsNumber { get { return type == Type.NUMBER; } }
-    public bool IsObject { get { return type == Type.OBJECT; } }
-    public int Count { get { return list.Count; } }
-
-    public bool HasField(string name) { return type == Type.OBJECT && keys.Contains(name); }
 
     public JSONObject this[string name] { get { int k = keys.IndexOf(name); return k < 0 ? null : list[k]; } }
-    public JSONObject this[int index] { get { return index < list.Count ? list[index] : null; } }
 
     public static implicit operator bool(JSONObject o) { return o != null; }
-
-    public override string ToString()
-    {
-        switch (type)
-        {
-            case Type.STRING: return JsonSerializer.Serialize(str);
-            case Type.NUMBER: return n.ToString(CultureInfo.InvariantCulture);
-            case Type.BOOL: return b ? "true" : "false";
-            case Type.ARRAY: return "[" + string.Join(",", list) + "]";
-            case Type.OBJECT:
-                var parts = new List<string>();
-                for (int k = 0; k < keys.Count; k++) parts.Add(JsonSerializer.Serialize(keys[k]) + ":" + list[k]);
-                return "{" + string.Join(",", parts) + "}";
-            default: return "null";
-        }
-    }
 }

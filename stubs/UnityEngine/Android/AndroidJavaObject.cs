@@ -74,12 +74,8 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { return As<T>(Run(Target, methodName, args, false)); }
         public void CallStatic(string methodName, params object[] args) { Run(null, methodName, args, true); }
         public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Run(null, methodName, args, true)); }
-        public T Get<T>(string fieldName) { return As<T>(Field(Target, fieldName, false, false, null)); }
-        public void Set<T>(string fieldName, T val) { Field(Target, fieldName, false, true, val); }
-        public T GetStatic<T>(string fieldName) { return As<T>(Field(null, fieldName, true, false, null)); }
-        public void SetStatic<T>(string fieldName, T val) { Field(null, fieldName, true, true, val); }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
-        public IntPtr GetRawClass() { return IntPtr.Zero; }
+        public T Get<T>(string fieldName) { return As<T>(Field(Target, fieldName, false)); }
+        public T GetStatic<T>(string fieldName) { return As<T>(Field(null, fieldName, true)); }
         public void Dispose() { }
         public override string ToString() { return Target != null ? Target.ToString() : _className; }
 
@@ -97,16 +93,13 @@ namespace UnityEngine
             catch (TargetInvocationException e) { throw new AndroidJavaException(e.InnerException.Message, e.InnerException); }
         }
 
-        object Field(object target, string name, bool isStatic, bool set, object value)
+        object Field(object target, string name, bool isStatic)
         {
             var flags = BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance);
             MemberInfo f = _type == null || !isStatic && target == null ? null : (MemberInfo)_type.GetField(name, flags) ?? _type.GetProperty(name, flags);
-            Record((set ? "set " : "get ") + name, set ? new[] { value } : new object[0], f != null);
+            Record("get " + name, new object[0], f != null);
             if (f == null) return null;
-            if (f is FieldInfo fi) { if (set) fi.SetValue(target, Unwrap(new[] { value })[0]); return fi.GetValue(target); }
-            var p = (PropertyInfo)f;
-            if (set) p.SetValue(target, Unwrap(new[] { value })[0]);
-            return p.GetValue(target);
+            return f is FieldInfo fi ? fi.GetValue(target) : ((PropertyInfo)f).GetValue(target);
         }
 
         void Record(string name, object[] args, bool played)

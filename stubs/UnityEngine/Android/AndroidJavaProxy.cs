@@ -27,10 +27,5 @@ namespace UnityEngine
             object r = m.Invoke(this, AndroidJavaObject.ToParameters(m.GetParameters(), args));
             return AndroidJavaObject.Wrap(r);
         }
-
-        public virtual AndroidJavaObject Invoke(string methodName, AndroidJavaObject[] javaArgs)
-        {
-            return Invoke(methodName, javaArgs == null ? null : javaArgs.Cast<object>().ToArray());
-        }
     }
 }
