@@ -1,5 +1,5 @@
 using UnityEngine;
-using Util;
+using static Util;
 
 /// <summary>
 /// Single shot: the flight object's ParabolaTrajectory moves it, a hit effect is shown at the end

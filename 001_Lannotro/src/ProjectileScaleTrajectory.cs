@@ -1,5 +1,5 @@
 using UnityEngine;
-using Util;
+using static Util;
 
 /// <summary>
 /// Same flow as ProjectileParabola, driven by a ScaleTrajectory: on arrival a hit effect appears at

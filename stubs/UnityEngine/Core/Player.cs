@@ -72,6 +72,7 @@ namespace UnityEngine
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
+            TriggerMessages.Step();
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
             foreach (var d in s_delayed.Where(d => d.Key <= Time.time).ToArray()) { s_delayed.Remove(d); DestroyAtEndOfFrame(d.Value); }

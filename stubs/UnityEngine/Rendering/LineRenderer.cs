@@ -9,6 +9,9 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
         public bool useWorldSpace { get; set; } = true;
+        public AnimationCurve widthCurve { get; set; } = new AnimationCurve(new Keyframe(0, 1));
+        public float widthMultiplier { get; set; } = 1f;
+        public LineAlignment alignment { get; set; }
         public int positionCount
         {
             get { return _positions.Length; }
@@ -18,4 +21,9 @@ namespace UnityEngine
         public Vector3 GetPosition(int index) { return _positions[index]; }
         public void SetPositions(Vector3[] positions) { _positions = (Vector3[])positions.Clone(); }
     }
+}
+
+namespace UnityEngine
+{
+    public enum LineAlignment { View = 0, Local = 1, TransformZ = 1 }
 }

@@ -11,6 +11,7 @@ namespace UnityEngine
         Vector2[] _uv = new Vector2[0];
         Color[] _colors = new Color[0];
         List<int[]> _subMeshes = new List<int[]> { new int[0] };
+        readonly Dictionary<int, MeshTopology> _topologies = new Dictionary<int, MeshTopology>();
 
         public Mesh() { }
 
@@ -30,6 +31,14 @@ namespace UnityEngine
             get { return _subMeshes.Count; }
             set { var l = new List<int[]>(); for (int i = 0; i < value; i++) l.Add(i < _subMeshes.Count ? _subMeshes[i] : new int[0]); _subMeshes = l; }
         }
+        /// <summary>Sets a sub-mesh's indices (null for none); the topology is kept beside them.</summary>
+        public void SetIndices(int[] indices, MeshTopology topology, int submesh, bool calculateBounds = true)
+        {
+            var l = new List<int[]>(_subMeshes); l[submesh] = indices == null ? new int[0] : (int[])indices.Clone(); _subMeshes = l;
+            _topologies[submesh] = topology;
+        }
+        public int[] GetIndices(int submesh) { return (int[])_subMeshes[submesh].Clone(); }
+        public MeshTopology GetTopology(int submesh) { return _topologies.TryGetValue(submesh, out var t) ? t : MeshTopology.Triangles; }
         public int[] GetTriangles(int submesh) { return (int[])_subMeshes[submesh].Clone(); }
         public void SetTriangles(int[] triangles, int submesh)
         {
@@ -88,4 +97,9 @@ namespace UnityEngine
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void RegisterPlaceholder() { Placeholders.Makers[typeof(Mesh)] = n => new Mesh(); }
     }
+}
+
+namespace UnityEngine
+{
+    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
 }
