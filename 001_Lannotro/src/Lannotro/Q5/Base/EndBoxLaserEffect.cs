@@ -5,7 +5,7 @@ namespace Lannotro.Q5.Base
 {
 	/// <summary>
 	/// Laser variant of the box area effect. It starts at the attacker's position, points along
-	/// _direction, and always starts hidden.
+	/// _direction, and is hidden while its delay runs.
 	/// </summary>
 	public class EndBoxLaserEffect : Effect
 	{
@@ -47,9 +47,10 @@ namespace Lannotro.Q5.Base
 			// Expects the attacker to still exist; if it is gone, the position read here fails.
 			EffectManager.SetParent(_effect, _effectInfo, target, attacker.transform.position + _offsetPosition, attacker, target, this);
 			_effect.transform.rotation = Quaternion.LookRotation(_direction);
-			// Hidden no matter what the delay is. When _delayTime is 0, Update never reactivates
-			// it.
-			_effect.SetActive(false);
+			// Hidden until the delay has run out; Update turns it back on.
+			if(_hasDelay){
+				_effect.SetActive(false);
+			}
 
 		}
 

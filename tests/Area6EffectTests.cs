@@ -1,0 +1,362 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lannotro.Q5.Base;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Battle art for the effect tests: units, effect prefabs with the values their art would hold.</summary>
+public static class Area6Fx
+{
+    public const string kUnit = "Assets/Prefabs/soldier/s101/s101.prefab";
+    const string kUnitArt = "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
+        "{\"name\":\"gua_spine\"},{\"name\":\"gua_fire\"},{\"name\":\"gua_buff\"},{\"name\":\"gua_hp\"}]}";
+
+    /// <summary>Boots against an update site holding the unit and the given art (path, description pairs).</summary>
+    public static Area3Site Boot(params string[] art)
+    {
+        var site = new Area3Site();
+        art = art.Concat(new[] { kUnit, kUnitArt }).ToArray();
+        for (int i = 0; i < art.Length; i += 2)
+            site.AddBundle("assets/area6/art" + i + ".assetbundle", art[i].ToLowerInvariant(), art[i + 1]);
+        site.Build();
+        site.Boot();
+        Area3Site.RunToResources();
+        ObjectManager.Instance.Clear();
+        CallbackManager.instance.GetCallBackList();
+        return site;
+    }
+
+    /// <summary>A soldier made as the game makes it, standing at pos (its model's joints 1 up: gua_spine).</summary>
+    public static Soldier Unit(int id, Vector3 pos)
+    {
+        var unit = new GameObject("unit" + id).AddComponent<Soldier>();
+        unit.InitAssetPath(kUnit);
+        unit.Init(id);
+        unit.transform.position = pos;
+        unit.SpinTransform.localPosition = Vector3.up;
+        return unit;
+    }
+
+    /// <summary>The loaded prefab asset: the values set on it are the ones its art holds.</summary>
+    public static GameObject Asset(string path)
+    {
+        var probe = ioo.resourceManager.SpawnGameObject(path);
+        var asset = (GameObject)probe.GetComponent<GameObjectTracker>().refAsset;
+        ioo.resourceManager.DeSpawnGameObject(probe, 0);
+        Player.RunFrame();
+        return asset;
+    }
+
+    public static void Set(Component c, string field, object value)
+    {
+        for (var t = c.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+            if (f != null) { f.SetValue(c, value); return; }
+        }
+        throw new System.ArgumentException(field);
+    }
+
+    /// <summary>An effect made as the scripts make it: a new object, its component, ids, art path, Init.</summary>
+    public static T Effect<T>(int id, int attacker, int target, string path, Vector3 position = default(Vector3)) where T : Effect
+    {
+        var effect = new GameObject(typeof(T).Name + id).AddComponent<T>();
+        effect.SetAttackerId(attacker);
+        effect.SetTargetId(target);
+        effect.SetDefaultPosition(position);
+        typeof(T).GetMethod("InitAssetPath").Invoke(effect, new object[] { path });
+        effect.Init(id);
+        return effect;
+    }
+
+    /// <summary>The queued callbacks as (object, callback, parameters).</summary>
+    public static List<(int obj, int cb, string p)> Calls()
+    {
+        return CallbackManager.instance.GetCallBackList()
+            .Select(c => (c.objectId, c.callbackId, c.parameters == null ? "" : string.Join(",", c.parameters))).ToList();
+    }
+
+    /// <summary>The live instances in the scene, shown or hidden (not the pool's templates).</summary>
+    public static T[] Find<T>() where T : Component
+    {
+        return Player.SceneObjects().Select(g => g.GetComponent<T>())
+            .Where(c => c != null && c.transform.root.GetComponent<PrefabPoolManager>() == null).ToArray();
+    }
+
+    /// <summary>The ids of a hit, in order.</summary>
+    public static string Ids(string p) { return string.Join(",", p.Split(',', System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).OrderBy(x => x)); }
+
+    /// <summary>A trigger box with its collider listener, as an effect's art carries it.</summary>
+    public static void Box(GameObject asset, Vector3 center, Vector3 size)
+    {
+        var box = asset.GetComponent<BoxCollider>();
+        box.isTrigger = true; box.center = center; box.size = size;
+    }
+
+    /// <summary>Runs frames until a callback of the kind comes for the object; returns the frames run and all calls seen.</summary>
+    public static int RunTo(int obj, int cb, List<(int obj, int cb, string p)> seen, int max = 600)
+    {
+        for (int i = 1; i <= max; i++)
+        {
+            Player.RunFrame();
+            var calls = Calls();
+            seen.AddRange(calls);
+            if (calls.Any(c => c.obj == obj && c.cb == cb)) return i;
+        }
+        return -1;
+    }
+}
+
+public class Area6EffectTests
+{
+    const string kCast = "Assets/Effects/cast01.prefab";
+
+    [Fact]
+    public void CastEffectSitsOnTheCastersFireJointFacesTheTargetAndFinishesAfterItsTimes()
+    {
+        using var site = Area6Fx.Boot(kCast, "{\"name\":\"cast01\",\"components\":[\"CastEffectInfo\"]}");
+        var info = Area6Fx.Asset(kCast).GetComponent<CastEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Person;
+        info._joint = EffectInfoBase.Joints.gua_fire;
+        info._rotateToTarget = true;
+        info._startHitTime = 0.1f; info._lifeTime = 0.2f; info._endHitTime = 0.1f;
+        var caster = Area6Fx.Unit(1, new Vector3(2, 0, 0));
+        Area6Fx.Unit(2, new Vector3(2, 0, 5));
+
+        var cast = Area6Fx.Effect<CastEffect>(100, 1, 2, kCast);
+        Assert.Same(caster.FireTransform, cast.transform.parent);
+        var body = cast.transform.GetChild(0);
+        Assert.True(Vector3.Angle(body.forward, new Vector3(0, 0, 1)) < 1f);
+
+        var seen = new List<(int obj, int cb, string p)>();
+        int frames = Area6Fx.RunTo(100, 3, seen);
+        Assert.InRange(frames, 23, 27);
+        Assert.Equal(new[] { (100, 3, "") }, seen);
+        cast.Destroy();
+        Assert.Null(ObjectManager.Instance.GetObject(100));
+        Player.RunFrames(30);
+        Assert.True(cast == null);
+        Assert.False(body.gameObject.activeInHierarchy && body.parent != null);
+    }
+
+    const string kHit = "Assets/Effects/hit01.prefab";
+
+    [Fact]
+    public void HitAndScaleHitSparksSitOnTheTargetsJointWithinTheirOffsetAndScaleThenFinish()
+    {
+        using var site = Area6Fx.Boot(kHit, "{\"name\":\"hit01\",\"components\":[\"ScaleHitEffectInfo\"]}");
+        var info = Area6Fx.Asset(kHit).GetComponent<ScaleHitEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Person;
+        info._joint = EffectInfoBase.Joints.gua_spine;
+        info._minOffset = new Vector3(0.1f, 0.2f, 0.3f); info._maxOffset = new Vector3(0.2f, 0.4f, 0.6f);
+        info._lifeTime = 0.1f; info._delayTime = 0.05f; info._rotationAngle = 30;
+        Area6Fx.Unit(1, Vector3.zero);
+        var target = Area6Fx.Unit(2, new Vector3(0, 0, 4));
+
+        var hit = Area6Fx.Effect<HitEffect>(100, 1, 2, kHit);
+        var spark = target.SpinTransform.GetChild(0);
+        Assert.InRange(spark.localPosition.x, 0.1f, 0.2f);
+        Assert.InRange(spark.localPosition.y, 0.2f, 0.4f);
+        Assert.InRange(spark.localPosition.z, 0.3f, 0.6f);
+        Assert.False(spark.gameObject.activeSelf);
+        Player.RunFrames(3);
+        Assert.True(spark.gameObject.activeSelf);
+        var seen = new List<(int obj, int cb, string p)>();
+        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 5, 8);
+        hit.Destroy();
+        Assert.Null(spark.parent);
+
+        var scaled = Area6Fx.Effect<ScaleHitEffect>(101, 1, 2, kHit);
+        var big = target.SpinTransform.GetChild(0);
+        Assert.Equal(new Vector3(target.GetWidth(), target.GetHeight(), target.GetLength()), big.localScale);
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, big.localRotation), 0f, 30.01f);
+        Assert.Equal(0f, Vector3.Angle(Vector3.up, big.up), 2);
+
+        Area6Fx.Effect<HitEffect>(102, 1, 99, kHit);
+        Assert.Equal(new[] { (102, 3, "") }, Area6Fx.Calls());
+    }
+
+    const string kEnd = "Assets/Effects/end01.prefab";
+
+    [Fact]
+    public void EndEffectStandsAtItsPointHitsOnEachBeatOfItsLifeThenEndsAndFinishes()
+    {
+        using var site = Area6Fx.Boot(kEnd, "{\"name\":\"end01\",\"components\":[\"EndEffectInfo\"]}");
+        var info = Area6Fx.Asset(kEnd).GetComponent<EndEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._offsetPosition = new Vector3(0, 0.5f, 0);
+        info._beat = 0.25f; info._lifeTime = 0.6f; info._endHitTime = 0.1f;
+        Area6Fx.Unit(1, Vector3.zero);
+
+        var end = new GameObject("end").AddComponent<EndEffect>();
+        end.SetAttackerId(1);
+        end.SetDefaultPosition(new Vector3(3, 0, 3));
+        end.SetOffsetPosition(new Vector3(1, 0, 0));
+        end.InitAssetPath(kEnd);
+        end.Init(100);
+        var body = Area6Fx.Find<EndEffectInfo>().Single();
+        Assert.Equal(new Vector3(4, 0.5f, 3), body.transform.position);
+
+        var seen = new List<(int obj, int cb, string p)>();
+        int frames = Area6Fx.RunTo(100, 3, seen);
+        Assert.InRange(frames, 42, 46);
+        Assert.Equal(new[] { 1, 1, 1, 2, 3 }, seen.Select(c => c.cb));
+        Assert.All(seen, c => Assert.Equal(100, c.obj));
+    }
+
+    const string kBox = "Assets/Effects/box01.prefab";
+
+    [Fact]
+    public void EndBoxEffectReportsTheUnitsInsideItsTriggerOnEachBeatAndForgetsThoseThatLeave()
+    {
+        using var site = Area6Fx.Boot(kBox, "{\"name\":\"box01\",\"components\":[\"EndEffectInfo\",\"BoxCollider\",\"ColliderListener\"]}");
+        var asset = Area6Fx.Asset(kBox);
+        var info = asset.GetComponent<EndEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._beat = 0.2f; info._lifeTime = 0.3f; info._startHitTime = 0.05f; info._endHitTime = 0f;
+        Area6Fx.Box(asset, Vector3.zero, new Vector3(4, 2, 4));
+        Area6Fx.Unit(1, Vector3.zero);
+        Area6Fx.Unit(2, new Vector3(0, 0, 10.5f));
+        var leaving = Area6Fx.Unit(3, new Vector3(1, 0, 9));
+        Area6Fx.Unit(4, new Vector3(6, 0, 10));
+
+        Area6Fx.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
+        var seen = new List<(int obj, int cb, string p)>();
+        Area6Fx.RunTo(100, 1, seen);
+        Assert.Equal("2,3", Area6Fx.Ids(seen.Single().p));
+        leaving.transform.position = new Vector3(20, 0, 0);
+        Area6Fx.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "2,3"), (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+    }
+
+    [Fact]
+    public void EndBoxLaserEffectWithoutDelayShowsAtTheAttackerAlongItsDirectionAndReportsWhatItCovers()
+    {
+        using var site = Area6Fx.Boot(kBox, "{\"name\":\"box01\",\"components\":[\"EndEffectInfo\",\"BoxCollider\",\"ColliderListener\"]}");
+        var asset = Area6Fx.Asset(kBox);
+        var info = asset.GetComponent<EndEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._lifeTime = 0.1f; info._startHitTime = 0.05f;
+        Area6Fx.Box(asset, new Vector3(0, 0, 6), new Vector3(2, 2, 8));
+        Area6Fx.Unit(1, new Vector3(-5, 0, 0));
+        Area6Fx.Unit(2, new Vector3(-5, 0, 6));
+        Area6Fx.Unit(3, new Vector3(5, 0, 6));
+
+        var laser = new GameObject("laser").AddComponent<EndBoxLaserEffect>();
+        laser.SetAttackerId(1);
+        laser.SetDefaultDirection(Vector3.forward);
+        laser.InitAssetPath(kBox);
+        laser.Init(100);
+        var seen = new List<(int obj, int cb, string p)>();
+        Area6Fx.RunTo(100, 3, seen);
+        Assert.True(asset != null);
+        Assert.Equal(new[] { (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+    }
+
+    const string kBuff = "Assets/Effects/buff01.prefab";
+    const string kRing = "Assets/Effects/ring01.prefab";
+    const string kBuffEnd = "Assets/Effects/buffend01.prefab";
+
+    [Fact]
+    public void BuffEffectKeepsOneEffectPerPathOnTheTargetAndOnLeavingPlaysTheEndEffectsThenRemovesItself()
+    {
+        using var site = Area6Fx.Boot(kBuff, "{\"name\":\"buff01\",\"components\":[\"BuffEffectInfo\"]}",
+            kRing, "{\"name\":\"ring01\",\"components\":[\"BuffEffectInfo\"]}",
+            kBuffEnd, "{\"name\":\"buffend01\",\"components\":[\"BuffEffectInfo\"]}");
+        var buffInfo = Area6Fx.Asset(kBuff).GetComponent<BuffEffectInfoBase>();
+        var ringInfo = Area6Fx.Asset(kRing).GetComponent<BuffEffectInfoBase>();
+        var endInfo = Area6Fx.Asset(kBuffEnd).GetComponent<BuffEffectInfoBase>();
+        foreach (var i in new[] { buffInfo, ringInfo, endInfo }) { i._pointion = EffectInfoBase.Positions.Person; i._joint = EffectInfoBase.Joints.gua_buff; }
+        buffInfo._scaleAsTarget = true;
+        buffInfo._endBuffEffect = endInfo.gameObject;
+        endInfo._lifeTime = 0.1f;
+        Area6Fx.Unit(1, Vector3.zero);
+        var target = Area6Fx.Unit(2, new Vector3(0, 0, 4));
+
+        var buff = new GameObject("buff").AddComponent<BuffEffect>();
+        buff.SetAttackerId(1);
+        buff.SetTargetId(2);
+        buff.InitAssetPath(kBuff);
+        buff.InitAssetPath(kRing);
+        buff.Init(100);
+        var joint = target.BuffTransform;
+        Assert.Equal(new[] { "buff01", "ring01" }, Enumerable.Range(0, joint.childCount).Select(i => joint.GetChild(i).name.Replace("(Clone)", "")));
+        var body = joint.GetChild(0);
+        Assert.Equal(new Vector3(target.GetWidth(), target.GetHeight(), target.GetLength()), body.localScale);
+        buff.SetScale(new Vector3(3, 3, 3));
+        Assert.Equal(new Vector3(3, 3, 3), joint.GetChild(1).localScale);
+        Assert.NotEqual(new Vector3(3, 3, 3), body.localScale);
+        buff.Hide(true);
+        Assert.False(body.gameObject.activeSelf);
+        buff.Hide(false);
+
+        buff.LeaveScene();
+        Assert.Equal(0, joint.Cast<Transform>().Count(t => t.GetComponent<BuffEffectInfoBase>()._endBuffEffect != null));
+        Assert.Single(joint.Cast<Transform>(), t => t.name.StartsWith("buffend01"));
+        Assert.Same(buff, ObjectManager.Instance.GetObject(100));
+        Player.RunFrames(8);
+        Assert.Null(ObjectManager.Instance.GetObject(100));
+        Assert.DoesNotContain(joint.Cast<Transform>(), t => t.name.StartsWith("buffend01"));
+        Player.RunFrame();
+        Assert.True(buff == null);
+        Assert.Empty(Area6Fx.Calls());
+    }
+
+    const string kScene = "Assets/Effects/scene01.prefab";
+
+    [Fact]
+    public void SceneEffectStandsAtItsPointFacingItsDirectionShowsAfterItsDelayAndFinishesAfterItsLife()
+    {
+        using var site = Area6Fx.Boot(kScene, "{\"name\":\"scene01\",\"components\":[\"SceneEffectInfo\"]}");
+        var info = Area6Fx.Asset(kScene).GetComponent<SceneEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._lifeTime = 0.2f; info._delayTime = 0.1f;
+
+        var scene = new GameObject("scene").AddComponent<SceneEffect>();
+        scene.SetDefaultPosition(new Vector3(5, 0, 5));
+        scene.SetDefaultDirection(Vector3.right);
+        scene.InitAssetPath(kScene);
+        scene.Init(100);
+        var body = Area6Fx.Find<SceneEffectInfo>().Single();
+        Assert.Equal(new Vector3(5, 0, 5), body.transform.position);
+        Assert.True(Vector3.Angle(Vector3.right, body.transform.forward) < 1f);
+        Assert.False(body.gameObject.activeSelf);
+        Player.RunFrame();
+        Assert.True(body.gameObject.activeSelf);
+        var seen = new List<(int obj, int cb, string p)>();
+        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 11, 14);
+        scene.SetPauseState(true);
+        scene.SetPosition(new Vector3(1, 0, 1));
+        Assert.Equal(new Vector3(1, 0, 1), body.transform.position);
+    }
+
+    const string kWarn = "Assets/Effects/warn01.prefab";
+
+    [Fact]
+    public void EarlyWarningFollowsNeitherUnitItStandsAtTheAttackerTurnedLikeItOrAtTheTargetWithoutOne()
+    {
+        using var site = Area6Fx.Boot(kWarn, "{\"name\":\"warn01\",\"components\":[\"EffectInfo\"]}");
+        var info = Area6Fx.Asset(kWarn).GetComponent<EffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._offsetPosition = new Vector3(0, 0.1f, 0);
+        var attacker = Area6Fx.Unit(1, new Vector3(2, 0, 2));
+        attacker.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Area6Fx.Unit(2, new Vector3(8, 0, 2));
+
+        var warn = Area6Fx.Effect<EarlyWarningEffect>(100, 1, 2, kWarn);
+        Assert.Null(warn.transform.parent);
+        Assert.Equal(new Vector3(2, 0.1f, 2), warn.transform.position);
+        Assert.True(Quaternion.Angle(attacker.transform.rotation, warn.transform.GetChild(0).rotation) < 0.1f);
+        attacker.transform.position = new Vector3(0, 0, 0);
+        Player.RunFrames(5);
+        Assert.Equal(new Vector3(2, 0.1f, 2), warn.transform.position);
+
+        var alone = Area6Fx.Effect<EarlyWarningEffect>(101, 0, 2, kWarn);
+        Assert.Equal(new Vector3(8, 0, 2), alone.transform.GetChild(0).position);
+        warn.Destroy();
+        alone.Destroy();
+        Player.RunFrames(30);
+        Assert.DoesNotContain(Object.FindObjectsOfType<EffectInfo>(), i => i.gameObject.activeInHierarchy && i.transform.parent != null);
+        Assert.Empty(Area6Fx.Calls());
+    }
+}
