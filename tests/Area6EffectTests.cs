@@ -359,4 +359,187 @@ public class Area6EffectTests
         Assert.DoesNotContain(Object.FindObjectsOfType<EffectInfo>(), i => i.gameObject.activeInHierarchy && i.transform.parent != null);
         Assert.Empty(Area6Fx.Calls());
     }
+
+    const string kFly = "Assets/Effects/fly01.prefab";
+    const string kArrow = "Assets/Effects/arrow01.prefab";
+    const string kSpark = "Assets/Effects/spark01.prefab";
+
+    static Area3Site BootFly(string effect, string components, string flying)
+    {
+        var site = Area6Fx.Boot(kFly, "{\"name\":\"" + effect + "\",\"components\":[" + components + "]}",
+            kArrow, "{\"name\":\"arrow01\",\"components\":[" + flying + "]}", kSpark, "{\"name\":\"spark01\"}");
+        var shot = Area6Fx.Asset(kFly).GetComponent<ProjectileParabola>();
+        shot._flyingPrefab = Area6Fx.Asset(kArrow);
+        shot._hitPrefab = Area6Fx.Asset(kSpark);
+        return site;
+    }
+
+    [Fact]
+    public void FlyEffectShootsAnArcFromTheFireJointToTheTargetsSpineHitsOnLandingThenEndsAndFinishes()
+    {
+        using var site = BootFly("fly01", "\"FlyEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\"");
+        var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Person;
+        info._joint = EffectInfoBase.Joints.gua_fire;
+        info._endHitTime = 0.1f;
+        Area6Fx.Asset(kArrow).GetComponent<ParabolaTrajectory>().angleToInterpolate = 60;
+        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        attacker.FireTransform.localPosition = Vector3.up;
+        var target = Area6Fx.Unit(2, new Vector3(0, 0, 8));
+
+        var fly = Area6Fx.Effect<FlyEffect>(100, 1, 2, kFly);
+        float top = 0f;
+        var seen = new List<(int obj, int cb, string p)>();
+        Transform arrow = null;
+        for (int i = 0; i < 60 && !seen.Any(); i++)
+        {
+            Player.RunFrame();
+            seen.AddRange(Area6Fx.Calls());
+            arrow = fly.GetProjectile().GetMainObject().transform;
+            if (i > 0) top = Mathf.Max(top, arrow.position.y);
+            if (i == 5) Assert.True(arrow.forward.z > 0.5f && arrow.forward.y > 0f);
+        }
+        Assert.Equal(new[] { (100, 1, "") }, seen);
+        Assert.InRange(top, 1.6f, 1.75f);
+        Assert.True(Vector3.Distance(target.SpinTransform.position, arrow.position) < 0.3f);
+        var spark = Area6Fx.Find<GameObjectTracker>().Single(t => t.name.StartsWith("spark01"));
+        Assert.Equal(target.SpinTransform.position, spark.transform.position);
+        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 6, 8);
+        Assert.Equal(new[] { 1, 2, 3 }, seen.Select(c => c.cb));
+        fly.Destroy();
+        Player.RunFrame();
+        Assert.True(arrow == null && spark == null);
+
+        var second = Area6Fx.Effect<FlyEffect>(101, 1, 2, kFly);
+        Player.RunFrames(5);
+        second.LeaveScene();
+        Assert.Null(ObjectManager.Instance.GetObject(101));
+        Assert.Empty(Area6Fx.Calls());
+    }
+
+    [Fact]
+    public void FlyBoxEffectReportsTheUnitsItsFlyingBoxPassesThroughOnItsWayThenEnds()
+    {
+        using var site = BootFly("flybox01", "\"FlyBoxEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\",\"BoxCollider\",\"ColliderListener\"");
+        Area6Fx.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._pointion = EffectInfoBase.Positions.Position;
+        var flying = Area6Fx.Asset(kArrow);
+        Area6Fx.Box(flying, Vector3.zero, new Vector3(2, 2, 2));
+        flying.GetComponent<ParabolaTrajectory>().trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
+        Area6Fx.Unit(1, Vector3.zero);
+        Area6Fx.Unit(2, new Vector3(0, 0, 5));
+        Area6Fx.Unit(3, new Vector3(0.5f, 0, 9));
+        Area6Fx.Unit(4, new Vector3(5, 0, 5));
+
+        var box = new GameObject("flybox").AddComponent<FlyBoxEffect>();
+        box.SetAttackerId(1);
+        box.SetDefaultPosition(new Vector3(0, 0, 10));
+        box.InitAssetPath(kFly);
+        box.Init(100);
+        var seen = new List<(int obj, int cb, string p)>();
+        int frames = Area6Fx.RunTo(100, 3, seen);
+        Assert.InRange(frames, 60, 64);
+        var hits = seen.Where(c => c.cb == 1).Select(c => Area6Fx.Ids(c.p)).Where(p => p != "" && p != "1").ToList();
+        Assert.Equal("2", hits.First());
+        Assert.Equal("3", hits.Last());
+        Assert.Equal("2,3", Area6Fx.Ids(string.Join(",", hits.SelectMany(h => h.Split(',')).Distinct())));
+        Assert.Equal(new[] { 2, 3 }, seen.Select(c => c.cb).Skip(seen.Count - 2));
+    }
+
+    [Fact]
+    public void FlyFanEffectReportsOnceTheUnitsWithinItsAngleInsideItsBoxThenEnds()
+    {
+        using var site = BootFly("fan01", "\"FlyFanEffectInfo\",\"BoxCollider\",\"FanColliderListener\",\"ProjectileParabola\"", "\"ParabolaTrajectory\"");
+        var asset = Area6Fx.Asset(kFly);
+        var info = asset.GetComponent<FlyFanEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._startHitTime = 0.05f;
+        Area6Fx.Box(asset, new Vector3(0, 0, 6), new Vector3(10, 2, 8));
+        Area6Fx.Unit(1, Vector3.zero);
+        Area6Fx.Unit(2, new Vector3(0, 0, 6));
+        Area6Fx.Unit(3, new Vector3(4, 0, 3));
+        Area6Fx.Unit(4, new Vector3(0, 0, -4));
+        Area6Fx.Unit(5, new Vector3(-1, 0, 4));
+
+        Area6Fx.Effect<FlyFanEffect>(100, 1, 2, kFly);
+        var seen = new List<(int obj, int cb, string p)>();
+        Area6Fx.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "2,5"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+
+        Area6Fx.Effect<FlyFanEffect>(101, 99, 2, kFly);
+        Assert.Equal(new[] { (101, 3, "") }, Area6Fx.Calls());
+    }
+
+    const string kLaser = "Assets/Effects/laser01.prefab";
+    const string kBeam = "Assets/Effects/beam01.prefab";
+
+    [Fact]
+    public void LaserEffectStretchesItsBeamToTheTargetTurnsTheAttackerAndHitsOnEachAttackDelay()
+    {
+        using var site = Area6Fx.Boot(kLaser, "{\"name\":\"laser01\",\"components\":[\"EffectInfo\",\"ProjectileLaser\"]}",
+            kBeam, "{\"name\":\"beam01\",\"components\":[\"LaserBodyAnimation\",\"MeshRenderer\"]}");
+        var asset = Area6Fx.Asset(kLaser);
+        var info = asset.GetComponent<EffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Person;
+        info._joint = EffectInfoBase.Joints.gua_fire;
+        info._isNotParent = true;
+        asset.GetComponent<ProjectileLaser>()._laserPrefab = Area6Fx.Asset(kBeam);
+        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        attacker.FireTransform.localPosition = Vector3.up;
+        var target = Area6Fx.Unit(2, new Vector3(6, 0, 8));
+
+        var laser = new GameObject("laser").AddComponent<LaserEffect>();
+        laser.SetAttackerId(1);
+        laser.SetTargetId(2);
+        laser.SetAttackDelay(0.25f);
+        laser.InitAssetPath(kLaser);
+        laser.Init(100);
+        Player.RunFrames(61);
+        var seen = Area6Fx.Calls();
+        Assert.Equal(4, seen.Count(c => c == (100, 1, "")));
+        var beam = laser.GetProjectile().GetMainObject().transform;
+        Assert.Equal(new Vector3(0, 1, 0), beam.position);
+        Assert.Equal(10f, beam.localScale.z, 3);
+        Assert.True(Vector3.Angle(new Vector3(0.6f, 0, 0.8f), beam.forward) < 0.5f);
+        Assert.True(Vector3.Angle(new Vector3(0.6f, 0, 0.8f), attacker.ActionPart.forward) < 0.5f);
+
+        target.transform.position = new Vector3(0, 0, 5);
+        Player.RunFrame();
+        Assert.Equal(5f, beam.localScale.z, 3);
+        target.Destroy();
+        Player.RunFrame();
+        Assert.Equal(new[] { (100, 3, "") }, Area6Fx.Calls());
+        laser.Destroy();
+        Player.RunFrame();
+        Assert.True(beam == null);
+    }
+
+    const string kRain = "Assets/Effects/rain01.prefab";
+    const string kDrop = "Assets/Effects/drop01.prefab";
+    const string kBoom = "Assets/Effects/boom01.prefab";
+
+    [Fact]
+    public void EndFireRainDropsArcOntoItsPointsOnEachBeatReportingWhereEachLandsThenEnds()
+    {
+        using var site = Area6Fx.Boot(kRain, "{\"name\":\"rain01\",\"components\":[\"EndFireRainEffectInfo\"]}",
+            kDrop, "{\"name\":\"drop01\",\"components\":[\"ParabolaTrajectory\"]}", kBoom, "{\"name\":\"boom01\"}");
+        var info = Area6Fx.Asset(kRain).GetComponent<EndFireRainEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._fireRain = Area6Fx.Asset(kDrop);
+        info._endEffect = Area6Fx.Asset(kBoom);
+        info._random = false;
+        info._positions = new List<Vector2> { new Vector2(1, 0), new Vector2(-1, 0) };
+        info._beat = 0.2f; info._lifeTime = 0.3f; info._endHitTime = 0.1f;
+        info._offsetPosition = new Vector3(-4, 6, 0);
+
+        Area6Fx.Effect<EndFireRainEffect>(100, 0, 0, kRain, new Vector3(0, 0, 10));
+        var drops = Area6Fx.Find<ParabolaTrajectory>();
+        Assert.Equal(new Vector3(-3, 6, 10), drops.Single().transform.position);
+        var seen = new List<(int obj, int cb, string p)>();
+        Area6Fx.RunTo(100, 1, seen);
+        Assert.Single(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01") && t.transform.position == new Vector3(1, 0, 10));
+        Area6Fx.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "1000,0,10000"), (1, "-1000,0,10000"), (2, ""), (3, "") }, seen.Select(c => (c.cb, c.p)));
+        Assert.Empty(Area6Fx.Find<ParabolaTrajectory>());
+        Assert.DoesNotContain(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01"));
+    }
 }
