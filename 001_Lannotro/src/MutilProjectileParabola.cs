@@ -79,6 +79,16 @@ public class MutilProjectileParabola : ProjectileParabola
         return item;  
     }
 
+    //发射次数与间隔
+    public int _playTimes = 1;
+    public float _playInterval = 0;
+
+    void Awake()
+    {
+        playTimes = _playTimes;
+        interval = _playInterval;
+    }
+
     int _curPlayingCount = 0;
     int _curFinishCount = 0;
 
