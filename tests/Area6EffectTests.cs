@@ -542,4 +542,39 @@ public class Area6EffectTests
         Assert.Empty(Area6Fx.Find<ParabolaTrajectory>());
         Assert.DoesNotContain(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01"));
     }
+
+    [Fact]
+    public void FlyEffectHitStartsTheEndAnimationOfItsFlyingObjectWhichFadesItAndFinishesTheEffect()
+    {
+        using var site = BootFly("fly01", "\"FlyEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\",\"EffectEndAnimate\",\"ParticleSystem\",\"MeshRenderer\"");
+        var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._endHitTime = 5f;
+        var flying = Area6Fx.Asset(kArrow);
+        flying.GetComponent<ParabolaTrajectory>().trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
+        var fade = flying.GetComponent(Prefab.FindType("EffectEndAnimate"));
+        Area6Fx.Set(fade, "animateType", System.Enum.ToObject(fade.GetType().GetNestedType("AnimateType"), 3));
+        Area6Fx.Set(fade, "endAlpha", 0f);
+        Area6Fx.Set(fade, "animateTime", 0.2f);
+        Area6Fx.Set(fade, "colorKey", "_Color");
+        Area6Fx.Unit(1, Vector3.zero);
+        Area6Fx.Unit(2, new Vector3(0, 0, 2));
+
+        var fly = Area6Fx.Effect<FlyEffect>(100, 1, 2, kFly);
+        var seen = new List<(int obj, int cb, string p)>();
+        Area6Fx.RunTo(100, 1, seen);
+        var arrow = fly.GetProjectile().GetMainObject();
+        Player.RunFrames(6);
+        Assert.InRange(arrow.GetComponent<MeshRenderer>().material.color.a, 0.35f, 0.65f);
+        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 5, 8);
+        Assert.Equal(new[] { 1, 3 }, seen.Select(c => c.cb));
+        Assert.Equal(0f, arrow.GetComponent<ParticleSystem>().main.startColor.color.a);
+        Assert.Equal(0f, arrow.GetComponent<MeshRenderer>().material.color.a);
+
+        var log = new List<string>();
+        Application.logMessageReceived += (c, t, k) => log.Add(c);
+        Object.DestroyImmediate(Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>(), true);
+        Assert.ThrowsAny<System.Exception>(() => Area6Fx.Effect<FlyEffect>(101, 1, 2, kFly));
+        Assert.Contains(log, l => l.Contains("effect info is nil"));
+    }
 }

@@ -254,6 +254,8 @@ class EffectEndAnimate : MonoBehaviour
 			ParticleSystem.MinMaxGradient gradient = targetParSys[i].main.startColor;
 
 			gradient.color = color;
+			ParticleSystem.MainModule main = sys.main;
+			main.startColor = gradient;
 
 
 			Renderer r = sys.gameObject.GetComponent<Renderer>();

@@ -40,8 +40,7 @@ namespace Lannotro.Q5.Base
             _effect.transform.localRotation = Quaternion.identity;
             _effect.transform.localPosition = Vector3.zero;
             _effectInfo = _effect.GetComponent<EffectInfoBase>();
-            // This checks the spawned object, not the effect info read from it.
-            Debug.Assert(_effect != null, _resourcePath + " " + " effect info is nil");
+            Debug.Assert(_effectInfo != null, _resourcePath + " " + " effect info is nil");
             _projectcontroller = _effect.GetComponent<ProjectileBase>();
             _isHitDone = false;
             _delayTime = _effectInfo._delayTime;
