@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void Boot(params Assembly[] assemblies)
         {
             Booted = true;
+            Application.mainThreadId = Environment.CurrentManagedThreadId;
             foreach (var a in assemblies) NativePlugins.Register(a);
             var methods = assemblies.SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -48,6 +49,7 @@ namespace UnityEngine
             s_objects.Clear(); s_destroyQueue.Clear(); s_delayed.Clear(); s_coroutines.Clear(); s_invokes.Clear();
             OnFrameEnd = null; OnFrameStart = null;
             Time.ResetClock();
+            s_fixedTime = 0f;
             Booted = false;
             ResetHooks?.Invoke();
         }
@@ -62,17 +64,22 @@ namespace UnityEngine
             return condition();
         }
 
+        static float s_fixedTime;
+
         public static void RunFrame()
         {
             Time.Advance(FrameStep);
             OnFrameStart?.Invoke();
             foreach (var b in Behaviours().ToArray())
                 if (!b.started && Live(b)) { b.started = true; SendMessageTo(b, "Start"); }
+            for (s_fixedTime += Time.deltaTime; s_fixedTime >= Time.fixedDeltaTime; s_fixedTime -= Time.fixedDeltaTime)
+                foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "FixedUpdate");
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "Update");
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
             TriggerMessages.Step();
+            foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "OnGUI");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
             foreach (var d in s_delayed.Where(d => d.Key <= Time.time).ToArray()) { s_delayed.Remove(d); DestroyAtEndOfFrame(d.Value); }

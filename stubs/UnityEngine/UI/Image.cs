@@ -3,7 +3,9 @@ namespace UnityEngine.UI
 {
     public partial class Image : MaskableGraphic
     {
-        public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
+        Sprite _sprite;
+        float _fillAmount = 1f;
+        public Sprite sprite { get { return _sprite; } set { _sprite = value; SetAllDirty(); } }
+        public float fillAmount { get { return _fillAmount; } set { _fillAmount = Mathf.Clamp01(value); SetVerticesDirty(); } }
     }
 }
