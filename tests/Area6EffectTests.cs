@@ -12,18 +12,12 @@ public static class Area6Fx
         "{\"name\":\"gua_spine\"},{\"name\":\"gua_fire\"},{\"name\":\"gua_buff\"},{\"name\":\"gua_hp\"}]}";
 
     /// <summary>Boots against an update site holding the unit and the given art (path, description pairs).</summary>
-    public static Area3Site Boot(params string[] art)
+    public static Area3Site Boot(params string[] art) { return Area5Battle.Boot(art.Concat(new[] { kUnit, kUnitArt }).ToArray()); }
+
+    /// <summary>A prefab description: its name and component types.</summary>
+    public static string Art(string name, params string[] components)
     {
-        var site = new Area3Site();
-        art = art.Concat(new[] { kUnit, kUnitArt }).ToArray();
-        for (int i = 0; i < art.Length; i += 2)
-            site.AddBundle("assets/area6/art" + i + ".assetbundle", art[i].ToLowerInvariant(), art[i + 1]);
-        site.Build();
-        site.Boot();
-        Area3Site.RunToResources();
-        ObjectManager.Instance.Clear();
-        CallbackManager.instance.GetCallBackList();
-        return site;
+        return "{\"name\":\"" + name + "\",\"components\":[" + string.Join(",", components.Select(c => "\"" + c + "\"")) + "]}";
     }
 
     /// <summary>A soldier made as the game makes it, standing at pos (its model's joints 1 up: gua_spine).</summary>
@@ -114,7 +108,7 @@ public class Area6EffectTests
     [Fact]
     public void CastEffectSitsOnTheCastersFireJointFacesTheTargetAndFinishesAfterItsTimes()
     {
-        using var site = Area6Fx.Boot(kCast, "{\"name\":\"cast01\",\"components\":[\"CastEffectInfo\"]}");
+        using var site = Area6Fx.Boot(kCast, Area6Fx.Art("cast01", "CastEffectInfo"));
         var info = Area6Fx.Asset(kCast).GetComponent<CastEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_fire;
@@ -144,7 +138,7 @@ public class Area6EffectTests
     [Fact]
     public void HitAndScaleHitSparksSitOnTheTargetsJointWithinTheirOffsetAndScaleThenFinish()
     {
-        using var site = Area6Fx.Boot(kHit, "{\"name\":\"hit01\",\"components\":[\"ScaleHitEffectInfo\"]}");
+        using var site = Area6Fx.Boot(kHit, Area6Fx.Art("hit01", "ScaleHitEffectInfo"));
         var info = Area6Fx.Asset(kHit).GetComponent<ScaleHitEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_spine;
@@ -181,7 +175,7 @@ public class Area6EffectTests
     [Fact]
     public void EndEffectStandsAtItsPointHitsOnEachBeatOfItsLifeThenEndsAndFinishes()
     {
-        using var site = Area6Fx.Boot(kEnd, "{\"name\":\"end01\",\"components\":[\"EndEffectInfo\"]}");
+        using var site = Area6Fx.Boot(kEnd, Area6Fx.Art("end01", "EndEffectInfo"));
         var info = Area6Fx.Asset(kEnd).GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._offsetPosition = new Vector3(0, 0.5f, 0);
@@ -209,7 +203,7 @@ public class Area6EffectTests
     [Fact]
     public void EndBoxEffectReportsTheUnitsInsideItsTriggerOnEachBeatAndForgetsThoseThatLeave()
     {
-        using var site = Area6Fx.Boot(kBox, "{\"name\":\"box01\",\"components\":[\"EndEffectInfo\",\"BoxCollider\",\"ColliderListener\"]}");
+        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
         var asset = Area6Fx.Asset(kBox);
         var info = asset.GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
@@ -232,7 +226,7 @@ public class Area6EffectTests
     [Fact]
     public void EndBoxLaserEffectWithoutDelayShowsAtTheAttackerAlongItsDirectionAndReportsWhatItCovers()
     {
-        using var site = Area6Fx.Boot(kBox, "{\"name\":\"box01\",\"components\":[\"EndEffectInfo\",\"BoxCollider\",\"ColliderListener\"]}");
+        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
         var asset = Area6Fx.Asset(kBox);
         var info = asset.GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
@@ -260,9 +254,9 @@ public class Area6EffectTests
     [Fact]
     public void BuffEffectKeepsOneEffectPerPathOnTheTargetAndOnLeavingPlaysTheEndEffectsThenRemovesItself()
     {
-        using var site = Area6Fx.Boot(kBuff, "{\"name\":\"buff01\",\"components\":[\"BuffEffectInfo\"]}",
-            kRing, "{\"name\":\"ring01\",\"components\":[\"BuffEffectInfo\"]}",
-            kBuffEnd, "{\"name\":\"buffend01\",\"components\":[\"BuffEffectInfo\"]}");
+        using var site = Area6Fx.Boot(kBuff, Area6Fx.Art("buff01", "BuffEffectInfo"),
+            kRing, Area6Fx.Art("ring01", "BuffEffectInfo"),
+            kBuffEnd, Area6Fx.Art("buffend01", "BuffEffectInfo"));
         var buffInfo = Area6Fx.Asset(kBuff).GetComponent<BuffEffectInfoBase>();
         var ringInfo = Area6Fx.Asset(kRing).GetComponent<BuffEffectInfoBase>();
         var endInfo = Area6Fx.Asset(kBuffEnd).GetComponent<BuffEffectInfoBase>();
@@ -307,7 +301,7 @@ public class Area6EffectTests
     [Fact]
     public void SceneEffectStandsAtItsPointFacingItsDirectionShowsAfterItsDelayAndFinishesAfterItsLife()
     {
-        using var site = Area6Fx.Boot(kScene, "{\"name\":\"scene01\",\"components\":[\"SceneEffectInfo\"]}");
+        using var site = Area6Fx.Boot(kScene, Area6Fx.Art("scene01", "SceneEffectInfo"));
         var info = Area6Fx.Asset(kScene).GetComponent<SceneEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._lifeTime = 0.2f; info._delayTime = 0.1f;
@@ -335,7 +329,7 @@ public class Area6EffectTests
     [Fact]
     public void EarlyWarningFollowsNeitherUnitItStandsAtTheAttackerTurnedLikeItOrAtTheTargetWithoutOne()
     {
-        using var site = Area6Fx.Boot(kWarn, "{\"name\":\"warn01\",\"components\":[\"EffectInfo\"]}");
+        using var site = Area6Fx.Boot(kWarn, Area6Fx.Art("warn01", "EffectInfo"));
         var info = Area6Fx.Asset(kWarn).GetComponent<EffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._offsetPosition = new Vector3(0, 0.1f, 0);
@@ -364,10 +358,10 @@ public class Area6EffectTests
     const string kArrow = "Assets/Effects/arrow01.prefab";
     const string kSpark = "Assets/Effects/spark01.prefab";
 
-    static Area3Site BootFly(string effect, string components, string flying)
+    static Area3Site BootFly(string[] effect, params string[] flying)
     {
-        var site = Area6Fx.Boot(kFly, "{\"name\":\"" + effect + "\",\"components\":[" + components + "]}",
-            kArrow, "{\"name\":\"arrow01\",\"components\":[" + flying + "]}", kSpark, "{\"name\":\"spark01\"}");
+        var site = Area6Fx.Boot(kFly, Area6Fx.Art(effect[0], effect.Skip(1).ToArray()),
+            kArrow, Area6Fx.Art("arrow01", flying), kSpark, Area6Fx.Art("spark01"));
         var shot = Area6Fx.Asset(kFly).GetComponent<ProjectileParabola>();
         shot._flyingPrefab = Area6Fx.Asset(kArrow);
         shot._hitPrefab = Area6Fx.Asset(kSpark);
@@ -377,7 +371,7 @@ public class Area6EffectTests
     [Fact]
     public void FlyEffectShootsAnArcFromTheFireJointToTheTargetsSpineHitsOnLandingThenEndsAndFinishes()
     {
-        using var site = BootFly("fly01", "\"FlyEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\"");
+        using var site = BootFly(new[] { "fly01", "FlyEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory");
         var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_fire;
@@ -420,7 +414,7 @@ public class Area6EffectTests
     [Fact]
     public void FlyBoxEffectReportsTheUnitsItsFlyingBoxPassesThroughOnItsWayThenEnds()
     {
-        using var site = BootFly("flybox01", "\"FlyBoxEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\",\"BoxCollider\",\"ColliderListener\"");
+        using var site = BootFly(new[] { "flybox01", "FlyBoxEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "BoxCollider", "ColliderListener");
         Area6Fx.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._pointion = EffectInfoBase.Positions.Position;
         var flying = Area6Fx.Asset(kArrow);
         Area6Fx.Box(flying, Vector3.zero, new Vector3(2, 2, 2));
@@ -448,7 +442,7 @@ public class Area6EffectTests
     [Fact]
     public void FlyFanEffectReportsOnceTheUnitsWithinItsAngleInsideItsBoxThenEnds()
     {
-        using var site = BootFly("fan01", "\"FlyFanEffectInfo\",\"BoxCollider\",\"FanColliderListener\",\"ProjectileParabola\"", "\"ParabolaTrajectory\"");
+        using var site = BootFly(new[] { "fan01", "FlyFanEffectInfo", "BoxCollider", "FanColliderListener", "ProjectileParabola" }, "ParabolaTrajectory");
         var asset = Area6Fx.Asset(kFly);
         var info = asset.GetComponent<FlyFanEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
@@ -475,8 +469,8 @@ public class Area6EffectTests
     [Fact]
     public void LaserEffectStretchesItsBeamToTheTargetTurnsTheAttackerAndHitsOnEachAttackDelay()
     {
-        using var site = Area6Fx.Boot(kLaser, "{\"name\":\"laser01\",\"components\":[\"EffectInfo\",\"ProjectileLaser\"]}",
-            kBeam, "{\"name\":\"beam01\",\"components\":[\"LaserBodyAnimation\",\"MeshRenderer\"]}");
+        using var site = Area6Fx.Boot(kLaser, Area6Fx.Art("laser01", "EffectInfo", "ProjectileLaser"),
+            kBeam, Area6Fx.Art("beam01", "LaserBodyAnimation", "MeshRenderer"));
         var asset = Area6Fx.Asset(kLaser);
         var info = asset.GetComponent<EffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
@@ -520,8 +514,8 @@ public class Area6EffectTests
     [Fact]
     public void EndFireRainDropsArcOntoItsPointsOnEachBeatReportingWhereEachLandsThenEnds()
     {
-        using var site = Area6Fx.Boot(kRain, "{\"name\":\"rain01\",\"components\":[\"EndFireRainEffectInfo\"]}",
-            kDrop, "{\"name\":\"drop01\",\"components\":[\"ParabolaTrajectory\"]}", kBoom, "{\"name\":\"boom01\"}");
+        using var site = Area6Fx.Boot(kRain, Area6Fx.Art("rain01", "EndFireRainEffectInfo"),
+            kDrop, Area6Fx.Art("drop01", "ParabolaTrajectory"), kBoom, Area6Fx.Art("boom01"));
         var info = Area6Fx.Asset(kRain).GetComponent<EndFireRainEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._fireRain = Area6Fx.Asset(kDrop);
@@ -546,7 +540,7 @@ public class Area6EffectTests
     [Fact]
     public void FlyEffectHitStartsTheEndAnimationOfItsFlyingObjectWhichFadesItAndFinishesTheEffect()
     {
-        using var site = BootFly("fly01", "\"FlyEffectInfo\",\"ProjectileParabola\"", "\"ParabolaTrajectory\",\"EffectEndAnimate\",\"ParticleSystem\",\"MeshRenderer\"");
+        using var site = BootFly(new[] { "fly01", "FlyEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "EffectEndAnimate", "ParticleSystem", "MeshRenderer");
         var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._endHitTime = 5f;

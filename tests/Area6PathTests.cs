@@ -13,8 +13,8 @@ public class Area6PathTests
     [Fact]
     public void MutilProjectileParabolaFiresItsShotsAtItsIntervalCountsEachHitAndClearsAfterTheLast()
     {
-        using var site = Area6Fx.Boot(kBurst, "{\"name\":\"burst01\",\"components\":[\"MutilProjectileParabola\"]}",
-            kArrow, "{\"name\":\"arrow01\",\"components\":[\"ParabolaTrajectory\"]}", kSpark, "{\"name\":\"spark01\"}");
+        using var site = Area6Fx.Boot(kBurst, Area6Fx.Art("burst01", "MutilProjectileParabola"),
+            kArrow, Area6Fx.Art("arrow01", "ParabolaTrajectory"), kSpark, Area6Fx.Art("spark01"));
         var burst = Area6Fx.Asset(kBurst).GetComponent<MutilProjectileParabola>();
         burst._flyingPrefab = Area6Fx.Asset(kArrow);
         burst._hitPrefab = Area6Fx.Asset(kSpark);
@@ -46,8 +46,8 @@ public class Area6PathTests
     [Fact]
     public void ProjectileScaleTrajectoryGrowsItsBeamToTheTargetThenOnLeavingDrawsItIntoTheTarget()
     {
-        using var site = Area6Fx.Boot(kRay, "{\"name\":\"ray01\",\"components\":[\"ProjectileScaleTrajectory\",\"ScaleTrajectory\"]}",
-            kSpark, "{\"name\":\"spark01\"}");
+        using var site = Area6Fx.Boot(kRay, Area6Fx.Art("ray01", "ProjectileScaleTrajectory", "ScaleTrajectory"),
+            kSpark, Area6Fx.Art("spark01"));
         Area6Fx.Asset(kRay).GetComponent<ProjectileScaleTrajectory>()._hitPrefab = Area6Fx.Asset(kSpark);
 
         var shot = ioo.resourceManager.SpawnGameObject(kRay).GetComponent<ProjectileScaleTrajectory>();
