@@ -78,6 +78,7 @@ namespace UnityEngine
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
+            TriggerMessages.Step();
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "OnGUI");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
