@@ -17,6 +17,7 @@ public static class LuaBinder
         // reverse order. The EndModule just before the preload block closes this one. A missing or
         // extra Begin/End call puts every later type under the wrong table in scripts.
         L.BeginModule(null);
+#if LUA_BINDER_ALL_WRAPS
         DebuggerWrap.Register(L);
         UILayerContainerTypeWrap.Register(L);
         UITabsControlWrap.Register(L);
@@ -36,7 +37,11 @@ public static class LuaBinder
         AccelTrajectoryWrap.Register(L);
         TagWrap.Register(L);
         CircleProgressWrap.Register(L);
+#endif
         LayerNameWrap.Register(L);
+        NavMeshAreaNameWrap.Register(L);
+        UITabControlEntryWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         UtilWrap.Register(L);
         GlobalWrap.Register(L);
         ByteBufferWrap.Register(L);
@@ -58,7 +63,9 @@ public static class LuaBinder
         UINumberWrap.Register(L);
         UISpriteFlashWrap.Register(L);
         UISpriteScaleWrap.Register(L);
+#endif
         GameManagerWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         SceneBarProcessWrap.Register(L);
         UISpriteColorChangeWrap.Register(L);
         DataIOWrap.Register(L);
@@ -90,14 +97,20 @@ public static class LuaBinder
         UISpineControlerWrap.Register(L);
         RotationAnimationWrap.Register(L);
         ExploreCamFactorWrap.Register(L);
+#endif
         ExploreCamControlWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         FogControllerWrap.Register(L);
+#endif
         MainCamControlWrap.Register(L);
         MainCamFactorWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         CastEffectInfoWrap.Register(L);
         ScrollRectAnimationWrap.Register(L);
         UIPanelAnimateCtrlWrap.Register(L);
+#endif
         TransformUtilWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         BuildingLateMapDataWrap.Register(L);
         BuildingLateTipsWrap.Register(L);
         GaussianBlurWrap.Register(L);
@@ -126,19 +139,25 @@ public static class LuaBinder
         LoadProcessBaseWrap.Register(L);
         NcEffectAniBehaviourWrap.Register(L);
         NcEffectBehaviourWrap.Register(L);
+#endif
         CamCtrlBaseWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         CastEffectInfoBaseWrap.Register(L);
         EffectInfoLifeTimeBaseWrap.Register(L);
         EffectInfoBaseWrap.Register(L);
+#endif
         ObjectTrackerWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         EnhanceScrollViewWrap.Register(L);
         EnhanceItemNormalWrap.Register(L);
         EnhanceItemWrap.Register(L);
+#endif
         // Everything registered between here and the EndModule after the Application callbacks
         // becomes a field of the UnityEngine table in scripts, for example UnityEngine.GameObject.
         // Modules opened inside it nest further, so the next block is reached as
         // UnityEngine.EventSystems.
         L.BeginModule("UnityEngine");
+#if LUA_BINDER_ALL_WRAPS
         UnityEngine_SystemInfoWrap.Register(L);
         UnityEngine_SpriteWrap.Register(L);
         UnityEngine_TextureWrap.Register(L);
@@ -250,19 +269,27 @@ public static class LuaBinder
         L.RegFunction("OnValidateInput", UnityEngine_UI_InputField_OnValidateInput);
         L.EndModule();
         L.EndModule();
+#endif
         L.BeginModule("AI");
+#if LUA_BINDER_ALL_WRAPS
         UnityEngine_AI_NavMeshWrap.Register(L);
         UnityEngine_AI_NavMeshHitWrap.Register(L);
         UnityEngine_AI_NavMeshAgentWrap.Register(L);
+#endif
         UnityEngine_AI_NavMeshObstacleWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         UnityEngine_AI_NavMeshPathWrap.Register(L);
         UnityEngine_AI_ObstacleAvoidanceTypeWrap.Register(L);
+#endif
         UnityEngine_AI_NavMeshPathStatusWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         UnityEngine_AI_OffMeshLinkWrap.Register(L);
         L.BeginModule("NavMesh");
         L.RegFunction("OnNavMeshPreUpdate", UnityEngine_AI_NavMesh_OnNavMeshPreUpdate);
         L.EndModule();
+#endif
         L.EndModule();
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("ParticleSystem");
         UnityEngine_ParticleSystem_MainModuleWrap.Register(L);
         L.EndModule();
@@ -283,9 +310,11 @@ public static class LuaBinder
         L.RegFunction("FrameReadyEventHandler", UnityEngine_Video_VideoPlayer_FrameReadyEventHandler);
         L.EndModule();
         L.EndModule();
+#endif
         L.BeginModule("Events");
         L.RegFunction("UnityAction", UnityEngine_Events_UnityAction);
         L.EndModule();
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("Canvas");
         L.RegFunction("WillRenderCanvases", UnityEngine_Canvas_WillRenderCanvases);
         L.EndModule();
@@ -299,9 +328,12 @@ public static class LuaBinder
         L.RegFunction("PCMReaderCallback", UnityEngine_AudioClip_PCMReaderCallback);
         L.RegFunction("PCMSetPositionCallback", UnityEngine_AudioClip_PCMSetPositionCallback);
         L.EndModule();
+#endif
         L.BeginModule("Application");
         L.RegFunction("LowMemoryCallback", UnityEngine_Application_LowMemoryCallback);
+#if LUA_BINDER_ALL_WRAPS
         L.RegFunction("AdvertisingIdentifierCallback", UnityEngine_Application_AdvertisingIdentifierCallback);
+#endif
         L.RegFunction("LogCallback", UnityEngine_Application_LogCallback);
         L.EndModule();
         // Closes UnityEngine. Every module from here to the global EndModule sits beside it at the
@@ -324,6 +356,7 @@ public static class LuaBinder
         L.RegFunction("Action_UnityEngine_GameObject", System_Action_UnityEngine_GameObject);
         L.RegFunction("Action_float", System_Action_float);
         L.RegFunction("Action_float_float", System_Action_float_float);
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("Collections");
         L.BeginModule("Generic");
         DictionaryStr2StrWrap.Register(L);
@@ -332,9 +365,11 @@ public static class LuaBinder
         System_Collections_Generic_List_Lannotro_Q5_Base_CallbackListWrap.Register(L);
         L.EndModule();
         L.EndModule();
+#endif
         L.EndModule();
         // These three nested modules mirror the three-part namespace of the types below. The three
         // EndModule calls after the last Register close them innermost first.
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("Lannotro");
         L.BeginModule("Q5");
         L.BeginModule("Base");
@@ -378,9 +413,11 @@ public static class LuaBinder
         L.BeginModule("DeviceConnector");
         DeviceConnector_DeviceWrap.Register(L);
         L.EndModule();
+#endif
         L.BeginModule("BattlePreset");
         BattlePreset_AssistantWrap.Register(L);
         L.EndModule();
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("UIWidget");
         UIWidget_UILoopScrollRectWrap.Register(L);
         L.EndModule();
@@ -418,6 +455,7 @@ public static class LuaBinder
         L.EndModule();
         L.EndModule();
         L.EndModule();
+#endif
         L.BeginModule("Util");
         L.RegFunction("VoidDelegate", Util_VoidDelegate);
         L.RegFunction("VoidDelegateXArgs", Util_VoidDelegateXArgs);
@@ -426,6 +464,7 @@ public static class LuaBinder
         L.EndModule();
         // IGIMDelegate also has a class registration earlier in the global module. This module
         // adds the factories for its nested delegate types under the same name.
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("IGIMDelegate");
         L.RegFunction("VoidDelegate", IGIMDelegate_VoidDelegate);
         L.RegFunction("VoidStringDelegate", IGIMDelegate_VoidStringDelegate);
@@ -433,6 +472,7 @@ public static class LuaBinder
         L.RegFunction("VoidStringStringStringDelegate", IGIMDelegate_VoidStringStringStringDelegate);
         L.RegFunction("VoidStringIntDelegate", IGIMDelegate_VoidStringIntDelegate);
         L.EndModule();
+#endif
         // Closes the global module opened at the start of Bind. It must come after every other
         // EndModule and before BeginPreLoad, or the preload entries are announced with an open
         // module still pending.
@@ -442,6 +482,7 @@ public static class LuaBinder
         // entry pairs a script name with an opener method and the managed type, and the opener
         // does the registration when the type is first used. That is why these twelve types are
         // not counted in the cost logged below.
+#if LUA_BINDER_ALL_WRAPS
         L.BeginPreLoad();
         // The name string must match the module path and class that the opener registers under,
         // because scripts ask for the type by this name. The typeof argument ties the entry to the
@@ -459,12 +500,14 @@ public static class LuaBinder
         L.AddPreLoad("UnityEngine.RenderTexture", LuaOpen_UnityEngine_RenderTexture, typeof(UnityEngine.RenderTexture));
         L.AddPreLoad("UnityEngine.Rigidbody", LuaOpen_UnityEngine_Rigidbody, typeof(UnityEngine.Rigidbody));
         L.EndPreLoad();
+#endif
 
         // Only the eager registrations fall inside this window. Preload openers that run later add
         // their cost at first use and are not counted here.
         Debugger.Log("Register lua type cost time: {0}", UnityEngine.Time.realtimeSinceStartup - timer);
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Script-callable factory for InputField.OnValidateInput. Argument 1 must be a function. With
     /// exactly one argument, the delegate calls that function on its own. With two or more,
@@ -632,6 +675,7 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
+#endif
 
     /// <summary>
     /// Factory for UnityAction. Scripts use it to build delegates for engine events that take this
@@ -664,6 +708,7 @@ public static class LuaBinder
         }
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for Canvas.WillRenderCanvases. Argument 1 is the function and argument 2, if
     /// present, is the self table.
@@ -816,6 +861,7 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
+#endif
 
     /// <summary>
     /// Factory for Application.LowMemoryCallback. It uses the same function-plus-optional-table
@@ -848,6 +894,7 @@ public static class LuaBinder
         }
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for Application.AdvertisingIdentifierCallback. It uses the same
     /// function-plus-optional-table rule.
@@ -878,6 +925,7 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
+#endif
 
     /// <summary>
     /// Factory for Application.LogCallback. It uses the same function-plus-optional-table rule.
@@ -1426,6 +1474,7 @@ public static class LuaBinder
         }
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for IGIMDelegate.VoidDelegate. It takes a function and an optional self table.
     /// </summary>
@@ -1848,4 +1897,5 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
+#endif
 }

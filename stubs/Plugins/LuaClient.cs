@@ -1,8 +1,6 @@
 // Stand-in for ToLua's LuaClient: the component that owns the Lua main state. It makes the state, adds
-// the game's Lua folders to the search path, binds the wraps (LuaBinder, when the build has it) and runs
+// the game's Lua folders to the search path, binds the wraps (LuaBinder) and runs
 // the game's Main.lua with its Main() when the file is there.
-using System;
-using System.Reflection;
 using LuaInterface;
 using UnityEngine;
 
@@ -38,12 +36,10 @@ public class LuaClient : MonoBehaviour
     {
     }
 
-    /// <summary>Registers the wraps as the generated binder does.</summary>
+    /// <summary>Registers the wraps through the game's generated binder.</summary>
     protected virtual void Bind()
     {
-        Type binder = typeof(LuaClient).Assembly.GetType("LuaBinder");
-        MethodInfo bind = binder == null ? null : binder.GetMethod("Bind", BindingFlags.Public | BindingFlags.Static);
-        if (bind != null) bind.Invoke(null, new object[] { luaState });
+        LuaBinder.Bind(luaState);
     }
 
     protected virtual void StartMain()
