@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void Boot(params Assembly[] assemblies)
         {
             Booted = true;
+            Application.mainThreadId = Environment.CurrentManagedThreadId;
             foreach (var a in assemblies) NativePlugins.Register(a);
             var methods = assemblies.SelectMany(a => a.GetTypes())
                 .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -77,6 +78,7 @@ namespace UnityEngine
             RunInvokes();
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
+            foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "OnGUI");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);
             foreach (var d in s_delayed.Where(d => d.Key <= Time.time).ToArray()) { s_delayed.Remove(d); DestroyAtEndOfFrame(d.Value); }
