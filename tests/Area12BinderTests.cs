@@ -78,6 +78,7 @@ Obj = {}", "area12");
         var cases = new (string path, Type type, object ret, object[] args, object result, string seen)[]
         {
             ("UnityEngine.Events.UnityAction", typeof(UnityEngine.Events.UnityAction), null, new object[0], null, "()"),
+            ("UnityEngine.Video.VideoPlayer.EventHandler", typeof(UnityEngine.Video.VideoPlayer.EventHandler), null, new object[] { null }, null, "(nil)"),
             ("UnityEngine.Application.LowMemoryCallback", typeof(Application.LowMemoryCallback), null, new object[0], null, "()"),
             ("UnityEngine.Application.LogCallback", typeof(Application.LogCallback), null, new object[] { "c", "s", LogType.Warning }, null, "(c,s,Warning)"),
             ("System.Action", typeof(Action), null, new object[0], null, "()"),

@@ -301,16 +301,20 @@ public static class LuaBinder
         L.BeginModule("Profiling");
         UnityEngine_Profiling_ProfilerWrap.Register(L);
         L.EndModule();
+#endif
         L.BeginModule("Video");
+#if LUA_BINDER_ALL_WRAPS
         UnityEngine_Video_VideoClipWrap.Register(L);
         UnityEngine_Video_VideoPlayerWrap.Register(L);
+#endif
         L.BeginModule("VideoPlayer");
         L.RegFunction("EventHandler", UnityEngine_Video_VideoPlayer_EventHandler);
+#if LUA_BINDER_ALL_WRAPS
         L.RegFunction("ErrorEventHandler", UnityEngine_Video_VideoPlayer_ErrorEventHandler);
         L.RegFunction("FrameReadyEventHandler", UnityEngine_Video_VideoPlayer_FrameReadyEventHandler);
-        L.EndModule();
-        L.EndModule();
 #endif
+        L.EndModule();
+        L.EndModule();
         L.BeginModule("Events");
         L.RegFunction("UnityAction", UnityEngine_Events_UnityAction);
         L.EndModule();
@@ -582,6 +586,7 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
+#endif
 
     /// <summary>
     /// Factory for VideoPlayer.EventHandler: it takes a function, plus an optional self table as
@@ -614,6 +619,7 @@ public static class LuaBinder
         }
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for VideoPlayer.ErrorEventHandler. It follows the same one-or-two-argument rule as
     /// the other delegate factories.
