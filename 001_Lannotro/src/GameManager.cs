@@ -15,6 +15,7 @@ public partial class GameManager : MonoTracker
     public const string kGameObjectTag = Tag.kGameManager;
     const string kDelayTipPrefab = "Prefabs/UI/NetWorkDelay";
     const string kVersionTipPrefab = "Prefabs/UI/VersionTip";
+    const string kSdkPrefab = "Prefabs/LANRENO";
 
     public string userName;
     public string uid;
@@ -50,6 +51,18 @@ public partial class GameManager : MonoTracker
     {
         ActiveConsoleWindow();
         Debugger.Log("GameManager start, version {0}", Application.version);
+        // The publisher's SDK object, then the sign-in and payment managers that drive it, made
+        // once: they outlive a reload.
+        if (DalneRio.LANRENO.Instance == null)
+        {
+            GameObject sdk = Instantiate(Resources.Load<GameObject>(kSdkPrefab));
+            sdk.name = "LANRENO";
+        }
+        if (QSDKManager.Instance == null)
+        {
+            gameObject.AddComponent<QSDKManager>();
+            gameObject.AddComponent<PaySDKManager>();
+        }
         yield return StartCoroutine(UpdateAndLoadResources());
         StartLua();
         StartFirstScene();

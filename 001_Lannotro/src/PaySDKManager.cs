@@ -58,6 +58,10 @@ public class PaySDKManager : MonoBehaviour
 
     private void Init(string initStr)
     {
+        if (_paySdk == null)
+        {
+            _paySdk = new GooglePlayBilling();
+        }
         if (_paySdk != null)
         {
             _paySdk.Init(initStr);

@@ -64,7 +64,7 @@ namespace UnityEngine.Networking
         {
             try
             {
-                var uri = new Uri(url);
+                var uri = new Uri(HostMap.Resolve(url));
                 if (uri.IsFile)
                 {
                     if (!File.Exists(uri.LocalPath)) { responseCode = 404; error = "Cannot open file " + uri.LocalPath; return; }

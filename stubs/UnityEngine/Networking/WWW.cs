@@ -48,5 +48,8 @@ namespace UnityEngine
         public string text { get { return isDone ? _request.downloadHandler.text : ""; } }
         public Dictionary<string, string> responseHeaders { get { return _request.responseHeaders; } }
         public void Dispose() { _request.Dispose(); }
+
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
     }
 }
