@@ -45,14 +45,25 @@ function Run(gm, tab, panel, cam)
   local base = CamCtrlBase.New(cam)
   base:EnableUpdataAutoCamera(false)
   local Status = UnityEngine.AI.NavMeshPathStatus
+  local late = BuildingLateMapData.New()
+  late:InitMapData(3, 3, 0, 9)
+  late:UpdateLateMapData(1, 1, 5, 2)
+  local api = com.amap.api
+  local map = api.AMap.New()
+  map:ZoomTo(9)
+  local layer = api.AMapLayer.New(map)
+  local marker = api.AMapMarker.New(tab.transform, 31.5, 121.5)
+  local camPos = api.CameraProsition.New()
+  camPos.zoom = 3
   return gm:GetLocalStringData('binder'), tostring(ObjectTracker.New()), TransformUtil.GetChildCount(panel),
     LayerName.kUI, NavMeshAreaName.kWalkable, entry.Panel == panel,
     UnityEngine.AI.NavMeshObstacle.New().radius, tostring(Status.IntToEnum(1)),
-    BattlePreset.Assistant.Request('LoadTemplate'), main:GetFactors().minY, tostring(explore), tostring(base)
+    BattlePreset.Assistant.Request('LoadTemplate'), main:GetFactors().minY, tostring(explore), tostring(base),
+    late:GetMapData(1, 1), map:GetCurrentZoom(), layer.Count, marker.latitude, camPos.zoom
 end", "area12");
         object[] r = ioo.gameManager.CallLuaMethod("Run", ioo.gameManager, tab, panel, cam);
         Assert.Equal(new object[] { "bound", "ObjectTracker", 1.0, LayerName.kUI, NavMeshAreaName.kWalkable, true,
-            0.5, "PathPartial", null, 12.0, "ExploreCamControl", "CamCtrlBase" }, r);
+            0.5, "PathPartial", null, 12.0, "ExploreCamControl", "CamCtrlBase", 2.0, 9.0, 0.0, 31.5, 3.0 }, r);
     }
 
     /// <summary>Each factory LuaBinder registers, called from a script with a Lua function, gives a delegate of its type that runs the function.</summary>
@@ -98,6 +109,11 @@ Obj = {}", "area12");
             ("Util.VoidDelegateXArgs", typeof(Util.VoidDelegateXArgs), null, new object[] { new object[] { 7, "b" } }, null, "(7,b)"),
             ("Util.BoolDelagete", typeof(Util.BoolDelagete), null, new object[] { true }, null, "(true)"),
             ("Util.DragDelegate", typeof(Util.DragDelegate), null, new object[] { null }, null, "(nil)"),
+            ("IGIMDelegate.VoidDelegate", typeof(IGIMDelegate.VoidDelegate), null, new object[0], null, "()"),
+            ("IGIMDelegate.VoidStringDelegate", typeof(IGIMDelegate.VoidStringDelegate), null, new object[] { "s" }, null, "(s)"),
+            ("IGIMDelegate.VoidIntDelegate", typeof(IGIMDelegate.VoidIntDelegate), null, new object[] { 3 }, null, "(3)"),
+            ("IGIMDelegate.VoidStringStringStringDelegate", typeof(IGIMDelegate.VoidStringStringStringDelegate), null, new object[] { "a", "b", "c" }, null, "(a,b,c)"),
+            ("IGIMDelegate.VoidStringIntDelegate", typeof(IGIMDelegate.VoidStringIntDelegate), null, new object[] { "a", 3 }, null, "(a,3)"),
         };
         foreach (var c in cases)
         {

@@ -110,8 +110,8 @@ public static class LuaBinder
         UIPanelAnimateCtrlWrap.Register(L);
 #endif
         TransformUtilWrap.Register(L);
-#if LUA_BINDER_ALL_WRAPS
         BuildingLateMapDataWrap.Register(L);
+#if LUA_BINDER_ALL_WRAPS
         BuildingLateTipsWrap.Register(L);
         GaussianBlurWrap.Register(L);
         GaussianBlurExWrap.Register(L);
@@ -436,6 +436,7 @@ public static class LuaBinder
         UnityStandardAssets_ImageEffects_PostEffectsBaseWrap.Register(L);
         L.EndModule();
         L.EndModule();
+#endif
         // This is another three-level namespace path. It needs three matching EndModule calls
         // before the next top-level module opens.
         L.BeginModule("com");
@@ -450,6 +451,7 @@ public static class LuaBinder
         L.EndModule();
         // Four nested modules give a four-part script path. Four EndModule calls must follow the
         // single Register inside them.
+#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("Assets");
         L.BeginModule("Code");
         L.BeginModule("Scripts");
@@ -468,7 +470,6 @@ public static class LuaBinder
         L.EndModule();
         // IGIMDelegate also has a class registration earlier in the global module. This module
         // adds the factories for its nested delegate types under the same name.
-#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("IGIMDelegate");
         L.RegFunction("VoidDelegate", IGIMDelegate_VoidDelegate);
         L.RegFunction("VoidStringDelegate", IGIMDelegate_VoidStringDelegate);
@@ -476,7 +477,6 @@ public static class LuaBinder
         L.RegFunction("VoidStringStringStringDelegate", IGIMDelegate_VoidStringStringStringDelegate);
         L.RegFunction("VoidStringIntDelegate", IGIMDelegate_VoidStringIntDelegate);
         L.EndModule();
-#endif
         // Closes the global module opened at the start of Bind. It must come after every other
         // EndModule and before BeginPreLoad, or the preload entries are announced with an open
         // module still pending.
@@ -1480,7 +1480,6 @@ public static class LuaBinder
         }
     }
 
-#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for IGIMDelegate.VoidDelegate. It takes a function and an optional self table.
     /// </summary>
@@ -1633,6 +1632,7 @@ public static class LuaBinder
         }
     }
 
+#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Opener for the MeshRenderer preload entry, run by the script runtime when the type is first
     /// needed. LuaState.Get maps the raw pointer back to the managed state that Bind received.
