@@ -12,7 +12,7 @@ using UnityEngine;
 
 public sealed class UpdateServer : IDisposable
 {
-    readonly HttpListener _listener = new HttpListener();
+    HttpListener _listener;
     readonly string _root;
     /// <summary>Each request served: its path and its Range header (or null).</summary>
     public readonly List<KeyValuePair<string, string>> Requests = new List<KeyValuePair<string, string>>();
@@ -26,7 +26,8 @@ public sealed class UpdateServer : IDisposable
         for (int tries = 0; ; tries++)
         {
             Port = port != 0 ? port : new System.Random().Next(20000, 60000);
-            _listener.Prefixes.Clear();
+            // A listener that failed to start is closed, so each try takes a new one.
+            _listener = new HttpListener();
             _listener.Prefixes.Add(Url);
             try { _listener.Start(); break; }
             catch (HttpListenerException) when (port == 0 && tries < 20) { }
