@@ -54,7 +54,7 @@ public sealed class SdkServers : IDisposable
         {
             HttpListenerContext ctx;
             try { ctx = _listener.GetContext(); } catch { return; }
-            try { Answer(ctx); } catch (Exception e) { Respond(ctx, 500, e.Message); }
+            try { Answer(ctx); } catch (Exception e) { try { Respond(ctx, 500, e.Message); } catch (Exception) { } }
         }
     }
 
