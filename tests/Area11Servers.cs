@@ -120,7 +120,9 @@ public sealed class SdkServers : IDisposable
 
     public void Dispose()
     {
+        // Close as well as Stop, so the connections it accepted go too (as UpdateServer does).
         _listener.Stop();
+        _listener.Close();
         HostMap.Entries.Clear();
     }
 }
