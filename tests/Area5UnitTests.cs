@@ -17,8 +17,8 @@ public class Area5UnitTests
         return Area5Battle.Boot(art.Concat(new[] { kSoldier, "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
             "{\"name\":\"body\",\"components\":[\"SkinnedMeshRenderer\"]},{\"name\":\"gua_hp\"}," +
             "{\"name\":\"buffs\",\"children\":[{\"name\":\"gua_buff\"},{\"name\":\"gua_buff_ring\"},{\"name\":\"cape\"}]}]}",
-            kHpBar, "{\"name\":\"HpBar\",\"children\":[{\"name\":\"ImgC_Blood\",\"components\":[\"Image\"]}," +
-            "{\"name\":\"ImgC_BloodLightColor\",\"components\":[\"Image\"]},{\"name\":\"ImgC_BloodDeepColor\",\"components\":[\"Image\"]}," +
+            kHpBar, "{\"name\":\"HpBar\",\"children\":[{\"name\":\"ImgC_Blood\",\"components\":[\"Image\",\"UISpriteChange\"]}," +
+            "{\"name\":\"ImgC_BloodLightColor\",\"components\":[\"Image\",\"UISpriteChange\"]},{\"name\":\"ImgC_BloodDeepColor\",\"components\":[\"Image\",\"UISpriteChange\"]}," +
             "{\"name\":\"ImgC_Mp\",\"components\":[\"Image\"]},{\"name\":\"TxtC_Name\",\"components\":[\"Text\"]}," +
             "{\"name\":\"TxtC_Level\",\"components\":[\"Text\"]},{\"name\":\"TxtC_BloodText\",\"components\":[\"Text\"]},{\"name\":\"Nego_Order\"}]}" }).ToArray());
     }
@@ -195,22 +195,33 @@ public class Area5UnitTests
         var boss = Unit<Boss>("boss");
         boss.InitAssetPath(kSoldier);
         boss.Init(901);
+        // Each fill's colour schemes, as the bar's art holds them: one sprite per state.
+        Sprite[] scheme = { Area8Ui.Sprite("red"), Area8Ui.Sprite("orange"), Area8Ui.Sprite("purple") };
+        foreach (var change in Area6Fx.Asset(kHpBar).GetComponentsInChildren<UISpriteChange>(true))
+        {
+            change.spriteNormal = scheme[0]; change.spriteHighLighted = scheme[1]; change.spritePress = scheme[2];
+        }
         boss.InitUI(kHpBar, Canvas(), Camera.main, null);
         boss.InitMaxHpTimes(3000, 3, 3000f);
         Player.RunFrames(90);
         Text count = boss.GetTopUIObj().GetComponentsInChildren<Text>(true).Single(t => t.name == "TxtC_BloodText");
         Image front = boss.GetTopUIObj().GetComponentsInChildren<Image>(true).Single(i => i.name == "ImgC_Blood");
         Image light = boss.GetTopUIObj().GetComponentsInChildren<Image>(true).Single(i => i.name == "ImgC_BloodLightColor");
+        Image deep = boss.GetTopUIObj().GetComponentsInChildren<Image>(true).Single(i => i.name == "ImgC_BloodDeepColor");
         Assert.Equal("X3", count.text);
+        Assert.Equal((scheme[2], scheme[1]), (front.sprite, deep.sprite));
 
         boss.SetTargetHp(1500f);
         Assert.Equal(0.5f, front.fillAmount);
+        Assert.Equal((scheme[1], scheme[0]), (front.sprite, deep.sprite));
         Player.RunFrame();
         Assert.Equal("X3", count.text);
         Assert.True(light.fillAmount > 0.5f);
+        Assert.Equal(scheme[2], light.sprite);
         Player.RunFrames(120);
         Assert.Equal("X2", count.text);
         Assert.Equal(0.5f, light.fillAmount, 3);
+        Assert.Equal(scheme[1], light.sprite);
     }
 }
 

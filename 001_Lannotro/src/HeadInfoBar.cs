@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,7 +15,6 @@ public class HeadInfoBar : MonoBehaviour
     public const string kNegoOrder = "Nego_Order";
 
     private GameObject _bar;
-    private readonly Dictionary<string, UISpriteState> _spriteStates = new Dictionary<string, UISpriteState>();
 
     public void Init(Transform parent, string path)
     {
@@ -81,10 +79,14 @@ public class HeadInfoBar : MonoBehaviour
 
     public void ChangeHpSprite(UISpriteState state) { ChangeHpSprite(kHpRoot, state); }
 
-    /// <summary>Picks the colour scheme (sprite state) of the fill under root.</summary>
+    /// <summary>Picks the colour scheme (sprite state) of the fill under root, through its UISpriteChange.</summary>
     public void ChangeHpSprite(string root, UISpriteState state)
     {
-        _spriteStates[root] = state;
+        UISpriteChange change = Part<UISpriteChange>(root);
+        if (change != null)
+        {
+            change.SetSprite(state);
+        }
     }
 
     public Transform GetNego_Order()
