@@ -119,12 +119,18 @@ public class Area6PathTests
         accel.swing = 0;
         accel.wave = 1;
         accel.stoppingDistance = 0.5f;
+        // It moves by its own speed and keeps no time, so a horizontal speed must not hold it back.
+        accel.horizontalSpeed = 3;
+        int landed = 0;
+        accel.CallBack = args => landed++;
         accel.addSpeedNodes = new[] { new AccelTrajectory.AddSpeedNode { timeNode = 0.5f, addSpeed = 0.2f }, new AccelTrajectory.AddSpeedNode { timeNode = 0.1f, addSpeed = 0f } };
         Player.RunFrames(30);
         Assert.Equal(1f, accel.transform.position.z, 1);
         Assert.True(Player.RunUntil(() => !accel.isRunning, 300));
         Assert.InRange(Vector3.Distance(accel.transform.position, accel.targetPosition), 0f, 0.5f);
         Assert.True(accel._startSpeed > 2);
+        Player.RunFrames(3);
+        Assert.Equal(1, landed);
     }
 
     [Fact]

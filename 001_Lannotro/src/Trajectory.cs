@@ -4,7 +4,8 @@ using UnityEngine;
 /// Base of the movement paths of projectiles. Subclasses give the path: CalcPosition returns the
 /// point at costTime, in path space (z along the ground from start toward target, y up, x to the
 /// side), which UpdateTransPosition places in the world. The motion ends when totalTime has passed
-/// (or, with no totalTime, within stoppingDistance of the target), then CallBack runs once.
+/// (or, with no totalTime or a subclass that keeps no costTime, within stoppingDistance of the target),
+/// then CallBack runs once.
 /// A paused trajectory holds where it is.
 /// </summary>
 public class Trajectory : MonoBehaviour
@@ -80,7 +81,7 @@ public class Trajectory : MonoBehaviour
     }
 
     /// <summary>
-    /// Ends the motion when its time is up, or, for a path with no time, near the target.
+    /// Ends the motion when its time is up, or, for a path that has or keeps no time, near the target.
     /// </summary>
     protected void CheckArrived()
     {
@@ -88,7 +89,7 @@ public class Trajectory : MonoBehaviour
         {
             return;
         }
-        bool arrived = totalTime > 0 ? costTime >= totalTime
+        bool arrived = totalTime > 0 && costTime > 0 ? costTime >= totalTime
             : Vector3.Distance(transform.position, targetPosition) <= stoppingDistance;
         if (arrived)
         {
