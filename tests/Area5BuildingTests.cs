@@ -144,10 +144,21 @@ public class Area5BuildingTests
         Assert.Equal("gua_hp", tips.GetComponent<UIFollowTarget>().targetTran.name);
         b.SetBuildingTipsState("collect", false, false);
         Assert.False(tips.activeSelf);
+        Text word = tips.GetComponent<Text>();
+        word.color = new Color(1, 1, 1, 0);
         b.SetBuildingTipsState("collect", true, true);
-        Player.RunFrames(60);
+        Player.RunFrames(30);
+        Assert.False(tips.activeSelf);
+        Assert.Equal(0.6f, word.color.a, 1);
+        Player.RunFrames(30);
         Assert.True(tips.activeSelf);
-        Assert.True(tips.activeSelf);
+        Assert.Equal(1f, word.color.a);
+        // A tip destroyed part-way through its fade leaves no entry in the running tweens.
+        b.SetBuildingTipsState("collect", true, true);
+        Object.Destroy(tips);
+        Player.RunFrames(2);
+        var tweens = (System.Collections.IDictionary)typeof(Util).GetField("_alphaTweens", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.False(tweens.Contains(tips));
         b.ClearTips("collect");
         Assert.Null(b.FindBuildingTips("collect"));
 
@@ -174,6 +185,33 @@ public class Area5BuildingTests
         Assert.False(plate.activeSelf);
         b.HideBase(false);
         Assert.True(plate.activeSelf);
+    }
+
+    [Fact]
+    public void LinkBuildingIsBatchedWithoutBottomsBuildStagesProgressBarArrowsOrHeadBar()
+    {
+        using var site = BootBattle();
+        var canvas = new GameObject("Canvas");
+        var link = new GameObject("link_641").AddComponent<LinkBuilding>();
+        link.SetObjectLayer(9);
+        link.InitAssetPath(kBuild, 1, 2);
+        link.InitBottoms(2, 2);
+        link.InitBuildProcAssetPath("Assets/Prefabs/build/fence.prefab", "Assets/Prefabs/build/half.prefab");
+        link.InitUI("Assets/UI/blood/prefab/HpBar.prefab", canvas, Camera.main, null);
+        link.Init(641);
+        link.InitProcBar(canvas, Camera.main, null);
+        link.SetBottomArrow(true);
+        link.SetFance(true);
+        link.SetHalf(true);
+        Model(link).GetComponent<MeshFilter>().sharedMesh = Quad();
+        Player.RunFrame();
+
+        Assert.Same(link, ObjectManager.Instance.GetObject(641));
+        Assert.Equal(4, ioo.batchManager.transform.Find("BatchRoot").GetChild(0).GetComponent<MeshFilter>().sharedMesh.vertexCount);
+        Assert.Equal(new[] { "link_641", Model(link).name, "b10101_base", "gua_hp" }, link.GetComponentsInChildren<Transform>(true).Select(t => t.name));
+        Assert.Equal(0, canvas.transform.childCount);
+        Assert.Null(link.GetComponent<HeadProcBar>());
+        Assert.Equal(0f, link.GetBottomWidth());
     }
 
     [Fact]

@@ -82,6 +82,7 @@ public static partial class Util
             yield return null;
             if (go == null || _alphaTweens[go] != token)
             {
+                if (go == null) _alphaTweens.Remove(go);
                 yield break;
             }
             time += Time.deltaTime;
