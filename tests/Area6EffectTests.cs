@@ -241,9 +241,11 @@ public class Area6EffectTests
         laser.SetDefaultDirection(Vector3.forward);
         laser.InitAssetPath(kBox);
         laser.Init(100);
+        var box = Area6Fx.Find<ColliderListener>().Single();
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal((new Vector3(-5, 0, 0), Vector3.forward), (box.transform.position, box.transform.forward));
         var seen = new List<(int obj, int cb, string p)>();
         Area6Fx.RunTo(100, 3, seen);
-        Assert.True(asset != null);
         Assert.Equal(new[] { (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
     }
 
