@@ -23,7 +23,6 @@ namespace UnityEngine.AI
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
-        public Vector3 velocity { get; private set; }
 
         public bool isOnNavMesh { get { return isActiveAndEnabled; } }
         public bool pathPending { get { return false; } }
@@ -31,7 +30,6 @@ namespace UnityEngine.AI
         public bool isPathStale { get { return false; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public Vector3 destination { get { return _hasPath ? _destination : transform.position; } set { SetDestination(value); } }
-        public Vector3 nextPosition { get { return transform.position; } }
         public float remainingDistance { get { return _hasPath ? Vector3.Distance(transform.position, _destination) : 0f; } }
         public NavMeshPath path
         {
@@ -49,20 +47,18 @@ namespace UnityEngine.AI
             _hasPath = true;
             return true;
         }
-        public void ResetPath() { _hasPath = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; _hasPath = false; return true; }
+        public void ResetPath() { _hasPath = false; }
 
-        void OnDisable() { _hasPath = false; velocity = Vector3.zero; }
+        void OnDisable() { _hasPath = false; }
 
         void Update()
         {
-            if (!_hasPath || isStopped) { velocity = Vector3.zero; return; }
+            if (!_hasPath || isStopped) return;
             Vector3 to = _destination - transform.position;
             float dist = to.magnitude;
-            if (dist <= stoppingDistance) { velocity = Vector3.zero; return; }
+            if (dist <= stoppingDistance) return;
             float step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
             Vector3 dir = to / dist;
-            velocity = dir * speed;
             if (updatePosition) transform.position += dir * step;
             Vector3 flat = new Vector3(dir.x, 0f, dir.z);
             if (updateRotation && flat.sqrMagnitude > 0f) transform.rotation = Quaternion.LookRotation(flat);

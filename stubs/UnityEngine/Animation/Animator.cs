@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public bool isInitialized { get { return isActiveAndEnabled && _controller != null; } }
-        public bool applyRootMotion { get; set; }
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
@@ -122,20 +121,11 @@ namespace UnityEngine
         {
             return _cur == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = _cur.clip, weight = 1f } };
         }
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
-        {
-            return _states.SelectMany(s => s.behaviours).OfType<T>().ToArray();
-        }
 
-        public void SetBool(string name, bool value) { _params[name] = value; }
-        public bool GetBool(string name) { return _params.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetFloat(string name, float value) { _params[name] = value; }
         public float GetFloat(string name) { return _params.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public void SetInteger(string name, int value) { _params[name] = value; }
         public int GetInteger(string name) { return _params.TryGetValue(name, out var v) && v is int i ? i : 0; }
-        public void SetTrigger(string name) { _params[name] = true; }
-        public void ResetTrigger(string name) { _params.Remove(name); }
-        public void Rebind() { if (_states.Count > 0) Enter(_states[0], 0f); }
 
         void Update()
         {

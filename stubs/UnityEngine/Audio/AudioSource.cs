@@ -18,7 +18,6 @@ namespace UnityEngine
         public void Play() { time = 0f; isPlaying = clip != null; }
         public void Stop() { isPlaying = false; time = 0f; }
         public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip) { }
 
         void Awake() { if (m_PlayOnAwake) Play(); }
 
