@@ -239,6 +239,15 @@ public class Area4CameraTests
         Player.RunFrames(10);
         Assert.Equal(x, cam.transform.position.x);
 
+        // A flick during a glide, with no step after its start, stops the glide and resumes no old one.
+        Drag(new Vector2(640, 360), new Vector2(-30, 0), 10);
+        Player.RunFrames(5);
+        Input.BeginTouch(0, new Vector2(640, 360)); Player.RunFrame();
+        Input.MoveTouch(0, new Vector2(650, 360)); Player.RunFrame();
+        x = cam.transform.position.x;
+        Input.EndTouch(0); Player.RunFrames(30);
+        Assert.Equal(x, cam.transform.position.x);
+
         // Far drags stop at the bounds.
         Drag(new Vector2(640, 360), new Vector2(0, 600), 10);
         Player.RunFrames(60);

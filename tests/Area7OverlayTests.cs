@@ -185,14 +185,16 @@ public class Area7OverlayTests
         Assert.Equal(2, done);
         Assert.False(quad.activeSelf);
 
-        // Destroying the overlay clears the map data's callbacks.
-        int calls = 0;
-        map.AddWidgetCallBack(args => calls++);
+        // A placeable area on the same map data goes on updating when the overlay is destroyed.
+        GameObject areaGo = BuildingArea("BuildingArea");
+        var area = areaGo.AddComponent<PostTipsArea>();
+        area.SetUvWidgetIndex(511, 32);
+        area.InitByBuildingArea(areaGo);
         Object.Destroy(quad);
         Player.RunFrame();
-        map.UpdateMapData(5, 3, 7);
-        map.UpdateWidget();
-        Assert.Equal(0, calls);
+        Fill(map, 2, 1, 0);
+        area.UpdateDataToMesh();
+        Assert.Equal(new Color(0.5f, 0.5f, 0, 0.4f), Shown(areaGo).GetPixel(3, 2));  // (2, 1)
     }
 
     [Fact]

@@ -191,6 +191,7 @@ public class ExploreCamControl : CamCtrlBase
             _isFollow = false;
             _isMoveToPos = false;
             _isCameraAutoMove = false;
+            _deltaMove = Vector2.zero;
         }
         else if (phase == (int)ContinuousGesturePhase.Updated)
         {

@@ -241,7 +241,7 @@ public class ScenePostTips : PostTipsBase {
         return _bottomState;
     }
 
-    void OnDestroy()
+    void Destroy()
     {
         animateFinishedCallBack = null;
         MapData.ClearWidgetCallBack();
