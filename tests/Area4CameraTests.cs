@@ -379,6 +379,21 @@ public class Area4CameraTests
         Assert.Equal(Vector3.one * 0.5f, label.transform.localScale, new Approx(0.0001f));
     }
 
+    [Fact]
+    public void CameraDepthTextureTurnsOnTheDepthTextureOfTheCameraThatRendersIt()
+    {
+        Camera cam = Boot();
+        Camera ui = new GameObject("UICamera").AddComponent<Camera>();
+        ui.cullingMask = 1 << 5;
+        var water = new GameObject("Water");
+        water.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Q5/Water"));
+        water.AddComponent<CameraDepthTexture>();
+        Player.RunFrame();
+        Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode);
+        Assert.Equal(DepthTextureMode.None, ui.depthTextureMode);
+        Assert.Equal(200, Shader.Find("Q5/Water").maximumLOD);
+    }
+
     class Approx : System.Collections.Generic.IEqualityComparer<Vector3>
     {
         readonly float _eps;

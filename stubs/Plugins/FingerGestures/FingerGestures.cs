@@ -13,7 +13,6 @@ public class FingerGestures : MonoBehaviour
 public class Gesture
 {
     public Vector2 Position { get; internal set; }
-    public Vector2 StartPosition { get; internal set; }
     public GameObject Selection { get; internal set; }
 }
 
@@ -84,7 +83,7 @@ public class DragRecognizer : GestureRecognizerTS<DragGesture>
 
     DragGesture Make(ContinuousGesturePhase phase, Vector2 position, Vector2 delta)
     {
-        return new DragGesture { Phase = phase, Position = position, StartPosition = _start, DeltaMove = delta, Selection = _selection };
+        return new DragGesture { Phase = phase, Position = position, DeltaMove = delta, Selection = _selection };
     }
 
     protected override void Recognize(Touch[] touches)
@@ -127,12 +126,12 @@ public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
     public float MinDOT = -0.7f;
     bool _tracking, _active;
     float _startGap, _lastGap;
-    Vector2 _start, _lastMid;
+    Vector2 _lastMid;
     GameObject _selection;
 
     PinchGesture Make(ContinuousGesturePhase phase, Vector2 mid, float delta, float gap)
     {
-        return new PinchGesture { Phase = phase, Position = mid, StartPosition = _start, Delta = delta, Gap = gap, Selection = _selection };
+        return new PinchGesture { Phase = phase, Position = mid, Delta = delta, Gap = gap, Selection = _selection };
     }
 
     protected override void Recognize(Touch[] touches)
@@ -151,7 +150,6 @@ public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
         {
             _tracking = true;
             _startGap = _lastGap = gap;
-            _start = mid;
             _selection = Pick(mid);
             return;
         }
@@ -186,6 +184,6 @@ public class TapRecognizer : GestureRecognizerTS<TapGesture>
         if (i < 0 || touches.Length > 1 || (touches[i].position - _start).magnitude > MoveTolerance) { _finger = -1; return; }
         if (Down(touches[i])) return;
         _finger = -1;
-        Raise(new TapGesture { Position = touches[i].position, StartPosition = _start, Selection = Pick(touches[i].position) });
+        Raise(new TapGesture { Position = touches[i].position, Selection = Pick(touches[i].position) });
     }
 }

@@ -79,6 +79,7 @@ namespace UnityEngine
             StepCoroutines(c => c.wait == null || c.wait is WaitForSecondsMarker || c.wait is IWaitCondition);
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "LateUpdate");
             TriggerMessages.Step();
+            Camera.Render();
             foreach (var b in Behaviours().ToArray()) if (Live(b) && b.started) SendMessageTo(b, "OnGUI");
             OnFrameEnd?.Invoke();
             StepCoroutines(c => c.wait is WaitForEndOfFrame);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Camera maths (viewport, screen and world points, rays through the view).
+// Stand-in for the Unity engine: Camera maths (viewport, screen and world points, rays through the view) and the
+// render step, which draws nothing but sends OnWillRenderObject with the camera current.
 // The camera looks along its transform's forward; perspective uses fieldOfView (vertical) and the screen's aspect.
 namespace UnityEngine
 {
@@ -7,8 +8,8 @@ namespace UnityEngine
 
     public partial class Camera
     {
-        /// <summary>The camera rendering now; nothing renders in the stand-in, so it is null outside a render.</summary>
-        public static Camera current { get { return null; } }
+        /// <summary>The camera rendering now, during the frame's render step; null outside it.</summary>
+        public static Camera current { get; private set; }
         public DepthTextureMode depthTextureMode { get; set; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
@@ -45,5 +46,24 @@ namespace UnityEngine
             return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
         }
         public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
+
+        /// <summary>
+        /// The frame's render step, drawing nothing: each enabled camera in turn is current while the scripts on
+        /// the enabled renderers in its culling mask get OnWillRenderObject.
+        /// </summary>
+        internal static void Render()
+        {
+            foreach (Camera cam in allCameras)
+            {
+                current = cam;
+                foreach (GameObject go in Player.SceneObjects())
+                {
+                    Renderer r = go.GetComponent<Renderer>();
+                    if (r == null || !r.enabled || !go.activeInHierarchy || (cam.cullingMask & 1 << go.layer) == 0) continue;
+                    foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) if (b.isActiveAndEnabled) Player.SendMessageTo(b, "OnWillRenderObject");
+                }
+            }
+            current = null;
+        }
     }
 }
