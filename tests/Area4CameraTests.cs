@@ -239,6 +239,15 @@ public class Area4CameraTests
         Player.RunFrames(10);
         Assert.Equal(x, cam.transform.position.x);
 
+        // A flick during a glide, with no step after its start, stops the glide and resumes no old one.
+        Drag(new Vector2(640, 360), new Vector2(-30, 0), 10);
+        Player.RunFrames(5);
+        Input.BeginTouch(0, new Vector2(640, 360)); Player.RunFrame();
+        Input.MoveTouch(0, new Vector2(650, 360)); Player.RunFrame();
+        x = cam.transform.position.x;
+        Input.EndTouch(0); Player.RunFrames(30);
+        Assert.Equal(x, cam.transform.position.x);
+
         // Far drags stop at the bounds.
         Drag(new Vector2(640, 360), new Vector2(0, 600), 10);
         Player.RunFrames(60);
@@ -368,6 +377,21 @@ public class Area4CameraTests
         cam.transform.position = new Vector3(0, 0, 27);
         Player.RunFrame();
         Assert.Equal(Vector3.one * 0.5f, label.transform.localScale, new Approx(0.0001f));
+    }
+
+    [Fact]
+    public void CameraDepthTextureTurnsOnTheDepthTextureOfTheCameraThatRendersIt()
+    {
+        Camera cam = Boot();
+        Camera ui = new GameObject("UICamera").AddComponent<Camera>();
+        ui.cullingMask = 1 << 5;
+        var water = new GameObject("Water");
+        water.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Q5/Water"));
+        water.AddComponent<CameraDepthTexture>();
+        Player.RunFrame();
+        Assert.Equal(DepthTextureMode.Depth, cam.depthTextureMode);
+        Assert.Equal(DepthTextureMode.None, ui.depthTextureMode);
+        Assert.Equal(200, Shader.Find("Q5/Water").maximumLOD);
     }
 
     class Approx : System.Collections.Generic.IEqualityComparer<Vector3>
