@@ -309,16 +309,13 @@ public static class LuaBinder
 #endif
         L.BeginModule("VideoPlayer");
         L.RegFunction("EventHandler", UnityEngine_Video_VideoPlayer_EventHandler);
-#if LUA_BINDER_ALL_WRAPS
         L.RegFunction("ErrorEventHandler", UnityEngine_Video_VideoPlayer_ErrorEventHandler);
         L.RegFunction("FrameReadyEventHandler", UnityEngine_Video_VideoPlayer_FrameReadyEventHandler);
-#endif
         L.EndModule();
         L.EndModule();
         L.BeginModule("Events");
         L.RegFunction("UnityAction", UnityEngine_Events_UnityAction);
         L.EndModule();
-#if LUA_BINDER_ALL_WRAPS
         L.BeginModule("Canvas");
         L.RegFunction("WillRenderCanvases", UnityEngine_Canvas_WillRenderCanvases);
         L.EndModule();
@@ -332,12 +329,9 @@ public static class LuaBinder
         L.RegFunction("PCMReaderCallback", UnityEngine_AudioClip_PCMReaderCallback);
         L.RegFunction("PCMSetPositionCallback", UnityEngine_AudioClip_PCMSetPositionCallback);
         L.EndModule();
-#endif
         L.BeginModule("Application");
         L.RegFunction("LowMemoryCallback", UnityEngine_Application_LowMemoryCallback);
-#if LUA_BINDER_ALL_WRAPS
         L.RegFunction("AdvertisingIdentifierCallback", UnityEngine_Application_AdvertisingIdentifierCallback);
-#endif
         L.RegFunction("LogCallback", UnityEngine_Application_LogCallback);
         L.EndModule();
         // Closes UnityEngine. Every module from here to the global EndModule sits beside it at the
@@ -619,7 +613,6 @@ public static class LuaBinder
         }
     }
 
-#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for VideoPlayer.ErrorEventHandler. It follows the same one-or-two-argument rule as
     /// the other delegate factories.
@@ -681,7 +674,6 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
-#endif
 
     /// <summary>
     /// Factory for UnityAction. Scripts use it to build delegates for engine events that take this
@@ -714,7 +706,6 @@ public static class LuaBinder
         }
     }
 
-#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for Canvas.WillRenderCanvases. Argument 1 is the function and argument 2, if
     /// present, is the self table.
@@ -867,7 +858,6 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
-#endif
 
     /// <summary>
     /// Factory for Application.LowMemoryCallback. It uses the same function-plus-optional-table
@@ -900,7 +890,6 @@ public static class LuaBinder
         }
     }
 
-#if LUA_BINDER_ALL_WRAPS
     /// <summary>
     /// Factory for Application.AdvertisingIdentifierCallback. It uses the same
     /// function-plus-optional-table rule.
@@ -931,7 +920,6 @@ public static class LuaBinder
             return LuaInterface.LuaDLL.toluaL_exception(L, e);
         }
     }
-#endif
 
     /// <summary>
     /// Factory for Application.LogCallback. It uses the same function-plus-optional-table rule.

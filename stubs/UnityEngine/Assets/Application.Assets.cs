@@ -6,6 +6,7 @@ namespace UnityEngine
     public static partial class Application
     {
         public delegate void LowMemoryCallback();
+        public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
         public static event LowMemoryCallback lowMemory;
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         /// <summary>The device's low-memory warning, raised by the player or a test.</summary>

@@ -3,6 +3,8 @@ namespace UnityEngine
 {
     public sealed partial class AudioClip : Object
     {
+        public delegate void PCMReaderCallback(float[] data);
+        public delegate void PCMSetPositionCallback(int position);
         /// <summary>Seconds; the sound's data sets it (a test sets it here).</summary>
         public float length { get; set; }
 

@@ -165,6 +165,7 @@ namespace UnityEngine
 
     public partial class RectTransform : Transform
     {
+        public delegate void ReapplyDrivenProperties(RectTransform driven);
         public Vector2 anchoredPosition { get; set; }
         public Vector2 sizeDelta { get; set; }
         public Vector2 anchorMin { get; set; }

@@ -7,6 +7,7 @@ namespace UnityEngine
 
     public partial class Camera
     {
+        public delegate void CameraCallback(Camera cam);
         /// <summary>The camera rendering now; nothing renders in the stand-in, so it is null outside a render.</summary>
         public static Camera current { get { return null; } }
         public DepthTextureMode depthTextureMode { get; set; }

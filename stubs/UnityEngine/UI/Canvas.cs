@@ -6,6 +6,7 @@ namespace UnityEngine
 
     public sealed partial class Canvas : Behaviour
     {
+        public delegate void WillRenderCanvases();
         public bool pixelPerfect { get; set; }
         public bool overrideSorting { get; set; }
         public int sortingOrder { get; set; }

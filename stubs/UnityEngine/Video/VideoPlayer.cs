@@ -5,6 +5,8 @@ namespace UnityEngine.Video
     public sealed partial class VideoPlayer : Behaviour
     {
         public delegate void EventHandler(VideoPlayer source);
+        public delegate void ErrorEventHandler(VideoPlayer source, string message);
+        public delegate void FrameReadyEventHandler(VideoPlayer source, long frameIdx);
         public event EventHandler loopPointReached;
 
         public VideoClip clip { get; set; }
