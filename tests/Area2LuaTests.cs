@@ -18,30 +18,12 @@ public class Area2LuaTests : IDisposable
         site.Dispose();
     }
 
-    /// <summary>Starts the game against the update server until its start brings up the Lua main state.</summary>
+    /// <summary>Starts the game against the update server until its start brings up the Lua main state, bound by LuaBinder.</summary>
     LuaState Boot()
     {
         site.Boot();
         Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != null, 1000000), "the start did not bring up Lua");
-        LuaState L = LuaClient.GetMainState();
-        L.BeginModule(null);
-        LayerNameWrap.Register(L);
-        GameManagerWrap.Register(L);
-        TransformUtilWrap.Register(L);
-        ObjectTrackerWrap.Register(L);
-        NavMeshAreaNameWrap.Register(L);
-        UITabControlEntryWrap.Register(L);
-        L.BeginModule("UnityEngine");
-        L.BeginModule("AI");
-        UnityEngine_AI_NavMeshObstacleWrap.Register(L);
-        UnityEngine_AI_NavMeshPathStatusWrap.Register(L);
-        L.EndModule();
-        L.EndModule();
-        L.BeginModule("BattlePreset");
-        BattlePreset_AssistantWrap.Register(L);
-        L.EndModule();
-        L.EndModule();
-        return L;
+        return LuaClient.GetMainState();
     }
 
     /// <summary>Runs the chunk's global Run(args...) through GameManager.CallLuaMethod.</summary>
@@ -64,9 +46,11 @@ public class Area2LuaTests : IDisposable
         Assert.Contains("boom", e.Message);
 
         LuaState first = LuaClient.GetMainState();
+        UnityEngine.Events.UnityAction old = LuaHelper.UnityAction(first.GetFunction("Run"));
         Run("function Run(gm) gm:ReloadGame('test') return 1 end", ioo.gameManager);
         Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != first, 1000000));
         Assert.Null(ioo.gameManager.CallLuaMethod("Run"));
+        Assert.Throws<LuaException>(() => old());
     }
 
     [Fact]
@@ -77,7 +61,7 @@ public class Area2LuaTests : IDisposable
         object[] r = Run(@"
 function Add(a, b) return a + b end
 function Run(gm)
-  gm:SetServerTm(5000)
+  gm:SetServerTm('5000')
   gm:SetLocalStringData('account', 'guest')
   gm.userName = 'alice'
   local res = gm:CallLuaMethod('Add', 1, 2)
@@ -241,6 +225,28 @@ function OnFail() error('handler failed') end", "test");
         L.DoString("held = {} for i = 1, 20 do held[i] = LayerName.New() end held = nil", "test");
         Util.LuaGC();
         Assert.Equal(before - 50, L.ObjectCount);
+    }
+
+    /// <summary>Tables and functions C# drops leave the registry: queued when collected, released at the next call in.</summary>
+    [Fact]
+    public void ReferencesCSharpDropsAreFreed()
+    {
+        LuaState L = Boot();
+        L.DoString("function Make() return { 1, 2, 3 } end function Fail() error('x') end", "test");
+        ioo.gameManager.ExeLuaGC();
+        int before = L.LuaGC(LuaGCOptions.LUA_GCCOUNT);
+        // C# collects along the way, as over a game's frames (Lua keeps its registry's freed slots for reuse).
+        for (int i = 1; i <= 20000; i++)
+        {
+            ioo.gameManager.CallLuaMethod("Make");
+            if (i % 1000 == 0) { GC.Collect(); GC.WaitForPendingFinalizers(); }
+        }
+        ioo.gameManager.ExeLuaGC();
+        Assert.InRange(L.LuaGC(LuaGCOptions.LUA_GCCOUNT), 0, before + 64);
+
+        for (int i = 0; i < 100; i++) Assert.Throws<LuaException>(() => ioo.gameManager.CallLuaMethod("Fail"));
+        object[] held = Run("function Run() local n = 0 for _, v in pairs(debug.getregistry()) do if v == Fail then n = n + 1 end end return n end");
+        Assert.Equal(0.0, held[0]);
     }
 
     [Fact]

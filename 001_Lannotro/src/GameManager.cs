@@ -209,9 +209,8 @@ public partial class GameManager : MonoTracker
         if (luaState == null) return null;
         LuaFunction function = luaState.GetFunction(func, false);
         if (function == null) return null;
-        object[] results = function.LazyCall(args);
-        function.Dispose();
-        return results;
+        try { return function.LazyCall(args); }
+        finally { function.Dispose(); }
     }
 
     public void ExeLuaGC()

@@ -24,11 +24,13 @@ namespace LuaInterface
             luaState = state;
         }
 
+        /// <summary>A reference C# dropped: queued for its state to release on the main thread (no Lua call here).</summary>
+        ~LuaBaseRef()
+        {
+            if (reference > 0 && luaState != null) luaState.QueueUnref(reference);
+        }
+
         public bool IsAlive { get { return reference > 0 && luaState != null && luaState.lua != null; } }
-
-        public int GetReference() { return reference; }
-
-        public LuaState GetLuaState() { return luaState; }
 
         internal void Push(IntPtr L)
         {
@@ -40,6 +42,7 @@ namespace LuaInterface
         {
             if (IsAlive) luaState.lua.Unref(LuaRegistry.Index, reference);
             reference = 0;
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -52,9 +55,9 @@ namespace LuaInterface
         /// <summary>Calls the function with the arguments and returns all its results.</summary>
         public object[] LazyCall(params object[] args)
         {
-            Lua s = luaState.lua;
-            int top = s.GetTop();
             Push(luaState.L);
+            Lua s = luaState.lua;
+            int top = s.GetTop() - 1;
             int n = args == null ? 0 : args.Length;
             s.CheckStack(n + 1);
             for (int i = 0; i < n; i++) ToLua.Push(luaState.L, args[i]);

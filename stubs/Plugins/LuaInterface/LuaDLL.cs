@@ -13,17 +13,13 @@ namespace LuaInterface
         internal static Lua S(IntPtr L) { return Lua.FromIntPtr(L); }
 
         public static int lua_gettop(IntPtr L) { return S(L).GetTop(); }
-        public static void lua_settop(IntPtr L, int top) { S(L).SetTop(top); }
-        public static void lua_pop(IntPtr L, int n) { S(L).Pop(n); }
         public static LuaTypes lua_type(IntPtr L, int index) { return (LuaTypes)(int)S(L).Type(index); }
-        public static bool lua_isnil(IntPtr L, int index) { return S(L).IsNil(index); }
         public static void lua_pushnil(IntPtr L) { S(L).PushNil(); }
         public static void lua_pushnumber(IntPtr L, double number) { S(L).PushNumber(number); }
         public static void lua_pushinteger(IntPtr L, long n) { S(L).PushInteger(n); }
         public static void lua_pushboolean(IntPtr L, bool value) { S(L).PushBoolean(value); }
         public static void lua_pushstring(IntPtr L, string str) { if (str == null) S(L).PushNil(); else S(L).PushString(str); }
         public static double lua_tonumber(IntPtr L, int index) { return S(L).ToNumber(index); }
-        public static bool lua_toboolean(IntPtr L, int index) { return S(L).ToBoolean(index); }
         public static string lua_tostring(IntPtr L, int index)
         {
             Lua s = S(L);
@@ -31,15 +27,11 @@ namespace LuaInterface
             return t == LuaType.String || t == LuaType.Number ? s.ToString(index, false) : null;
         }
 
-        public static int lua_gc(IntPtr L, LuaGCOptions what, int data)
-        {
-            return S(L).GarbageCollector((LuaGC)(int)what, data);
-        }
-
         public static double luaL_checknumber(IntPtr L, int stackPos)
         {
-            if (lua_type(L, stackPos) != LuaTypes.LUA_TNUMBER) throw ToLua.ArgError(L, stackPos, "number");
-            return S(L).ToNumber(stackPos);
+            double? n = S(L).ToNumberX(stackPos);
+            if (n == null) throw ToLua.ArgError(L, stackPos, "number");
+            return n.Value;
         }
 
         public static bool luaL_checkboolean(IntPtr L, int stackPos)

@@ -1,8 +1,9 @@
 // Stand-in for ToLua's LuaState: a real Lua 5.4 state (KeraLua) with modules as nested global tables, a
-// metatable per registered class (base class chain, functions, RegVar getters and setters), static libs,
-// enums and package.preload entries. C# objects go to Lua as full userdata holding an id into an object
+// metatable per registered class (base class chain, functions, RegVar getters and setters), static libs
+// and enums. C# objects go to Lua as full userdata holding an id into an object
 // table. Every C# function is registered inside a small Lua wrapper that raises the error marker in Lua.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -82,15 +83,14 @@ return R
         readonly List<Delegate> keep = new List<Delegate>();
         readonly List<object> objects = new List<object> { null };
         readonly Stack<int> freeIds = new Stack<int>();
+        readonly ConcurrentQueue<int> unrefs = new ConcurrentQueue<int>();
         readonly Dictionary<object, int> objectIds = new Dictionary<object, int>(new IdentityComparer());
         readonly Dictionary<Type, int> metaRefs = new Dictionary<Type, int>();
         readonly Dictionary<int, Type> refTypes = new Dictionary<int, Type>();
         readonly HashSet<Type> registered = new HashSet<Type>();
         readonly Dictionary<Type, int> pushMeta = new Dictionary<Type, int>();
-        readonly Dictionary<Type, string> preloads = new Dictionary<Type, string>();
         readonly List<string> searchPaths = new List<string>();
         readonly Stack<string> moduleNames = new Stack<string>();
-        int preModuleDepth;
         LuaCSFunction gcFunction, eqFunction;
 
         public LuaState()
@@ -181,15 +181,6 @@ return R
             DoString(File.ReadAllText(path), "@" + path);
         }
 
-        public void Require(string fileName)
-        {
-            int top = lua.GetTop();
-            lua.GetGlobal("require");
-            lua.PushString(fileName);
-            PCall(top, 1);
-            lua.SetTop(top);
-        }
-
         public LuaFunction GetFunction(string funcName, bool beLogMiss = true)
         {
             return GetRef(funcName, LuaType.Function, beLogMiss, r => new LuaFunction(r, this)) as LuaFunction;
@@ -217,6 +208,7 @@ return R
 
         public int LuaGC(LuaGCOptions what, int data = 0)
         {
+            ReleaseRefs();
             return lua.GarbageCollector((LuaGC)(int)what, data);
         }
 
@@ -227,11 +219,6 @@ return R
 
         /// <summary>The number of C# objects that Lua still holds.</summary>
         public int ObjectCount { get { return objects.Count - 1 - freeIds.Count; } }
-
-        public void CheckTop()
-        {
-            if (lua.GetTop() != 0) Debugger.LogWarning("Lua stack top is {0}", lua.GetTop());
-        }
 
         public void Dispose()
         {
@@ -249,10 +236,24 @@ return R
         /// <summary>Calls the function below the arguments above top in protected mode.</summary>
         internal void PCall(int top, int nargs)
         {
+            ReleaseRefs();
             if (lua.PCall(nargs, LUA_MULTRET, 0) != LuaStatus.OK) ThrowError(top);
         }
 
         const int LUA_MULTRET = -1;
+
+        /// <summary>Called by the finalizer thread: only queues the reference, for the main thread to release.</summary>
+        internal void QueueUnref(int reference)
+        {
+            unrefs.Enqueue(reference);
+        }
+
+        /// <summary>Releases the queued references of collected LuaFunctions and LuaTables, on the main thread.</summary>
+        void ReleaseRefs()
+        {
+            int r;
+            while (unrefs.TryDequeue(out r)) lua.Unref(LuaRegistry.Index, r);
+        }
 
         void ThrowError(int top)
         {
@@ -428,53 +429,6 @@ return R
             lua.Pop(1);
         }
 
-        public void RegConstant(string name, double d)
-        {
-            lua.PushNumber(d);
-            RawSetField(name);
-        }
-
-        public void BeginPreLoad()
-        {
-            lua.GetGlobal("package");
-            lua.GetField(-1, "preload");
-            lua.Remove(-2);
-        }
-
-        public void AddPreLoad(string name, LuaCSFunction func, Type type)
-        {
-            PushFunction(func);
-            RawSetField(name);
-            preloads[type] = name;
-        }
-
-        public void EndPreLoad()
-        {
-            lua.Pop(1);
-        }
-
-        /// <summary>Opens the module path of a preloaded class (e.g. "UnityEngine") on the stack.</summary>
-        public void BeginPreModule(string name)
-        {
-            lua.PushGlobalTable();
-            preModuleDepth = 0;
-            foreach (string part in name.Split('.'))
-            {
-                PushSubTable(part);
-                lua.Remove(-2);
-                moduleNames.Push(part);
-                preModuleDepth++;
-            }
-        }
-
-        /// <summary>Closes the module path and leaves the class table as the opener's result.</summary>
-        public void EndPreModule(IntPtr L, int reference)
-        {
-            lua.Pop(1);
-            for (; preModuleDepth > 0; preModuleDepth--) moduleNames.Pop();
-            LuaDLL.S(L).RawGetInteger(LuaRegistry.Index, reference);
-        }
-
         public int GetMetaReference(Type t)
         {
             int r;
@@ -520,11 +474,7 @@ return R
             int r;
             if (pushMeta.TryGetValue(t, out r)) return r;
             for (Type x = t; x != null; x = x.BaseType)
-            {
-                string preload;
-                if (!registered.Contains(x) && preloads.TryGetValue(x, out preload)) Require(preload);
                 if (registered.Contains(x)) { r = metaRefs[x]; break; }
-            }
             if (r == 0) r = GetMetaReference(typeof(object));
             pushMeta[t] = r;
             return r;

@@ -32,11 +32,6 @@ namespace LuaInterface
             return CheckTypes<T1, T2, T3, T4>(L, begin) && TypeTraits<T5>.Check(L, begin + 4);
         }
 
-        public static bool CheckTypes<T1, T2, T3, T4, T5, T6>(IntPtr L, int begin)
-        {
-            return CheckTypes<T1, T2, T3, T4, T5>(L, begin) && TypeTraits<T6>.Check(L, begin + 5);
-        }
-
         public static bool CheckEnumType(Type type, IntPtr L, int pos)
         {
             object o = ToLua.ToObject(L, pos);
@@ -80,11 +75,6 @@ namespace LuaInterface
     public static class TypeTraits<T>
     {
         public static Func<IntPtr, int, bool> Check = (L, pos) => TypeChecker.CheckType(typeof(T), L, pos);
-
-        public static string GetTypeName()
-        {
-            return typeof(T).FullName;
-        }
     }
 
     public static class StackTraits<T>
