@@ -1,5 +1,6 @@
 // Stand-in for ToLua's LuaBaseRef, LuaFunction, LuaTable and LuaException: references to Lua values held
-// in the registry, and calls from C# into Lua in protected mode (a Lua error becomes a LuaException).
+// in the registry (one that C# drops is queued for its state to release), and calls from C# into Lua in
+// protected mode (a Lua error becomes a LuaException).
 using System;
 using System.Collections.Generic;
 using KeraLua;

@@ -1,7 +1,8 @@
 // Stand-in for ToLua's LuaState: a real Lua 5.4 state (KeraLua) with modules as nested global tables, a
 // metatable per registered class (base class chain, functions, RegVar getters and setters), static libs
-// and enums. C# objects go to Lua as full userdata holding an id into an object
-// table. Every C# function is registered inside a small Lua wrapper that raises the error marker in Lua.
+// and enums. C# objects go to Lua as full userdata holding an id into an object table. Every C# function
+// is registered inside a small Lua wrapper that raises the error marker in Lua. References C# dropped are
+// released on the main thread at the next call in.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
