@@ -1,5 +1,6 @@
 // Stand-in for ToLua's LuaBaseRef, LuaFunction, LuaTable and LuaException: references to Lua values held
-// in the registry, and calls from C# into Lua in protected mode (a Lua error becomes a LuaException).
+// in the registry (one that C# drops is queued for its state to release), and calls from C# into Lua in
+// protected mode (a Lua error becomes a LuaException).
 using System;
 using System.Collections.Generic;
 using KeraLua;
@@ -24,11 +25,13 @@ namespace LuaInterface
             luaState = state;
         }
 
+        /// <summary>A reference C# dropped: queued for its state to release on the main thread (no Lua call here).</summary>
+        ~LuaBaseRef()
+        {
+            if (reference > 0 && luaState != null) luaState.QueueUnref(reference);
+        }
+
         public bool IsAlive { get { return reference > 0 && luaState != null && luaState.lua != null; } }
-
-        public int GetReference() { return reference; }
-
-        public LuaState GetLuaState() { return luaState; }
 
         internal void Push(IntPtr L)
         {
@@ -40,6 +43,7 @@ namespace LuaInterface
         {
             if (IsAlive) luaState.lua.Unref(LuaRegistry.Index, reference);
             reference = 0;
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -52,9 +56,9 @@ namespace LuaInterface
         /// <summary>Calls the function with the arguments and returns all its results.</summary>
         public object[] LazyCall(params object[] args)
         {
-            Lua s = luaState.lua;
-            int top = s.GetTop();
             Push(luaState.L);
+            Lua s = luaState.lua;
+            int top = s.GetTop() - 1;
             int n = args == null ? 0 : args.Length;
             s.CheckStack(n + 1);
             for (int i = 0; i < n; i++) ToLua.Push(luaState.L, args[i]);

@@ -8,6 +8,7 @@ namespace UnityEngine
 
     public partial class Camera
     {
+        public delegate void CameraCallback(Camera cam);
         /// <summary>The camera rendering now, during the frame's render step; null outside it.</summary>
         public static Camera current { get; private set; }
         public DepthTextureMode depthTextureMode { get; set; }
