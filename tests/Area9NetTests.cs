@@ -93,6 +93,25 @@ public class Area9NetTests : IDisposable
     }
 
     [Fact]
+    public void ReconnectingAnOpenSessionKeepsTheTrafficAndLogoutIsQuiet()
+    {
+        GameServer.Session s = ConnectAndReconnect();
+        Send("one");
+        Assert.Equal("one", Next(_messages));
+
+        _session.Reconnect();
+        Assert.Equal("", Next(_inits));
+        Send("two");
+        Assert.Equal("two", Next(_messages));
+        Assert.Equal(new[] { "one", "two" }, s.Messages.Select(m => Encoding.UTF8.GetString(m)));
+
+        _session.Logout();
+        Thread.Sleep(200);
+        Assert.Empty(_inits);
+        Assert.Empty(_disconnects);
+    }
+
+    [Fact]
     public void ServerDisconnectGoesToTheDisconnectCallback()
     {
         GameServer.Session s = ConnectAndReconnect();

@@ -246,6 +246,11 @@ public partial class NetSession {
         {
             return;
         }
+        catch(SocketException ex) when (ex.SocketErrorCode == SocketError.OperationAborted)
+        {
+            // the receive of a socket closed by _CloseSocket (logout, reconnect) ends quietly
+            return;
+        }
         catch (Exception ex) {
             errorMessage = ex.ToString();
         }
