@@ -47,8 +47,6 @@ public class GameServer : IDisposable
     public int Port { get; private set; }
     /// <summary>While set, frames are kept unhandled: a connection that ends then loses them.</summary>
     public volatile bool HoldFrames;
-    /// <summary>Raised for each traffic message, after it is echoed.</summary>
-    public event Action<Session, byte[]> MessageReceived;
 
     /// <summary>Listens on 127.0.0.1 at the port, or at a free one for 0.</summary>
     public GameServer(int port = 0)
@@ -161,7 +159,6 @@ public class GameServer : IDisposable
             session.Messages.Add(message);
         }
         Send(session, message);
-        MessageReceived?.Invoke(session, message);
         return true;
     }
 

@@ -20,9 +20,3 @@ void *GetRenderEventFunc(void)
 {
     return (void *)OnRenderEvent;
 }
-
-/* How many frames the map has been drawn since the size was given. */
-int GetRenderedFrames(void)
-{
-    return render_events;
-}

@@ -266,4 +266,3 @@ void zwriter_clear(zwriter *w) { w->out.len = 0; }
 
 /* For the stand-in server: the output written so far. */
 void *zwriter_data(zwriter *w) { return w->out.data; }
-unsigned zwriter_length(zwriter *w) { return w->out.len; }
