@@ -91,6 +91,39 @@ public class Area8AnimTests
     }
 
     [Fact]
+    public void ClonedSpineControllerDrivesItsOwnAnimators()
+    {
+        Game.Boot();
+        var go = new GameObject("hero_spine");
+        go.SetActive(false);
+        // UISpineControler requires a SkeletonGraphic: AddComponent adds it first, as Unity does.
+        var ctrl = go.AddComponent<UISpineControler>();
+        var fx = Object.Instantiate(Area8Ui.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
+        fx.transform.SetParent(go.transform);
+        ctrl.skeletonAnims.Add(new SkeletonAnim { skeAnimName = "hit", animatorList = new List<AnimatorEntity> { new AnimatorEntity { animator = fx.GetComponent<Animator>(), state = "idle" } } });
+        var helper = go.AddComponent<UiHelper>();
+        helper._guideGoList = new[] { fx };
+
+        var copy = Object.Instantiate(ctrl);
+        var own = copy.transform.GetChild(0).gameObject;
+        Assert.Same(own, copy.GetComponent<UiHelper>()._guideGoList[0]);
+        Assert.Same(fx, helper._guideGoList[0]);
+        // The copy's skeleton, as its skeleton data asset gives it.
+        var attack = new Spine.Animation("attack", 1f);
+        attack.Events.Add(new Spine.Event(0.5f, new Spine.EventData("hit")));
+        copy.GetComponent<SkeletonGraphic>().SkeletonData.Animations.Add(attack);
+        copy.gameObject.SetActive(true);
+        Assert.False(own.activeSelf);
+        copy.SetSpineAnimatorState("boom");
+        copy.RunAnimation("attack", false, null);
+        Player.RunFrames(31);
+        Assert.True(own.activeSelf);
+        Assert.True(own.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("boom"));
+        Assert.Equal("idle", ctrl.skeletonAnims[0].animatorList[0].state);
+        Assert.True(fx.activeSelf);
+    }
+
+    [Fact]
     public void AlphaFadeBlinksMeshBetweenItsAlphasOnTheBattleClock()
     {
         Game.Boot();

@@ -4,9 +4,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    [System.Serializable]
     public partial class AnimationCurve
     {
-        List<Keyframe> _keys = new List<Keyframe>();
+        [SerializeField] List<Keyframe> _keys = new List<Keyframe>();
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public Keyframe[] keys { get { return _keys.ToArray(); } set { _keys = value.OrderBy(k => k.time).ToList(); } }

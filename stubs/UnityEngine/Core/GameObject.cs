@@ -82,6 +82,9 @@ namespace UnityEngine
                 c.gameObject = this;
                 return c;
             }
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
             c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             InitEvents(c);

@@ -99,16 +99,52 @@ namespace UnityEngine
             return s_fields[t] = list.ToArray();
         }
 
-        static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
+        // Copies the serialized fields as Unity's serializer does: only fields of serializable types; arrays, lists
+        // and [Serializable] objects are copied anew, and an Object of the copied tree becomes its counterpart.
+        static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
             foreach (var f in SerializedFields(src.GetType()))
+                if (!typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) && Serializable(f.FieldType, false))
+                    f.SetValue(dst, Copy(f.GetValue(src), f.FieldType, map));
+        }
+
+        static Type ElementType(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 ? t.GetElementType() : null;
+            return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+        }
+
+        static bool Serializable(Type t, bool inCollection)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
+            Type e = ElementType(t);
+            if (e != null) return !inCollection && Serializable(e, true);
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsGenericType
+                && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+        }
+
+        static object Copy(object v, Type t, Dictionary<object, object> map)
+        {
+            if (v == null || t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType && t.Assembly == typeof(Object).Assembly) return v;
+            if (v is Object o) return map.TryGetValue(o, out var mapped) ? mapped : v;
+            Type e = ElementType(t);
+            if (t.IsArray)
             {
-                object v = f.GetValue(src);
-                if (v is Events.UnityEventBase) continue;
-                if (v is Object o && map.TryGetValue(o, out var mapped)) v = mapped;
-                else if (v is Array arr && arr.GetType().GetElementType().IsValueType) v = arr.Clone();
-                f.SetValue(dst, v);
+                var src = (Array)v;
+                var arr = Array.CreateInstance(e, src.Length);
+                for (int i = 0; i < src.Length; i++) arr.SetValue(Copy(src.GetValue(i), e, map), i);
+                return arr;
             }
+            if (e != null)
+            {
+                var list = (System.Collections.IList)Activator.CreateInstance(t);
+                foreach (var x in (System.Collections.IList)v) list.Add(Copy(x, e, map));
+                return list;
+            }
+            object copy = Activator.CreateInstance(t, true);
+            CopyFields(v, copy, map);
+            return copy;
         }
 
         /// <summary>Unity's serializer gives each new component its own instance of each serialized UnityEvent field.</summary>
@@ -140,7 +176,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } public RequireComponent(Type t, Type t2) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public Type m_Type0, m_Type1; public RequireComponent(Type t) { m_Type0 = t; } public RequireComponent(Type t, Type t2) { m_Type0 = t; m_Type1 = t2; } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
