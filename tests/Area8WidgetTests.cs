@@ -101,7 +101,7 @@ public class Area8WidgetTests
         {
             var tab = Area8Ui.Rect("tab" + i, group, new Vector2(100, 100), new Vector3(-100 + 200 * i, 0, 0));
             var toggle = tab.gameObject.AddComponent<Toggle>();
-            toggle.isOn = i == 0;
+            if (i == 0) toggle.isOn = true;
             var bg = Area8Ui.Rect("bg", tab, new Vector2(100, 100)).gameObject;
             var img = bg.AddComponent<Image>();
             var sc = bg.AddComponent<UISpriteChange>();
@@ -141,6 +141,28 @@ public class Area8WidgetTests
     }
 
     [Fact]
+    public void ButtonUnderNestedCanvasOfCameraCanvasIsClicked()
+    {
+        Game.Boot();
+        var es = Area8Ui.Events();
+        var camGo = new GameObject("UICamera") { tag = "UICamera" };
+        var cam = camGo.AddComponent<Camera>();
+        cam.orthographic = true; cam.orthographicSize = 360;
+        camGo.transform.position = new Vector3(2000, 0, -100);
+        var canvas = Area8Ui.Canvas("main_canvas", cam);
+        // A panel with a canvas of its own, as UIEffectLayerUpdate sorts above the parent canvas.
+        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(400, 400));
+        panel.gameObject.AddComponent<Canvas>().overrideSorting = true;
+        var button = Area8Ui.Rect("button", panel, new Vector2(100, 100), new Vector3(200, 0, 0)).gameObject;
+        button.AddComponent<Image>();
+        var counter = button.AddComponent<Area8ClickCounter>();
+        Area8Ui.Click(es, new Vector2(840, 360));
+        Assert.Equal(1, counter.clicks);
+        Area8Ui.Click(es, new Vector2(640, 360));
+        Assert.Equal(1, counter.clicks);
+    }
+
+    [Fact]
     public void FollowUiTracksTargetWithOffset()
     {
         Game.Boot();
@@ -168,16 +190,19 @@ public class Area8WidgetTests
         cam.orthographic = true; cam.orthographicSize = 360;
         camGo.transform.position = new Vector3(0, 0, -100);
         var canvas = Area8Ui.Canvas("main_canvas", cam);
+        canvas.gameObject.SetActive(false);
         var scaler = canvas.gameObject.AddComponent<CanvasScaler>();
         scaler.referenceResolution = new Vector2(640, 360);
         scaler.matchWidthOrHeight = 0.5f;
+        canvas.gameObject.SetActive(true);
         var a = Area8Ui.Rect("a", canvas.transform, new Vector2(10, 10), new Vector3(0, 0, 0));
         var b = Area8Ui.Rect("b", canvas.transform, new Vector2(10, 10), new Vector3(300, 400, 0));
         var line = Area8Ui.Rect("line", canvas.transform, new Vector2(1, 20)).gameObject.AddComponent<UIGeometryGraphic>();
         line.SrcTran = a; line.DestTran = b;
         Player.RunFrame();
-        // 500 screen pixels at twice the reference resolution is 250 canvas units.
-        Assert.Equal(250f, line.transform.localScale.x, 2);
+        // The canvas is scaled to the screen at twice the reference resolution: the ends are 1000 screen
+        // pixels apart, 500 canvas units.
+        Assert.Equal(500f, line.transform.localScale.x, 2);
         Assert.Equal(53.13f, line.transform.localEulerAngles.z, 1);
     }
 
@@ -262,9 +287,10 @@ public class Area8WidgetTests
     {
         Game.Boot();
         var go = new GameObject("video");
-        var vp = go.AddComponent<VideoPlayer>();
-        vp.clip = new VideoClip { length = 0.5 };
+        // UIVideoEvent requires a VideoPlayer: AddComponent adds it first, as Unity does.
         var ev = go.AddComponent<UIVideoEvent>();
+        var vp = go.GetComponent<VideoPlayer>();
+        vp.clip = new VideoClip { length = 0.5 };
         int ends = 0;
         ev.onEndReached = a => ends++;
         Player.RunFrames(29);

@@ -60,7 +60,6 @@ namespace Spine
             return entry;
         }
 
-        public TrackEntry GetCurrent(int trackIndex) { TrackEntry e; return _tracks.TryGetValue(trackIndex, out e) ? e : null; }
         public void ClearTracks() { _tracks.Clear(); }
 
         // Advances every track: events in [from, to) fire, and Complete fires each time the end is

@@ -12,11 +12,7 @@ namespace UnityEngine.EventSystems
 {
     public partial class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
         readonly Dictionary<int, PointerEventData> _pressed = new Dictionary<int, PointerEventData>();
-
-        protected virtual void OnEnable() { current = this; }
-        protected virtual void OnDisable() { if (current == this) current = null; }
 
         Vector2 _mouse;
         void Update()
@@ -40,10 +36,10 @@ namespace UnityEngine.EventSystems
 
         public void PointerDown(Vector2 position, int pointerId = 0)
         {
-            var data = new PointerEventData { pointerId = pointerId, position = position, pressPosition = position };
+            var data = new PointerEventData { pointerId = pointerId, position = position };
             Camera cam;
             GameObject hit = Raycast(position, out cam);
-            data.pointerEnter = hit; data.enterEventCamera = cam; data.pressEventCamera = cam;
+            data.pointerEnter = hit; data.pressEventCamera = cam;
             GameObject press = ExecuteHierarchy<IPointerDownHandler>(hit, data, (h, d) => h.OnPointerDown(d));
             data.pointerPress = press ?? GetEventHandler<IPointerClickHandler>(hit);
             data.pointerDrag = GetEventHandler<IDragHandler>(hit);
@@ -58,7 +54,6 @@ namespace UnityEngine.EventSystems
             data.position = position;
             Camera cam;
             data.pointerEnter = Raycast(position, out cam);
-            data.enterEventCamera = cam;
             if (data.pointerDrag == null) return;
             if (!data.dragging)
             {
@@ -79,7 +74,7 @@ namespace UnityEngine.EventSystems
             GameObject hit = Raycast(position, out cam);
             data.pointerEnter = hit;
             Execute<IPointerUpHandler>(data.pointerPress, data, (h, d) => h.OnPointerUp(d));
-            if (!data.dragging && data.pointerPress != null && GetEventHandler<IPointerClickHandler>(hit) == data.pointerPress)
+            if ((!data.dragging || data.pointerPress == data.pointerDrag) && data.pointerPress != null && GetEventHandler<IPointerClickHandler>(hit) == data.pointerPress)
                 Execute<IPointerClickHandler>(data.pointerPress, data, (h, d) => h.OnPointerClick(d));
             if (data.dragging) Execute<IEndDragHandler>(data.pointerDrag, data, (h, d) => h.OnEndDrag(d));
         }
@@ -125,7 +120,8 @@ namespace UnityEngine.EventSystems
                 if (!g.raycastTarget || !g.isActiveAndEnabled || g.rectTransform == null) continue;
                 Canvas canvas = g.canvas;
                 if (canvas == null || !canvas.isActiveAndEnabled) continue;
-                Camera cam = canvas.renderMode == RenderMode.ScreenSpaceOverlay ? null : canvas.worldCamera;
+                Canvas root = canvas.rootCanvas;
+                Camera cam = root.renderMode == RenderMode.ScreenSpaceOverlay ? null : root.worldCamera;
                 if (!RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, position, cam)) continue;
                 if (!PassesFilters(g.transform, position, cam)) continue;
                 int o = order[g.gameObject];

@@ -8,7 +8,7 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
-        bool _isOn = true;
+        bool _isOn;
         public bool isOn
         {
             get { return _isOn; }

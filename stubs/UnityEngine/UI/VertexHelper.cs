@@ -9,15 +9,8 @@ namespace UnityEngine.UI
         readonly List<int> _indices = new List<int>();
 
         public int currentVertCount { get { return _verts.Count; } }
-        public int currentIndexCount { get { return _indices.Count; } }
         public void Clear() { _verts.Clear(); _indices.Clear(); }
         public void AddVert(UIVertex v) { _verts.Add(v); }
         public void AddTriangle(int idx0, int idx1, int idx2) { _indices.Add(idx0); _indices.Add(idx1); _indices.Add(idx2); }
-        public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = _verts[i]; }
-        public void GetUIVertexStream(List<UIVertex> stream)
-        {
-            stream.Clear();
-            foreach (int i in _indices) stream.Add(_verts[i]);
-        }
     }
 }

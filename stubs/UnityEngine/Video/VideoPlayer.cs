@@ -17,7 +17,6 @@ namespace UnityEngine.Video
         void OnDisable() { Stop(); }
 
         public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; time = 0; }
 
         void Update()
