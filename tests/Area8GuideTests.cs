@@ -67,21 +67,33 @@ public class Area8GuideTests
     public void GuideCircleSpawnsOnceOnCanvasLayerAndReplays()
     {
         Game.Boot();
-        var prefab = Area8Ui.BundlePrefab("circle", "{\"name\":\"circle\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"e_ui_circle02\"}],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
+        var prefab = Area8Ui.BundlePrefab("circle", "{\"name\":\"circle\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"e_ui_circle02\"}],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
         var canvas = Area8Ui.Canvas();
         canvas.sortingOrder = 7;
         var holder = Area8Ui.Rect("guide", canvas.transform, new Vector2(10, 10));
         var circle = holder.gameObject.AddComponent<GuideCircleEffect>();
         circle.circlePrefab = prefab;
         circle.offset = new Vector2(30, -20);
-        circle.AnimationCallback();
-        circle.AnimationCallback();
+        // The guide hand's looping tap (0.5 s) calls AnimationCallback through its event at 0.25 s.
+        var tap = new AnimationClip { name = "hand_tap", length = 0.5f, wrapMode = WrapMode.Loop };
+        tap.AddEvent(new AnimationEvent { time = 0.25f, functionName = "AnimationCallback" });
+        var hand = new RuntimeAnimatorController();
+        hand.AddState(tap);
+        holder.gameObject.AddComponent<Animator>().runtimeAnimatorController = hand;
+        Player.RunFrames(10);
+        Assert.Equal(1, canvas.transform.childCount);
+        Player.RunFrames(30);
         var spawned = canvas.transform.Find("circle(Clone)");
         Assert.NotNull(spawned);
-        Assert.Equal(2, canvas.transform.childCount);
         Assert.Equal(new Vector3(30, -20, 0), spawned.localPosition);
         Assert.Equal(7, spawned.GetComponentInChildren<MeshRenderer>().sortingOrder);
-        Assert.True(spawned.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("e_ui_circle02"));
+        var anim = spawned.GetComponent<Animator>();
+        Assert.True(anim.GetCurrentAnimatorStateInfo(0).IsName("e_ui_circle02"));
+        float before = anim.GetCurrentAnimatorStateInfo(0).normalizedTime;
+        // The next tap replays the same circle from the start.
+        Player.RunFrames(10);
+        Assert.Equal(2, canvas.transform.childCount);
+        Assert.True(anim.GetCurrentAnimatorStateInfo(0).normalizedTime < before);
     }
 
     [Fact]
@@ -89,15 +101,20 @@ public class Area8GuideTests
     {
         Game.Boot();
         var log = new List<string>();
-        Application.logMessageReceived += (c, s, t) => log.Add(c);
-        var plain = new GameObject("untagged");
-        plain.AddComponent<GuideInfo>().GuideName = "build";
-        var tagged = new GameObject("btn_build") { tag = "guide" };
-        tagged.AddComponent<GuideInfo>().GuideName = "build";
-        new GameObject("noscript") { tag = "guide" };
-        Assert.Equal(tagged, GuideInfo.GetGuideGameObject("build"));
-        Assert.Null(GuideInfo.GetGuideGameObject("attack"));
-        Assert.Contains(log, l => l.Contains("noscript"));
+        Application.LogCallback onLog = (c, s, t) => log.Add(c);
+        Application.logMessageReceived += onLog;
+        try
+        {
+            var plain = new GameObject("untagged");
+            plain.AddComponent<GuideInfo>().GuideName = "build";
+            var tagged = new GameObject("btn_build") { tag = "guide" };
+            tagged.AddComponent<GuideInfo>().GuideName = "build";
+            new GameObject("noscript") { tag = "guide" };
+            Assert.Equal(tagged, GuideInfo.GetGuideGameObject("build"));
+            Assert.Null(GuideInfo.GetGuideGameObject("attack"));
+            Assert.Contains(log, l => l.Contains("noscript"));
+        }
+        finally { Application.logMessageReceived -= onLog; }
     }
 
     [Fact]
@@ -109,6 +126,7 @@ public class Area8GuideTests
         var item = Area8Ui.Rect("item", canvas.transform, new Vector2(100, 100), new Vector3(100, 0, 0));
         item.gameObject.AddComponent<Image>();
         item.gameObject.AddComponent<DragItem>();
+        var clicks = item.gameObject.AddComponent<Area8ClickCounter>();
         es.PointerDown(new Vector2(760, 380));
         es.PointerMove(new Vector2(800, 400));
         es.PointerMove(new Vector2(700, 300));
@@ -120,6 +138,14 @@ public class Area8GuideTests
         es.PointerMove(new Vector2(200, 200));
         es.PointerUp(new Vector2(200, 200));
         Assert.Equal(new Vector3(0, -100, 0), item.localPosition);
+        Assert.Equal(0, clicks.clicks);
+        // A short drag released on the item it moved is also a click, as in Unity.
+        es.PointerDown(new Vector2(640, 260));
+        es.PointerMove(new Vector2(645, 260));
+        es.PointerMove(new Vector2(650, 260));
+        es.PointerUp(new Vector2(650, 260));
+        Assert.Equal(new Vector3(5, -100, 0), item.localPosition);
+        Assert.Equal(1, clicks.clicks);
     }
 
     [Fact]
