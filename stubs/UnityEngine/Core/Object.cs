@@ -120,8 +120,7 @@ namespace UnityEngine
             if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
             Type e = ElementType(t);
             if (e != null) return !inCollection && Serializable(e, true);
-            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsGenericType
-                && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+            return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsGenericType && t.Assembly != typeof(object).Assembly;
         }
 
         static object Copy(object v, Type t, Dictionary<object, object> map)
