@@ -84,4 +84,26 @@ public class StartTests
         Assert.True(tip == null);
         Assert.Equal(2, log.Count(l => l.StartsWith("GameManager start")));
     }
+
+    [Fact]
+    public void ReloadDuringTheUpdateTakesDownItsScreenAndEachStartLoadsTheFirstScene()
+    {
+        using (var site = new Area3Site())
+        {
+            site.Boot();
+            Player.RunFrames(5);
+            ioo.gameManager.ReloadGame("during the update");
+            Assert.True(Player.RunUntil(() => site.Log.Contains("开始加载场景:login"), 100000));
+            Player.RunFrame();
+            Assert.True(GameObject.Find("AssetUpdateMessage(Clone)") == null);
+            Assert.Single(site.Log, "资源更新完成");
+
+            // A reload while that load waits for the scripts: the new start loads the scene again.
+            ioo.gameManager.ReloadGame("after the start");
+            Assert.True(Player.RunUntil(() => site.Log.Count(l => l == "开始加载场景:login") == 2, 100000));
+            Player.RunFrame();
+            Assert.True(ioo.loadSceneMgr.isLoading);
+            Assert.Single(Object.FindObjectsOfType<SceneCloudProcess>());
+        }
+    }
 }

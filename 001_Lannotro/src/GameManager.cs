@@ -69,13 +69,14 @@ public partial class GameManager : MonoTracker
     }
 
     /// <summary>
-    /// Restarts the game from its start sequence, dropping the tips.
+    /// Restarts the game from its start sequence, dropping the tips and what the earlier start put up.
     /// </summary>
     public void ReloadGame(string reason)
     {
         Debugger.Log("ReloadGame: {0}", reason);
         StopAllCoroutines();
         DestroyDelayTip();
+        TakeDownStart();
         _dealClickEvent = false;
         StartCoroutine(StartGame());
     }

@@ -10,6 +10,8 @@ public partial class GameManager
     const string kUpdateScreenPrefab = "Prefabs/UI/AssetUpdateMessage";
     const string kFirstScene = "login";
 
+    GameObject _updateScreen;
+
     /// <summary>
     /// Loads the remote config, shows the update screen until the update is done, then reads the
     /// manifest and the asset list from the update folder.
@@ -18,11 +20,11 @@ public partial class GameManager
     {
         RemoteConfig.LoadRemoteConfig();
 
-        GameObject screen = (GameObject)Instantiate(Resources.Load<GameObject>(kUpdateScreenPrefab));
-        AssetUpdateMessage message = screen.GetComponent<AssetUpdateMessage>();
+        _updateScreen = (GameObject)Instantiate(Resources.Load<GameObject>(kUpdateScreenPrefab));
+        AssetUpdateMessage message = _updateScreen.GetComponent<AssetUpdateMessage>();
         message.BeginUpdate();
         yield return new WaitUntil(() => message.isDone);
-        Destroy(screen);
+        Destroy(_updateScreen);
         HideDelayTip();
 
         ioo.resourceManager.AddSearchPath(Util.CombinePath(Const.persistentDataPath, Const.kLocalRootName));
@@ -37,5 +39,25 @@ public partial class GameManager
     void StartFirstScene()
     {
         ioo.loadSceneMgr.StartLoadScene(kFirstScene, null, true, null, null, null, null);
+    }
+
+    /// <summary>
+    /// For a reload: takes down what the earlier start put up, the update screen with its updater, or
+    /// the first scene's load with its loading screen, so that the new start brings up its own.
+    /// </summary>
+    void TakeDownStart()
+    {
+        if (_updateScreen != null)
+        {
+            Destroy(_updateScreen);
+            AssetUpdater.Release();
+        }
+        LoadSceneMgr sceneMgr = ioo.loadSceneMgr;
+        if (sceneMgr.isLoading)
+        {
+            if (sceneMgr.LoadProcess != null) ioo.resourceManager.DeSpawnGameObject(sceneMgr.LoadProcess.gameObject);
+            DestroyImmediate(sceneMgr);
+            gameObject.AddComponent<LoadSceneMgr>();
+        }
     }
 }
