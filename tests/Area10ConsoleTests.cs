@@ -226,6 +226,21 @@ public class Area10ConsoleTests
         Key(KeyCode.Escape);
         Assert.Equal(new[] { "Show|Esc" }, Texts("Button"));
     }
+
+    [Fact]
+    public void FontSizeSetInOneRunOfThePlayerShowsInTheNext()
+    {
+        Game.Boot(false);
+        Program.Main(new[] { "--frames", "12", "--data", Game.DataDir, "--update-server", "0", "--press", "5:Show|Esc", "--key", "10:Equals" });
+
+        // The next run, in the same data folder, reads the prefs from their file.
+        Player.Reset();
+        PlayerPrefs.Reload();
+        Player.Boot(typeof(GameManager).Assembly);
+        Player.RunFrames(5);
+        Press("Show|Esc");
+        Assert.Equal(18f, GUI.Drawn.First(c => c.kind == "Label").rect.height);
+    }
 }
 
 /// <summary>

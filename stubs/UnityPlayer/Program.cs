@@ -66,6 +66,8 @@ public static class Program
             if (wait > 0) System.Threading.Thread.Sleep((int)wait);
         }
         server?.Dispose();
+        // As Unity does when the player quits.
+        PlayerPrefs.Save();
         Console.WriteLine("[player] ran " + Time.frameCount + " frames, game time " + Time.time.ToString("0.00") + "s");
         return 0;
     }
