@@ -23,19 +23,24 @@ public class StartTests
     public void GameManagerServices()
     {
         Game.Boot();
-        Player.RunFrames(61);
+        // Frames at 30 a second give an fps of 30.
+        Player.FrameStep = 1f / 30f;
+        try { Player.RunFrames(31); }
+        finally { Player.FrameStep = 1f / 60f; }
         GameManager gm = ioo.gameManager;
+        Assert.Equal(30, gm.GetFps());
 
+        // The server time moves on by the real time that passed since it was set.
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         gm.SetServerTm(1000.0);
-        double tm = gm.GetServerTm();
-        Assert.InRange(tm, 1000.0, 1001.0);
+        System.Threading.Thread.Sleep(100);
+        double moved = gm.GetServerTm() - 1000.0;
+        Assert.InRange(moved, 0.09, clock.Elapsed.TotalSeconds + 0.001);
 
         gm.SetLocalStringData("account", "guest");
         PlayerPrefs.Reload();
         Assert.Equal("guest", gm.GetLocalStringData("account"));
         Assert.Equal("", gm.GetLocalStringData("missing"));
-
-        Assert.Equal(60, gm.GetFps());
 
         Assert.False(gm.HasPlayedLogoVideo());
         gm.SetPlayLogoVideoEnd();
