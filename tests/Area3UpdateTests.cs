@@ -104,10 +104,13 @@ public class Area3UpdateTests
     {
         using (var site = new Area3Site())
         {
+            // A bundle whose name is not a multiple of 4 bytes long has a header with a prefix.
+            site.AddBundle("assets/ui/res/prefab/pnlbag.assetbundle", "assets/ui/res/prefab/pnlbag.prefab", "{ \"name\": \"PnlBag\" }");
+            site.Build();
             site.Boot();
             Area3Site.RunToResources();
             Assert.Equal("1.0.1", File.ReadAllText(Area3Site.Persistent("version")));
-            Assert.Equal(4, site.BundleRequests().Length);
+            Assert.Equal(5, site.BundleRequests().Length);
             Assert.True(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
             Assert.Contains("开始加载场景:login", site.Log);
 
@@ -122,7 +125,7 @@ public class Area3UpdateTests
             Assert.Equal("1.0.2", File.ReadAllText(Area3Site.Persistent("version")));
             Assert.False(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
             var list = Util.Json2Object<ABList>(File.ReadAllText(Area3Site.Persistent("asset_bundle_list.json")));
-            Assert.Equal(3, list.files.Count);
+            Assert.Equal(4, list.files.Count);
             Assert.Equal("hit2", ioo.resourceManager.SpawnGameObject("Assets/Effects/E_UI/e_common015/e_common015_01_hit.prefab").name.Replace("(Clone)", ""));
         }
     }
@@ -139,13 +142,20 @@ public class Area3UpdateTests
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
             Assert.Contains("assets/ui/res/common.assetbundle", NativeDialog.Current.message);
             Assert.Equal(UpdateError.Md5Error, UpdateInfo.Instance.error);
-            Assert.True(site.BundleRequests().Count(p => p.Contains("common.assetbundle")) > 5);
+            // The first try and five more, then the update stops.
+            Assert.Equal(6, site.BundleRequests().Count(p => p.Contains("common.assetbundle")));
             Assert.False(File.Exists(Area3Site.Persistent("assets/ui/res/common.assetbundle")));
 
+            // The retry, on a mended server, fetches and counts the bundle once; the progress ends at 100%.
             File.WriteAllBytes(served, good);
+            site.Server.Requests.Clear();
             NativeDialog.Current.Press(true);
             Area3Site.RunToResources();
             Assert.Equal(good, File.ReadAllBytes(Area3Site.Persistent("assets/ui/res/common.assetbundle")));
+            Assert.Single(site.BundleRequests());
+            Assert.Equal(1, UpdateInfo.Instance.numBundle);
+            Assert.Equal(1, UpdateInfo.Instance.numBundleUpdated);
+            Assert.Equal(UpdateInfo.Instance.totalSize, UpdateInfo.Instance.totalSizeUpdated);
         }
     }
 
@@ -201,6 +211,14 @@ public class Area3UpdateTests
             site.Server.Dispose();
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
             Assert.Equal(UpdateError.ConnectFailure, UpdateInfo.Instance.error);
+
+            // The server is back: the dialog's retry goes on with the update.
+            using (new UpdateServer(site.Root, site.Server.Port))
+            {
+                NativeDialog.Current.Press(true);
+                Area3Site.RunToResources();
+            }
+            Assert.Equal("1.0.1", File.ReadAllText(Area3Site.Persistent("version")));
         }
     }
 

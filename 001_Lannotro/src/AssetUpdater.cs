@@ -551,7 +551,9 @@ public class AssetUpdater : MonoBehaviour {
                     }
                 }
 
-                while (threads.Count< ThreadLimit && bundleNeedUpdate.Count > 0) {
+                // No new download starts once a worker has failed: the failed bundle it queued
+                // again waits for the retry.
+                while (threads.Count< ThreadLimit && bundleNeedUpdate.Count > 0 && updateInfo.error == UpdateError.None) {
                     UpdateThread thread = new UpdateThread();
                     thread.Init(bundleNeedUpdate[0]);
                     bundleNeedUpdate.RemoveAt(0);

@@ -96,10 +96,15 @@ public sealed class UpdateServer : IDisposable
         File.WriteAllText(Path.Combine(dir, string.Format("asset_bundle_list_{0}.json", version.Replace('.', '_'))), JsonMapper.ToJson(list));
     }
 
-    /// <summary>A bundle file: the EncryRes header of its name, then its body.</summary>
+    /// <summary>
+    /// A bundle file: the EncryRes header of its name, then its body. The header's prefix is random: a fixed one keeps
+    /// an unchanged bundle's bytes and md5 from one build of the site to the next.
+    /// </summary>
     public static byte[] Pack(string name, string body)
     {
-        return EncryRes.GenEncryBytes(name).Concat(Encoding.UTF8.GetBytes(body)).ToArray();
+        byte[] head = EncryRes.GenEncryBytes(name);
+        for (int i = 0; i < head.Length - EncryRes.HeadLength; i++) head[i] = (byte)'A';
+        return head.Concat(Encoding.UTF8.GetBytes(body)).ToArray();
     }
 
     /// <summary>What the installed app ships in StreamingAssets (the bundle list of the app's own version).</summary>
