@@ -46,6 +46,7 @@ public class Area3SceneTests
 
             ioo.loadSceneMgr.StartLoadScene("town", "Assets/UI/res/textures/loading_bg.png", false, null, null, null, "Assets/UI/res/prefab/LoadingGuide.prefab");
             var bar = (SceneBarProcess)ioo.loadSceneMgr.LoadProcess;
+            Assert.False(bar.transform.Find("Nego_Cloud").gameObject.activeSelf);
             Assert.NotNull(bar.transform.Find("Nego_Bars/ImgC_Bg").GetComponent<Image>().sprite);
             Assert.NotNull(bar.transform.Find("Nego_Bars/Nego_CelLoadingGuide/LoadingGuide(Clone)"));
             Text ratio = bar.transform.Find("Nego_Bars/Nego_TipsRatio/TxtC_Ratio").GetComponent<Text>();

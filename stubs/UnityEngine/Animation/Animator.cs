@@ -16,7 +16,8 @@ namespace UnityEngine
             public string name { get { return clip.name; } }
         }
 
-        RuntimeAnimatorController _controller;
+        // Serialized, as Unity's: Instantiate copies it, so an instance holds its controller active or not.
+        [SerializeField] RuntimeAnimatorController _controller;
         readonly List<State> _states = new List<State>();
         readonly Dictionary<string, object> _params = new Dictionary<string, object>();
         State _cur, _next;
@@ -41,6 +42,9 @@ namespace UnityEngine
                 if (_states.Count > 0) Enter(_states[0], 0f);
             }
         }
+
+        /// <summary>An instance starts its controller's states when it is first activated.</summary>
+        void Awake() { if (_states.Count == 0 && _controller != null) runtimeAnimatorController = _controller; }
 
         public static int StringToHash(string name)
         {

@@ -1,20 +1,12 @@
 // Stand-in for the Unity engine: the serialized reference from an Animator of a bundle prefab to its controller.
 // A bundle prefab node may list its controller's clips: "clips": [{"name": ..., "length": ..., "loop": ...}];
-// the node gets this binding, which copies with the prefab and gives each instance's Animator the controller.
+// the node's Animator gets that controller, which Instantiate copies to each instance.
 using System.Text.Json;
 
 namespace UnityEngine
 {
-    internal sealed class AnimatorControllerBinding : Behaviour
+    internal static class AnimatorControllerBinding
     {
-        public RuntimeAnimatorController controller;
-
-        void Awake()
-        {
-            var animator = GetComponent<Animator>();
-            if (animator != null && animator.runtimeAnimatorController == null) animator.runtimeAnimatorController = controller;
-        }
-
         /// <summary>Binds a controller to each prefab node that lists clips.</summary>
         internal static void Apply(JsonElement e, GameObject go)
         {
@@ -28,7 +20,8 @@ namespace UnityEngine
                         length = c.TryGetProperty("length", out var l) ? l.GetSingle() : 1f,
                         wrapMode = c.TryGetProperty("loop", out var lp) && lp.GetBoolean() ? WrapMode.Loop : WrapMode.Once,
                     });
-                go.AddComponent<AnimatorControllerBinding>().controller = controller;
+                var animator = go.GetComponent<Animator>();
+                if (animator != null) animator.runtimeAnimatorController = controller;
             }
             if (e.TryGetProperty("children", out var children))
             {
