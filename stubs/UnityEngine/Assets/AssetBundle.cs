@@ -63,9 +63,6 @@ namespace UnityEngine
             return new AssetBundleCreateRequest(() => LoadFromFile(path, crc, offset));
         }
 
-        public string[] GetAllAssetNames() { return _assets.Keys.ToArray(); }
-        public bool Contains(string name) { return Key(name) != null; }
-
         /// <summary>An asset is found by its full path or by its file name, with or without the extension, in any case.</summary>
         string Key(string name)
         {

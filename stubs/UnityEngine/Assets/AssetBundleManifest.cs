@@ -15,7 +15,6 @@ namespace UnityEngine
                 _deps[b.Name] = b.Value.EnumerateArray().Select(x => x.GetString()).ToArray();
         }
 
-        public string[] GetAllAssetBundles() { return _deps.Keys.ToArray(); }
         public string[] GetDirectDependencies(string assetBundleName)
         {
             return _deps.TryGetValue(assetBundleName, out var d) ? (string[])d.Clone() : new string[0];

@@ -6,6 +6,5 @@ namespace UnityEngine
         internal Object _asset;
         internal AssetBundleRequest() : base(null) { }
         public Object asset { get { return isDone ? _asset : null; } }
-        public Object[] allAssets { get { return asset != null ? new[] { asset } : new Object[0]; } }
     }
 }

@@ -15,9 +15,6 @@ namespace UnityEngine
         bool _done;
         bool _allow = true;
 
-        public event Action<AsyncOperation> completed;
-        public int priority { get; set; }
-
         protected AsyncOperation() { _done = true; }
 
         /// <summary>Work done at the start of the frame after the given number of frames (the scene switch, a load).</summary>
@@ -40,7 +37,6 @@ namespace UnityEngine
             _done = true;
             s_pending.Remove(this);
             _complete?.Invoke();
-            completed?.Invoke(this);
         }
 
         public virtual bool isDone { get { Poll(); return _done; } }

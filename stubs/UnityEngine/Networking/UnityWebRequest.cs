@@ -31,13 +31,10 @@ namespace UnityEngine.Networking
 
         public bool isDone { get { Wait(); return _done; } }
         public bool isError { get { return isDone && error != null; } }
-        public bool isNetworkError { get { return isError; } }
-        public bool isHttpError { get { return isDone && responseCode >= 400; } }
         public string error { get; private set; }
         public long responseCode { get; private set; }
         public ulong downloadedBytes { get { return (ulong)Interlocked.Read(ref _downloaded); } }
         public float downloadProgress { get { return isDone ? 1f : 0f; } }
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -49,9 +46,7 @@ namespace UnityEngine.Networking
         }
 
         public void SetRequestHeader(string name, string value) { _headers[name] = value; }
-        public string GetResponseHeader(string name) { return responseHeaders.TryGetValue(name, out var v) ? v : null; }
 
-        public AsyncOperation SendWebRequest() { return Send(); }
         public AsyncOperation Send()
         {
             if (downloadHandler == null) downloadHandler = new DownloadHandlerBuffer();
@@ -85,8 +80,6 @@ namespace UnityEngine.Networking
                 using (var resp = await s_client.SendAsync(msg, HttpCompletionOption.ResponseHeadersRead, _cancel.Token))
                 {
                     responseCode = (long)resp.StatusCode;
-                    foreach (var h in resp.Headers) responseHeaders[h.Key] = string.Join(",", h.Value);
-                    foreach (var h in resp.Content.Headers) responseHeaders[h.Key] = string.Join(",", h.Value);
                     using (var s = await resp.Content.ReadAsStreamAsync(_cancel.Token))
                     {
                         var buf = new byte[16384];

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: WWW, a GET (or a POST with a WWWForm) through UnityWebRequest; file:// URLs read files.
 using System;
-using System.Collections.Generic;
 using UnityEngine.Networking;
 
 namespace UnityEngine
@@ -46,7 +45,6 @@ namespace UnityEngine
         }
         public byte[] bytes { get { return isDone ? _request.downloadHandler.data : new byte[0]; } }
         public string text { get { return isDone ? _request.downloadHandler.text : ""; } }
-        public Dictionary<string, string> responseHeaders { get { return _request.responseHeaders; } }
         public void Dispose() { _request.Dispose(); }
 
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement
         public string path { get; internal set; }
         public bool isLoaded { get { return handle != 0; } }
         public bool IsValid() { return handle != 0; }
-        public int buildIndex { get { return -1; } }
         public override string ToString() { return name; }
     }
 }

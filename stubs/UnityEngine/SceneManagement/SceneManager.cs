@@ -12,13 +12,11 @@ namespace UnityEngine.SceneManagement
     {
         static Scene s_active;
         static int s_handles;
-        static SceneManager() { Player.ResetHooks += () => { s_active = default(Scene); sceneLoaded = null; sceneUnloaded = null; }; }
+        static SceneManager() { Player.ResetHooks += () => { s_active = default(Scene); sceneLoaded = null; }; }
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         public static Scene GetActiveScene() { return s_active; }
-        public static int sceneCount { get { return s_active.isLoaded ? 1 : 0; } }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode) { new AsyncOperation(() => Switch(sceneName, mode)); }
@@ -31,11 +29,9 @@ namespace UnityEngine.SceneManagement
 
         static void Switch(string sceneName, LoadSceneMode mode)
         {
-            var old = s_active;
             if (mode == LoadSceneMode.Single)
                 foreach (var go in Player.SceneObjects().Where(g => g.transform.parent == null && !g.dontDestroyOnLoad).ToArray())
                     Object.DestroyImmediate(go);
-            if (old.isLoaded && mode == LoadSceneMode.Single) sceneUnloaded?.Invoke(old);
             string name = Path.GetFileNameWithoutExtension(sceneName.Replace('\\', '/'));
             s_active = new Scene { handle = ++s_handles, name = name, path = sceneName.Contains("/") ? sceneName : "Assets/Scenes/" + name + ".unity" };
             Debug.Log("Scene loaded: " + name);
