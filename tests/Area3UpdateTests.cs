@@ -110,7 +110,7 @@ public class Area3UpdateTests
             site.Boot();
             Area3Site.RunToResources();
             Assert.Equal("1.0.1", File.ReadAllText(Area3Site.Persistent("version")));
-            Assert.Equal(5, site.BundleRequests().Length);
+            Assert.Equal(3, site.BundleRequests().Length);
             Assert.True(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
             Assert.Contains("开始加载场景:login", site.Log);
 
@@ -135,23 +135,23 @@ public class Area3UpdateTests
     {
         using (var site = new Area3Site())
         {
-            string served = site.Served("common.assetbundle");
+            string served = site.Served("e_common015.assetbundle");
             byte[] good = File.ReadAllBytes(served);
             File.WriteAllBytes(served, good.Take(good.Length - 2).Concat(new byte[] { 32, 32 }).ToArray());
             site.Boot();
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
-            Assert.Contains("assets/ui/res/common.assetbundle", NativeDialog.Current.message);
+            Assert.Contains("assets/effects/e_ui/e_common015.assetbundle", NativeDialog.Current.message);
             Assert.Equal(UpdateError.Md5Error, UpdateInfo.Instance.error);
             // The first try and five more, then the update stops.
-            Assert.Equal(6, site.BundleRequests().Count(p => p.Contains("common.assetbundle")));
-            Assert.False(File.Exists(Area3Site.Persistent("assets/ui/res/common.assetbundle")));
+            Assert.Equal(6, site.BundleRequests().Count(p => p.Contains("e_common015.assetbundle")));
+            Assert.False(File.Exists(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
 
             // The retry, on a mended server, fetches and counts the bundle once; the progress ends at 100%.
             File.WriteAllBytes(served, good);
             site.Server.Requests.Clear();
             NativeDialog.Current.Press(true);
             Area3Site.RunToResources();
-            Assert.Equal(good, File.ReadAllBytes(Area3Site.Persistent("assets/ui/res/common.assetbundle")));
+            Assert.Equal(good, File.ReadAllBytes(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
             Assert.Single(site.BundleRequests());
             Assert.Equal(1, UpdateInfo.Instance.numBundle);
             Assert.Equal(1, UpdateInfo.Instance.numBundleUpdated);
@@ -164,7 +164,7 @@ public class Area3UpdateTests
     {
         using (var site = new Area3Site())
         {
-            const string name = "assets/ui/res/prefab/pnlsceneloading.assetbundle";
+            const string name = "assets/effects/e_ui/e_common015.assetbundle";
             byte[] full = File.ReadAllBytes(site.Served(name));
             var remote = Util.Json2Object<ABList>(File.ReadAllText(Path.Combine(site.Platform, "asset_bundle", "asset_bundle_list_1_0_1.json")));
             site.Boot();
@@ -178,7 +178,7 @@ public class Area3UpdateTests
 
             Area3Site.RunToResources();
             lock (site.Server.Requests)
-                Assert.Equal("bytes=100-", site.Server.Requests.Single(r => r.Key.Contains("pnlsceneloading")).Value);
+                Assert.Equal("bytes=100-", site.Server.Requests.Single(r => r.Key.Contains("e_common015")).Value);
             Assert.Equal(full, File.ReadAllBytes(Area3Site.Persistent(name)));
             Assert.False(File.Exists(Path.Combine(temp, "asset_bundle_list.json")));
         }
@@ -196,9 +196,26 @@ public class Area3UpdateTests
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
             Assert.Equal(UpdateInfo.UpdateState.NeedAppUpdate, UpdateInfo.Instance.state);
             Assert.False(Directory.Exists(Path.Combine(Const.persistentDataPath, "resources")));
-            Assert.Equal(0, site.BundleRequests().Length - 4);
+            Assert.Equal(0, site.BundleRequests().Length - 2);
             NativeDialog.Current.Press(false);
             Assert.True(Application.QuitRequested);
+        }
+    }
+
+    [Fact]
+    public void NotNowToTheAppUpdateOnAnInternalBuildGoesOnWithTheBundlesTheAppShips()
+    {
+        using (var site = new Area3Site())
+        {
+            site.Build("1.1.0");
+            site.Boot();
+            Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
+            Assert.Equal(UpdateInfo.UpdateState.NeedAppUpdate, UpdateInfo.Instance.state);
+            NativeDialog.Current.Press(true);
+            Area3Site.RunToResources();
+            Assert.Empty(site.BundleRequests());
+            Assert.IsType<SceneCloudProcess>(ioo.loadSceneMgr.LoadProcess);
+            Assert.Equal("LoadingGuide(Clone)", ioo.resourceManager.SpawnGameObject("Assets/UI/res/prefab/LoadingGuide.prefab").name);
         }
     }
 
@@ -228,14 +245,14 @@ public class Area3UpdateTests
         using (var site = new Area3Site())
         {
             site.Boot();
-            Assert.True(Player.RunUntil(() => UpdateInfo.Instance.state == UpdateInfo.UpdateState.Updating && UpdateInfo.Instance.numBundleUpdated == 4, 1000000));
+            Assert.True(Player.RunUntil(() => UpdateInfo.Instance.state == UpdateInfo.UpdateState.Updating && UpdateInfo.Instance.numBundleUpdated == 2, 1000000));
             GameObject updater = GameObject.Find("AssetUpdater");
             updater.SendMessage("OnApplicationPause", true);
             Assert.True(UpdateInfo.Instance.isPause);
             updater.SendMessage("OnApplicationPause", false);
             Area3Site.RunToResources();
-            Assert.Equal(4, site.BundleRequests().Length);
-            Assert.Equal(4, UpdateInfo.Instance.numBundleUpdated);
+            Assert.Equal(2, site.BundleRequests().Length);
+            Assert.Equal(2, UpdateInfo.Instance.numBundleUpdated);
         }
     }
 }

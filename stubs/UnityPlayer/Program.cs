@@ -21,11 +21,11 @@ public static class Program
     public static void Setup(string gameRoot, string dataDir)
     {
         Application.resourcesPath = Path.Combine(gameRoot, "001_Lannotro", "Resources");
-        Application.dataPath = Path.Combine(dataDir, "data");
-        Application.streamingAssetsPath = Path.Combine(dataDir, "data", "StreamingAssets");
+        // As on Android: dataPath is the app's package, streamingAssetsPath a jar URL of its assets folder.
+        Application.dataPath = Path.Combine(dataDir, "app", "base.apk");
+        Application.streamingAssetsPath = "jar:file://" + Application.dataPath + "!/assets";
         Application.persistentDataPath = Path.Combine(dataDir, "persistent");
         Application.temporaryCachePath = Path.Combine(dataDir, "cache");
-        Directory.CreateDirectory(Application.streamingAssetsPath);
         Directory.CreateDirectory(Application.persistentDataPath);
         Directory.CreateDirectory(Application.temporaryCachePath);
         Application.platform = RuntimePlatform.Android;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -68,32 +69,33 @@ public sealed class UpdateServer : IDisposable
 
     /// <summary>
     /// Builds the files of one platform's update root from a source folder holding: version, asset_list.json,
-    /// manifest.json (bundle to its direct dependencies) and bundles/&lt;bundle name&gt; (the body of each bundle:
-    /// {"assets": {...}}). Each bundle gets the EncryRes header and is served as &lt;name&gt;.&lt;md5&gt;, listed
-    /// in asset_bundle_list_&lt;version&gt;.json.
+    /// manifest.json (bundle to its direct dependencies), bundles/&lt;bundle name&gt; (the body of each bundle:
+    /// {"assets": {...}}) and StreamingAssets/bundles/ (those the app ships too). Each bundle gets the EncryRes header
+    /// and is served as &lt;name&gt;.&lt;md5&gt;, listed in asset_bundle_list_&lt;version&gt;.json. For the app, only
+    /// the shipped bundles, each as &lt;name&gt;, listed in asset_bundle_list.json.
     /// </summary>
-    public static void Build(string src, string root)
+    public static void Build(string src, string root, bool app = false)
     {
         string version = File.ReadAllText(Path.Combine(src, "version")).Trim();
         string dir = Path.Combine(root, "asset_bundle");
         Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(root, "version"), version);
+        if (!app) File.WriteAllText(Path.Combine(root, "version"), version);
         File.Copy(Path.Combine(src, "asset_list.json"), Path.Combine(dir, "asset_list.json"), true);
         string manifest = "{\"assets\": {\"AssetBundleManifest\": {\"bundles\": " + File.ReadAllText(Path.Combine(src, "manifest.json")) + "}}}";
         File.WriteAllBytes(Path.Combine(dir, "asset_bundle"), Pack("asset_bundle", manifest));
         var list = new ABList { platform = Path.GetFileName(root.TrimEnd('/', '\\')) };
-        string bundles = Path.Combine(src, "bundles");
-        foreach (string f in Directory.GetFiles(bundles, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
-        {
-            string name = Path.GetRelativePath(bundles, f).Replace('\\', '/');
-            byte[] bytes = Pack(name, File.ReadAllText(f));
-            string md5 = Util.md5ByteArray(bytes);
-            string target = Path.Combine(dir, name + "." + md5);
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.WriteAllBytes(target, bytes);
-            list.files[name] = new ABFileInfo { strmd5 = md5, size = bytes.Length };
-        }
-        File.WriteAllText(Path.Combine(dir, string.Format("asset_bundle_list_{0}.json", version.Replace('.', '_'))), JsonMapper.ToJson(list));
+        foreach (string bundles in app ? new[] { Path.Combine(src, "StreamingAssets", "bundles") } : new[] { Path.Combine(src, "bundles"), Path.Combine(src, "StreamingAssets", "bundles") })
+            foreach (string f in Directory.GetFiles(bundles, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+            {
+                string name = Path.GetRelativePath(bundles, f).Replace('\\', '/');
+                byte[] bytes = Pack(name, File.ReadAllText(f));
+                string md5 = Util.md5ByteArray(bytes);
+                string target = Path.Combine(dir, app ? name : name + "." + md5);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.WriteAllBytes(target, bytes);
+                list.files[name] = new ABFileInfo { strmd5 = md5, size = bytes.Length };
+            }
+        File.WriteAllText(Path.Combine(dir, app ? "asset_bundle_list.json" : string.Format("asset_bundle_list_{0}.json", version.Replace('.', '_'))), JsonMapper.ToJson(list));
     }
 
     /// <summary>
@@ -107,16 +109,19 @@ public sealed class UpdateServer : IDisposable
         return head.Concat(Encoding.UTF8.GetBytes(body)).ToArray();
     }
 
-    /// <summary>What the installed app ships in StreamingAssets (the bundle list of the app's own version).</summary>
+    /// <summary>
+    /// Installs the app: its package (Application.dataPath, a zip as Android's) holds under assets/ what the app ships
+    /// in StreamingAssets: the asset list, the manifest, the bundles of StreamingAssets/bundles and their list.
+    /// </summary>
     public static void InstallStreamingAssets(string gameRoot)
     {
-        string src = Path.Combine(gameRoot, "stubs", "UpdateServer", "StreamingAssets");
-        foreach (string f in Directory.GetFiles(src, "*", SearchOption.AllDirectories))
-        {
-            string target = Path.Combine(Application.streamingAssetsPath, Path.GetRelativePath(src, f));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(f, target, true);
-        }
+        string staging = Path.Combine(Path.GetDirectoryName(Application.dataPath), "android");
+        if (Directory.Exists(staging)) Directory.Delete(staging, true);
+        Build(Path.Combine(gameRoot, "stubs", "UpdateServer"), staging, true);
+        File.Delete(Application.dataPath);
+        using (var zip = ZipFile.Open(Application.dataPath, ZipArchiveMode.Create))
+            foreach (string f in Directory.GetFiles(staging, "*", SearchOption.AllDirectories))
+                zip.CreateEntryFromFile(f, "assets/" + Path.GetRelativePath(staging, f).Replace('\\', '/'));
     }
 
     /// <summary>The port of the update root that Resources/remote_config names (on this machine).</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AssetBundle. A stand-in bundle file is an optional header (skipped by the
+// Stand-in for the Unity engine: AssetBundle, from a file or from the app's package. A stand-in bundle file is an optional header (skipped by the
 // load offset, as the game's EncryRes header is) and a JSON body: {"assets": {"<asset path>": value}}.
 // A value is a prefab description (as Resources holds), a string (a TextAsset), or anything else for a
 // blank placeholder of the asked type. The manifest bundle holds {"AssetBundleManifest": {"bundles": {name: [deps]}}}.
@@ -34,12 +34,12 @@ namespace UnityEngine
                 Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded.");
                 return null;
             }
-            if (!File.Exists(full))
+            byte[] bytes = AppPackage.Read(path) ?? (File.Exists(full) ? File.ReadAllBytes(full) : null);
+            if (bytes == null)
             {
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
             }
-            byte[] bytes = File.ReadAllBytes(full);
             var bundle = new AssetBundle(full) { name = Path.GetFileName(path) };
             try
             {

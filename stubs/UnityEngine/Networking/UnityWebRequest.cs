@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityWebRequest, real HTTP through HttpClient (and file:// reads).
+// Stand-in for the Unity engine: UnityWebRequest, real HTTP through HttpClient (and file:// and jar:file:// reads).
 // A request runs on a worker; a frame after Send() that looks at it waits for it (up to WaitSeconds), so runs repeat.
 using System;
 using System.Collections.Generic;
@@ -60,10 +60,10 @@ namespace UnityEngine.Networking
             try
             {
                 var uri = new Uri(HostMap.Resolve(url));
-                if (uri.IsFile)
+                if (uri.IsFile || uri.Scheme == "jar")
                 {
-                    if (!File.Exists(uri.LocalPath)) { responseCode = 404; error = "Cannot open file " + uri.LocalPath; return; }
-                    byte[] b = File.ReadAllBytes(uri.LocalPath);
+                    byte[] b = uri.IsFile ? (File.Exists(uri.LocalPath) ? File.ReadAllBytes(uri.LocalPath) : null) : AppPackage.Read(url);
+                    if (b == null) { responseCode = 404; error = "Cannot open file " + url; return; }
                     downloadHandler.Receive(b, b.Length);
                     Interlocked.Add(ref _downloaded, b.Length);
                     responseCode = 200;
