@@ -104,7 +104,7 @@ public class Area3UpdateTests
     {
         using (var site = new Area3Site())
         {
-            // A bundle whose name is not a multiple of 4 bytes long has a header with a prefix.
+            // A bundle the step leaves unchanged, whose name is not a multiple of 4 bytes long (its header has a prefix).
             site.AddBundle("assets/ui/res/prefab/pnlbag.assetbundle", "assets/ui/res/prefab/pnlbag.prefab", "{ \"name\": \"PnlBag\" }");
             site.Build();
             site.Boot();

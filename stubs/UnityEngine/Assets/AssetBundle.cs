@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: AssetBundle, from a file or from the app's package. A stand-in bundle file is an optional header (skipped by the
-// load offset, as the game's EncryRes header is) and a JSON body: {"assets": {"<asset path>": value}}.
+// Stand-in for the Unity engine: AssetBundle, from a file or from the app's package. A stand-in bundle file is an
+// optional header (skipped by the load offset, as the game's EncryRes header is) and a JSON body: {"assets": {"<asset path>": value}}.
 // A value is a prefab description (as Resources holds), a string (a TextAsset), or anything else for a
 // blank placeholder of the asked type. The manifest bundle holds {"AssetBundleManifest": {"bundles": {name: [deps]}}}.
 using System;
