@@ -36,8 +36,12 @@ public class Area2LuaTests : IDisposable
     [Fact]
     public void StartBringsUpMainStateAndCallLuaMethodReturnsResults()
     {
-        Boot();
-        Assert.NotNull(LuaClient.GetMainState());
+        string main = System.IO.Path.Combine(LuaConst.luaDir, "Main.lua");
+        System.IO.Directory.CreateDirectory(LuaConst.luaDir);
+        System.IO.File.WriteAllText(main, "function Main() mainRan = (mainRan or 0) + 1 end");
+        try { Boot(); }
+        finally { System.IO.File.Delete(main); }
+        Assert.Equal(new object[] { 1.0 }, Run("function Run() return mainRan end"));
         object[] r = Run("function Run(a, b) return a + b, 'sum', nil, true end", 2, 3);
         Assert.Equal(new object[] { 5.0, "sum", null, true }, r);
         Assert.Null(ioo.gameManager.CallLuaMethod("NoSuchFunction"));

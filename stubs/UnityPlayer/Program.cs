@@ -21,7 +21,7 @@ public static class Program
     public static void Setup(string gameRoot, string dataDir)
     {
         Application.resourcesPath = Path.Combine(gameRoot, "001_Lannotro", "Resources");
-        // As on Android: dataPath is the app's package, streamingAssetsPath a jar URL of its assets folder.
+        // As on Android: dataPath is the app's package (unpacked), streamingAssetsPath a jar URL of its assets folder.
         Application.dataPath = Path.Combine(dataDir, "app", "base.apk");
         Application.streamingAssetsPath = "jar:file://" + Application.dataPath + "!/assets";
         Application.persistentDataPath = Path.Combine(dataDir, "persistent");

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Text;
@@ -110,18 +109,14 @@ public sealed class UpdateServer : IDisposable
     }
 
     /// <summary>
-    /// Installs the app: its package (Application.dataPath, a zip as Android's) holds under assets/ what the app ships
-    /// in StreamingAssets: the asset list, the manifest, the bundles of StreamingAssets/bundles and their list.
+    /// Installs the app: its package (Application.dataPath, unpacked) holds under assets/ what the app ships in
+    /// StreamingAssets: the asset list, the manifest, the bundles of StreamingAssets/bundles and their list.
     /// </summary>
     public static void InstallStreamingAssets(string gameRoot)
     {
-        string staging = Path.Combine(Path.GetDirectoryName(Application.dataPath), "android");
-        if (Directory.Exists(staging)) Directory.Delete(staging, true);
-        Build(Path.Combine(gameRoot, "stubs", "UpdateServer"), staging, true);
-        File.Delete(Application.dataPath);
-        using (var zip = ZipFile.Open(Application.dataPath, ZipArchiveMode.Create))
-            foreach (string f in Directory.GetFiles(staging, "*", SearchOption.AllDirectories))
-                zip.CreateEntryFromFile(f, "assets/" + Path.GetRelativePath(staging, f).Replace('\\', '/'));
+        string assets = Path.Combine(Application.dataPath, "assets");
+        if (Directory.Exists(assets)) Directory.Delete(assets, true);
+        Build(Path.Combine(gameRoot, "stubs", "UpdateServer"), assets, true);
     }
 
     /// <summary>The port of the update root that Resources/remote_config names (on this machine).</summary>

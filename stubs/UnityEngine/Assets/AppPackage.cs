@@ -1,8 +1,8 @@
-// Stand-in for the Unity engine on Android: a file inside the app's package (Application.dataPath, a zip), named as
-// Unity names it: "<apk>!assets/<file>" for AssetBundle.LoadFromFile, "jar:file://<apk>!/assets/<file>" for a request.
+// Stand-in for the Unity engine on Android: a file inside the app's package (Application.dataPath, unpacked as a folder,
+// so that the game's Lua folders under it can hold scripts), named as Unity names it: "<apk>!assets/<file>" for
+// AssetBundle.LoadFromFile, "jar:file://<apk>!/assets/<file>" for a request.
 using System;
 using System.IO;
-using System.IO.Compression;
 
 namespace UnityEngine
 {
@@ -13,14 +13,9 @@ namespace UnityEngine
         {
             if (path.StartsWith("jar:file://", StringComparison.Ordinal)) path = path.Substring(11);
             int bang = path.IndexOf('!');
-            if (bang < 0 || !File.Exists(path.Substring(0, bang))) return null;
-            using (var zip = ZipFile.OpenRead(path.Substring(0, bang)))
-            {
-                var entry = zip.GetEntry(path.Substring(bang + 1).TrimStart('/'));
-                if (entry == null) return null;
-                using (var s = entry.Open())
-                using (var m = new MemoryStream()) { s.CopyTo(m); return m.ToArray(); }
-            }
+            if (bang < 0) return null;
+            string file = Path.Combine(path.Substring(0, bang), path.Substring(bang + 1).TrimStart('/'));
+            return File.Exists(file) ? File.ReadAllBytes(file) : null;
         }
     }
 }
