@@ -51,6 +51,7 @@ namespace UnityEngine
             Time.ResetClock();
             s_fixedTime = 0f;
             Booted = false;
+            Application.QuitRequested = false;
             ResetHooks?.Invoke();
         }
         /// <summary>Other parts of the stand-in clear their own static state here.</summary>

@@ -83,7 +83,7 @@ namespace UnityEngine
         public static bool runInBackground { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static bool QuitRequested { get; private set; }
+        public static bool QuitRequested { get; internal set; }
         public static void Quit() { QuitRequested = true; }
         public static string LastOpenedURL { get; private set; }
         public static void OpenURL(string url) { LastOpenedURL = url; Debug.Log("OpenURL " + url); }
