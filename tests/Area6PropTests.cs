@@ -45,6 +45,19 @@ public class Area6PropTests
     }
 
     [Fact]
+    public void AimArrowRebuildsItsMeshForAShorterPath()
+    {
+        Game.Boot();
+        var arrows = Made<ArrowManager>("aim", a => { a.arrowObj = new GameObject("head"); a.entityObj = new GameObject("piece"); a.entityMat = new Material(Shader.Find("Unlit")); });
+        var points = new[] { Vector3.zero, new Vector3(0, 0, 4), new Vector3(0, 0, 8) };
+        arrows.CreateMesh(points, 4, 0, 10, 3);
+        arrows.CreateMesh(points, 2, 0, 10, 3);
+        var mesh = arrows.transform.Find("arrow").GetComponent<MeshFilter>().mesh;
+        Assert.Equal(24, mesh.vertexCount);
+        Assert.Equal(36, mesh.triangles.Length);
+    }
+
+    [Fact]
     public void CurveLineRunsABezierArcBetweenItsEndsRisingAndWideningWithTheirDistance()
     {
         Game.Boot();

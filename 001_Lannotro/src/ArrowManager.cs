@@ -78,6 +78,7 @@ public class ArrowManager : MonoBehaviour {
         }
         // This writes to MeshFilter.mesh, which gives the filter its own mesh instance. Vertices
         // are set before triangles so the new indices are checked against the new vertex array.
+        _entityFiler.mesh.Clear();
         _entityFiler.mesh.vertices = vertices;
         _entityFiler.mesh.triangles = triangles;
     }
