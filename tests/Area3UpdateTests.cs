@@ -240,6 +240,32 @@ public class Area3UpdateTests
     }
 
     [Fact]
+    public void ManifestAndBundlesCutOffByALostConnectionAreFetchedOnTheRetry()
+    {
+        using (var site = new Area3Site())
+        {
+            site.Boot();
+            // The connection is lost before the manifest, and again before the bundles; each time it comes back
+            // and the dialog's retry goes on.
+            UpdateServer server = site.Server;
+            foreach (var state in new[] { UpdateInfo.UpdateState.LoadTempVersion, UpdateInfo.UpdateState.GenNeedUpdateList })
+            {
+                Assert.True(Player.RunUntil(() => UpdateInfo.Instance.state == state, 1000000));
+                server.Dispose();
+                Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
+                Assert.Equal(UpdateError.ConnectFailure, UpdateInfo.Instance.error);
+                server = new UpdateServer(site.Root, site.Server.Port);
+                NativeDialog.Current.Press(true);
+            }
+            using (server)
+                Assert.True(Player.RunUntil(() => { NativeDialog.Current?.Press(true); return ioo.resourceManager.isFinish; }, 1000000));
+            Assert.True(File.Exists(Area3Site.Persistent("asset_bundle")));
+            Assert.True(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
+            Assert.True(File.Exists(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
+        }
+    }
+
+    [Fact]
     public void PauseDuringTheDownloadsKeepsTheFinishedOnesAndResumes()
     {
         using (var site = new Area3Site())

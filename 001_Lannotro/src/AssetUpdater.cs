@@ -61,8 +61,9 @@ public class AssetUpdater : MonoBehaviour {
     /// </summary>
     public static void Release() {
         if (_instance != null) {
+            GameObject go = _instance.gameObject;
             DestroyImmediate(_instance);
-            DestroyImmediate(_instance.gameObject);
+            DestroyImmediate(go);
             _instance = null;
         }
     }
@@ -183,8 +184,10 @@ public class AssetUpdater : MonoBehaviour {
         }
 
         if (updateInfo.state == UpdateInfo.UpdateState.UpdateManifest) {
-            // This step never stops the chain, because isError is not checked after it.
             yield return StartCoroutine(UpdateManifest());
+            if (isError) {
+                yield break;
+            }
             updateInfo.state = UpdateInfo.UpdateState.GenNeedUpdateList;
         }
 
@@ -760,6 +763,7 @@ public class AssetUpdater : MonoBehaviour {
                 }
                 else {
                     SaveTempData();
+                    AssetUpdater.Instance.bundleNeedUpdate.Add(name);
                     AssetUpdater.Instance.updateInfo.errorName = name;
                     AssetUpdater.Instance.updateInfo.error = error;
                     isDone = true;
