@@ -69,6 +69,8 @@ public class Area5ComponentTests
         var go = new GameObject("b");
         var hit = go.AddComponent<BattleHitObject>();
         hit.Play();
+        Player.RunFrame();
+        Assert.Equal(0.9f, go.transform.localScale.y, 3);
         float minY = 1, maxY = 1, maxX = 1;
         for (int i = 0; i < 70; i++)
         {

@@ -40,6 +40,7 @@ public class BattleHitObject : MonoBehaviour
 	{
 		this.mEnable = true;
 		this.mStep = 0;
+		this.mScale = Vector3.one;
 		this.mTran.localScale = Vector3.one;
 		this.mTouthTime1 = m1;
 		this.mTouchTime2 = m2;
