@@ -5,8 +5,7 @@ using Xunit;
 
 /// <summary>
 /// Area 7's ground overlays: the shared placement map data, the placeable-area texture, the home-map
-/// tile mesh with its fade, and the scene grid. The map is 6 wide and 4 high throughout: the shared map
-/// data keeps the widget grid of its first size.
+/// tile mesh with its fade, and the scene grid. The map is 6 wide and 4 high throughout.
 /// </summary>
 public class Area7OverlayTests
 {

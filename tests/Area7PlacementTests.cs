@@ -185,6 +185,16 @@ end", "area7");
     }
 
     [Fact]
+    public void LateMapDataTakesALargerSizeOnASecondInit()
+    {
+        var m = new BuildingLateMapData();
+        m.InitMapData(3, 2, 0, -1);
+        m.InitMapData(5, 3, 0, -1);
+        m.UpdateLateMapData(4, 2, 7, 4);
+        Assert.Equal(4, m.GetMapData(4, 2));
+    }
+
+    [Fact]
     public void GridTesterSnapsTheFootprintToTheGridOnceItStops()
     {
         Game.Boot();

@@ -62,7 +62,7 @@ public class BuildingLateMapData : PostTipsMapData
     }
     public void InitTempData()
     {
-        if (_tempData == null){
+        if (_tempData == null || _tempData.GetLength(0) != width || _tempData.GetLength(1) != height){
             _tempData = new int[width, height];
         }
         for (int i = 0; i < width; i++)

@@ -65,9 +65,8 @@ public class PostTipsMapData
         initMap = initMapData;
         lockMap = lockMapData;
 
-        // The widget grid is kept across re-inits and only created the first time, so it keeps its
-        // first width and height.
-        if (_widgetList == null)
+        // The widget grid is kept across re-inits of the same size and made anew for another size.
+        if (_widgetList == null || _widgetList.GetLength(0) != width || _widgetList.GetLength(1) != height)
         {
             _widgetList = new int[width, height];
         }
