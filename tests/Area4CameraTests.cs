@@ -304,6 +304,14 @@ public class Area4CameraTests
         Tap(new Vector2(640, 719));
         Player.RunFrames(10);
         Assert.True(Vector3.Distance(player.transform.position, target) < 0.01f);
+
+        // With a stopping distance the player stands idle once within it.
+        GameObject.Find("Ground").GetComponent<BoxCollider>().enabled = true;
+        player.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 1f;
+        Tap(ScreenOf(target + new Vector3(4, 0, 0)));
+        Player.RunFrame();
+        Assert.Equal(1, player.GetComponent<Animator>().GetInteger("state"));
+        Assert.True(Player.RunUntil(() => player.GetComponent<Animator>().GetInteger("state") == 0, 300));
     }
 
     [Fact]

@@ -117,8 +117,8 @@ public class CamController : MonoBehaviour
     }
 
     private void CheckAnimation() {
-        // Exact zero means idle: state 0 while standing, state 1 while walking.
-        if (_playerNavAgent.remainingDistance == 0) {
+        // Within stopping distance means idle: state 0 while standing, state 1 while walking.
+        if (!_playerNavAgent.pathPending && _playerNavAgent.remainingDistance <= _playerNavAgent.stoppingDistance) {
             _animator.SetInteger("state", 0);
         } else {
             _animator.SetInteger("state", 1);
