@@ -219,6 +219,13 @@ public class Area4CameraTests
         Assert.True(Vector3.Distance(player.transform.position, target) < 0.01f);
         Player.RunFrames(60);
         Assert.True(Vector3.Distance(cam.transform.position, target + new Vector3(0, 5, -8.660254f)) < 0.01f);
+
+        // With a stopping distance the player stands idle once within it.
+        player.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 1f;
+        Tap(ScreenOf(target + new Vector3(3, 0, 0)));
+        Player.RunFrame();
+        Assert.Equal(1, player.GetComponent<Animator>().GetInteger("state"));
+        Assert.True(Player.RunUntil(() => player.GetComponent<Animator>().GetInteger("state") == 0, 300));
     }
 
     [Fact]

@@ -113,7 +113,7 @@ public class CamCtrlBase
 
     private void CheckAnimation()
     {
-        if (_playerNavAgent.remainingDistance == 0)
+        if (!_playerNavAgent.pathPending && _playerNavAgent.remainingDistance <= _playerNavAgent.stoppingDistance)
         {
             _animator.SetInteger("state", 0);
         }
