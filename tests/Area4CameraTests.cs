@@ -354,6 +354,16 @@ public class Area4CameraTests
         Assert.Equal(2, finished);
         Assert.Equal(new Vector3(0, 10, 0), from.transform.position);
         Assert.Equal(40f, from.fieldOfView);
+
+        // With reset on, the from-camera moved alone stays live, and a move with no target ends at once.
+        lone.isReset = true;
+        lone.SetTargetCamera(new Vector3(0, 12, 0), from.transform.rotation, 50f);
+        lone.StartMove();
+        Player.RunFrames(61);
+        Assert.True(from.enabled);
+        Assert.Equal(50f, from.fieldOfView);
+        lone.StartMove();
+        Assert.Equal(4, finished);
     }
 
     [Fact]

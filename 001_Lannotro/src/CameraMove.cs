@@ -136,7 +136,8 @@ public class CameraMove : MonoBehaviour {
 
 	private void SetCameraState(bool isEnd) {
 		fromCamera.enabled = isEnd;
-		toCamera.enabled = !isEnd;
+		if (toCamera != null)
+			toCamera.enabled = !isEnd || toCamera == fromCamera;
 	}
 
 
