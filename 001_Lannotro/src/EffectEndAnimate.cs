@@ -121,9 +121,8 @@ class EffectEndAnimate : MonoBehaviour
 				break;
 		}
 				
-		// This can run after OnFinish has already been called in this same step, so the callback
-		// may fire twice for None, or when animateTime is 0.
-		if ((curDt>= animateTime))
+		// This is skipped when OnFinish has already been called in this same step.
+		if (_isStarted && (curDt>= animateTime))
 		{
 			OnFinish();
 		}
@@ -199,6 +198,12 @@ class EffectEndAnimate : MonoBehaviour
 			
 		}
 		
+		if (isPlayDelegate)
+		{
+			return;
+		}
+		isPlayDelegate = true;
+
 		// Turning the Animator off and on again restarts it from its default state.
 		_animator.enabled = false;
 
@@ -278,11 +283,11 @@ class EffectEndAnimate : MonoBehaviour
 	{
 		if (calculateType == CalculateType.Linear)
 		{
-			return startScale + (endScale - startScale) * (curDt / animateTime);
+			return startScale + (endScale - startScale) * (animateTime > 0f ? curDt / animateTime : 1f);
 		}
 		else if (calculateType == CalculateType.Interpolate)
 		{
-			return Vector3.Slerp(startScale, endScale, (curDt/animateTime));
+			return Vector3.Slerp(startScale, endScale, (animateTime > 0f ? curDt / animateTime : 1f));
 		}
 		else
 		{
@@ -294,13 +299,13 @@ class EffectEndAnimate : MonoBehaviour
 	{
 		if (calculateType == CalculateType.Linear)
 		{
-			return start + (end - start) * (curDt / animateTime);
+			return start + (end - start) * (animateTime > 0f ? curDt / animateTime : 1f);
 		}
 		else if (calculateType == CalculateType.Interpolate)
 		{
 			// Lerp clamps t to 0..1. For example, start 1, end 0 and curDt/animateTime 0.25 give
 			// 0.75.
-			return Mathf.Lerp(start, end, (curDt/animateTime));
+			return Mathf.Lerp(start, end, (animateTime > 0f ? curDt / animateTime : 1f));
 		}
 		else
 		{
