@@ -11,10 +11,11 @@ public class FilterTests
         Assert.Equal("", Filter.FilterStringInConfig(""));
         Assert.True(Filter.IsValidStringInConfig(""));
         Assert.False(Filter.IsValidStringInConfig("darn"));
-        // Checking is case-sensitive, unlike filtering.
-        Assert.True(Filter.IsValidStringInConfig("DARN"));
+        // Checking ignores case, like filtering.
+        Assert.False(Filter.IsValidStringInConfig("DARN"));
         Assert.Equal("what the #", Filter.FilterChatStringInConfig("what the Heck", "#"));
         Assert.False(Filter.IsValidChatStringInConfig("heck"));
+        Assert.False(Filter.IsValidChatStringInConfig("HECK"));
         Assert.Equal("a-b", Filter.FilteString("a b", " ", "-"));
     }
 }

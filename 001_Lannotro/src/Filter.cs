@@ -71,9 +71,8 @@ public class Filter
     {
         for (int i = 0; i < _regexList.Count; i++)
         {
-            // Matching uses default options here, so it is case-sensitive, unlike the filtering
-            // methods.
-            if (Regex.IsMatch(inputStr, _regexList[i]))
+            // Matching ignores case here, like the filtering methods.
+            if (Regex.IsMatch(inputStr, _regexList[i], RegexOptions.IgnoreCase))
             {
                 return false;
             }
@@ -86,7 +85,7 @@ public class Filter
     {
         for (int i = 0; i < _regexChatList.Count; i++)
         {
-            if (Regex.IsMatch(inputStr, _regexChatList[i]))
+            if (Regex.IsMatch(inputStr, _regexChatList[i], RegexOptions.IgnoreCase))
             {
                 return false;
             }
