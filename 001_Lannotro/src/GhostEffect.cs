@@ -205,6 +205,11 @@ public class GhostEffect : MonoBehaviour
     /// </summary>
     List<GameObject> _ghosts = new List<GameObject>();
 
+    /// <summary>
+    /// Baked meshes and material instances of the ghosts that live until _ClearGhost.
+    /// </summary>
+    List<Object> _ghostAssets = new List<Object>();
+
     void CreateGhost()
     {
         for (int i = 0; skinedMeshRenderers != null && i < skinedMeshRenderers.Length; i++)
@@ -218,6 +223,7 @@ public class GhostEffect : MonoBehaviour
             // A fresh mesh is needed per ghost because BakeMesh writes a snapshot of the current
             // skinned pose into it.
             Mesh currentMesh = new Mesh() { name = "GhostEffect" };
+            Material ghostMaterial = null;
             skinedMeshRenderers[i].BakeMesh(currentMesh);
             var parGo = Object.Instantiate(_ghostModel);
             var ghost = parGo.gameObject;
@@ -246,7 +252,8 @@ public class GhostEffect : MonoBehaviour
 
                     // Only the texture is copied, so the ghost keeps its own shader. Reading
                     // Renderer.material gives each ghost its own material instance.
-                    render.material.mainTexture = skinedMeshRenderers[i].material.mainTexture;
+                    ghostMaterial = render.material;
+                    ghostMaterial.mainTexture = skinedMeshRenderers[i].material.mainTexture;
                     break;
                 case CopyType.Material:
                     var render2 = ghost.GetComponent<Renderer>();
@@ -268,7 +275,17 @@ public class GhostEffect : MonoBehaviour
 
             // When controlDestroy is false, ghosts live until _ClearGhost runs.
             if (controlDestroy)
+            {
                 Destroy(ghost, lifeCycle);
+                Destroy(currentMesh, lifeCycle);
+                if (ghostMaterial != null)
+                    Destroy(ghostMaterial, lifeCycle);
+            }
+            else
+            {
+                _ghostAssets.Add(currentMesh);
+                _ghostAssets.Add(ghostMaterial);
+            }
         }
     }
 
@@ -293,6 +310,12 @@ public class GhostEffect : MonoBehaviour
         foreach (var ghost in _ghosts)
             DestroyImmediate(ghost);
         _ghosts.Clear();
+        foreach (var asset in _ghostAssets)
+        {
+            if (asset != null)
+                Destroy(asset);
+        }
+        _ghostAssets.Clear();
         isFinish = true;
     }
 
