@@ -96,6 +96,18 @@ public class Area11VoiceTests
     }
 
     [Fact]
+    public void FailedLoginIsRetriedUpToTheLimit()
+    {
+        Game.Boot();
+        Player.RunFrame();
+        var client = new IGIMClient();
+        AndroidJavaObject.CallLog.Clear();
+        client.Initialize("", () => { });
+        Player.RunFrames(10);
+        Assert.Equal(3, AndroidJavaObject.CallLog.Count(c => c.Contains(".login(")));
+    }
+
+    [Fact]
     public void LoginCallbackErrorIsOneShotAndKeepsSuccess()
     {
         var cb = new IGIMLoginCallback();

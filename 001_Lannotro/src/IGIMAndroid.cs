@@ -439,10 +439,12 @@ public class IGIMAndroid {
     }
     private static void LoginError(int errorCode)
     {
-        if (_loginCallback != null)
+        // Cleared before the call, so a new login the callback issues keeps its own callback.
+        IGIMDelegate.VoidBoolStringDelegate callback = _loginCallback;
+        _loginCallback = null;
+        if (callback != null)
         {
-            _loginCallback(false, "错误码: " + errorCode);
-            _loginCallback = null;
+            callback(false, "错误码: " + errorCode);
         }
     }
     public static void SendMsg(string audioPath,

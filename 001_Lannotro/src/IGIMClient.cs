@@ -120,11 +120,12 @@ public class IGIMClient
         _isLogin = isSuccess;
         if (!isSuccess)
         {
-            // Only counts and logs failures; no new login is issued here, and the counter is never
-            // reset.
+            // Counts failures and issues a new login until the limit is reached; the counter is
+            // never reset.
             if ((_loginRetry += 1) < ReTryMaxTime)
             {
                 Debugger.LogWarning(string.Format("登录失败, 第{0}次重新登录", _loginRetry));
+                Login(_userName);
             }
         }
         else
@@ -150,9 +151,9 @@ public class IGIMClient
 
     public string GetRandomFileName(string format)
     {
-        // Only the millisecond part (0-999) is used, so names repeat; at 42 ms with ".pcm" the
-        // result is "42.pcm".
-        string mill = DateTime.Now.Millisecond.ToString();
+        // The full tick count of the current time is used, so names differ between recordings;
+        // the format is appended as the extension.
+        string mill = DateTime.Now.Ticks.ToString();
         return mill + format;
     }
 
