@@ -1083,6 +1083,7 @@ namespace Lannotro.Q5.Base
 			ClearCollectEffect ();
 			ClearAllTips ();
 			RemoveHelpTips();
+			ioo.batchManager.DelBatch (_model);
 			ioo.resourceManager.DeSpawnGameObject (_model);
 			_model = null;
 			base.Destroy();
@@ -1171,6 +1172,7 @@ namespace Lannotro.Q5.Base
 				if (!isShow)
 				{
 					_upgradeFlag.transform.parent = null;
+					ioo.batchManager.DelBatch (_upgradeFlag);
 					ioo.resourceManager.DeSpawnGameObject(_upgradeFlag);
 					_upgradeFlag = null;
 				}
