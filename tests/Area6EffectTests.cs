@@ -224,6 +224,18 @@ public class Area6EffectTests
     }
 
     [Fact]
+    public void EndBoxEffectTurnedToItsTargetStandsAtItsPointWhenItHasNone()
+    {
+        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
+        var info = Area6Fx.Asset(kBox).GetComponent<EndEffectInfo>();
+        info._pointion = EffectInfoBase.Positions.Position;
+        info._isRotationToTarget = true; info._lifeTime = 0.1f;
+        Area6Fx.Unit(1, Vector3.zero);
+        Area6Fx.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
+        Assert.True(Area6Fx.RunTo(100, 3, new List<(int obj, int cb, string p)>()) > 0);
+    }
+
+    [Fact]
     public void EndBoxLaserEffectWithoutDelayShowsAtTheAttackerAlongItsDirectionAndReportsWhatItCovers()
     {
         using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));

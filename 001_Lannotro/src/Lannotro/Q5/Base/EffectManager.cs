@@ -77,13 +77,13 @@ namespace Lannotro.Q5.Base
                         effect.transform.position = pos + info._offsetPosition;
 
                         // When both flags are set, rotation to target is applied last and wins.
-                        // Both need a non-null attacker, and the second also needs a target.
+                        // Both need a non-null attacker; the second is skipped without a target.
                         if (info._isRotationAsAttacker)
                         {
                             effect.transform.rotation = attacker.ActionPartRot;
                         }
 
-                        if (info._isRotationToTarget)
+                        if (info._isRotationToTarget && target != null)
                         {
                             Vector3 dir = target.transform.position - attacker.transform.position;
                             // Zeroing y keeps the effect level. If attacker and target share x and
