@@ -454,6 +454,21 @@ public class Area6EffectTests
     }
 
     [Fact]
+    public void FlyBoxEffectWaitingOnItsDelayFinishesWhenItsAttackerIsGone()
+    {
+        using var site = BootFly(new[] { "flybox01", "FlyBoxEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "BoxCollider", "ColliderListener");
+        Area6Fx.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._delayTime = 0.1f;
+        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        var box = new GameObject("flybox").AddComponent<FlyBoxEffect>();
+        box.SetAttackerId(1);
+        box.SetDefaultPosition(new Vector3(0, 0, 10));
+        box.InitAssetPath(kFly);
+        box.Init(100);
+        attacker.Destroy();
+        Assert.True(Area6Fx.RunTo(100, 3, new List<(int obj, int cb, string p)>(), 30) > 0);
+    }
+
+    [Fact]
     public void FlyFanEffectReportsOnceTheUnitsWithinItsAngleInsideItsBoxThenEnds()
     {
         using var site = BootFly(new[] { "fan01", "FlyFanEffectInfo", "BoxCollider", "FanColliderListener", "ProjectileParabola" }, "ParabolaTrajectory");

@@ -197,6 +197,11 @@ namespace Lannotro.Q5.Base
         void InitActive()
         {
             var attacker = ObjectManager.Instance.GetObject(_attackerId) as Character;
+            if (attacker == null)
+            {
+                Finish();
+                return;
+            }
             var target = ObjectManager.Instance.GetObject(_targetId) as Character;
             EffectManager.SetParent(_effect, _effectInfo, attacker, attacker.transform.position, attacker, target, this);
 
@@ -250,6 +255,10 @@ namespace Lannotro.Q5.Base
             {
                 _effect.SetActive(true);
                 InitActive();
+                if (IsFinish())
+                {
+                    return;
+                }
             }
 
             if (!PreUpdate())
