@@ -318,7 +318,8 @@ namespace Lannotro.Q5.Base
             }
             if (_tomb)
             {
-                ioo.resourceManager.DespawnRawResources(_tomb);
+                _tomb.transform.SetParent(null);
+                ioo.resourceManager.DeSpawnGameObject(_tomb);
                 _tomb = null;
             }
             
