@@ -60,6 +60,7 @@ public class Area5BuildingTests
         Assert.Equal(new[] { "b10101_mat (Instance)", "crack1" }, plate.sharedMaterials.Select(m => m.name));
         Assert.Null(GameObject.Find("fire1(Clone)") ?? GameObject.Find("fire1"));
         b.SetHpPercent(0.3f);
+        Assert.Equal("crack2", plate.sharedMaterials.Last().name);
         Assert.NotNull(GameObject.Find("fire1(Clone)") ?? GameObject.Find("fire1"));
         b.SetHpPercent(0.9f);
         Player.RunFrame();

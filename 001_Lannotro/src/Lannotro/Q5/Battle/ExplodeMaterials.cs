@@ -20,6 +20,7 @@ namespace Lannotro.Q5.Battle
         private bool _isFinish = false;
 
         private List<Material> _materialList = new List<Material>();
+        private List<Renderer> _rendererList = new List<Renderer>();
 
         private int _curIndex = 0;
         private int _curPercentage = 100;
@@ -90,6 +91,7 @@ namespace Lannotro.Q5.Battle
                     }
                     nMats[oriSize] = mat;
                     _materialList.Add(nMats[oriSize]);
+                    _rendererList.Add(render[i]);
                     render[i].materials = nMats;
                 }
             }
@@ -101,6 +103,9 @@ namespace Lannotro.Q5.Battle
             {
                 Material mat = ioo.resourceManager.SpawnRawResources(_config.pathList[_curIndex], typeof(Material)) as Material;
                 _materialList[i] = mat;
+                Material[] mats = _rendererList[i].materials;
+                mats[mats.Length - 1] = mat;
+                _rendererList[i].materials = mats;
             }
         }
 
