@@ -120,6 +120,12 @@ public class Area5ComponentTests
         Assert.InRange(peak, 1.1f, 1.115f);
         Player.RunFrames(40);
         Assert.Equal(Vector3.one, go.transform.localScale);
+
+        scale.SetConfigByParam(1f, 0.9f, 2, 0.01f, 0.5f);
+        scale.Play();
+        float low = 1f;
+        for (int i = 0; i < 15; i++) { Player.RunFrame(); low = Mathf.Min(low, go.transform.localScale.x); }
+        Assert.InRange(low, 0.885f, 0.9f);
     }
 
     [Fact]

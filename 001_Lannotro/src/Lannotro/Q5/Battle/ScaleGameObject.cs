@@ -89,7 +89,7 @@ namespace Lannotro.Q5.Battle
             else
             {
                 _CheckRunMin(_curScaleParam > _startScaleParam);
-                _CheckRunMax(_curScaleParam < _endScaleParam + (_startScaleParam - _endScaleParam) * speedRatio);
+                _CheckRunMax(_curScaleParam < _startScaleParam + (_endScaleParam - _startScaleParam) * (speedRatio > 0 ? speedRatio : 1.0f));
             }
             // After _times passes the object snaps back to exactly the start scale.
             if (_curTimes >= _times)
