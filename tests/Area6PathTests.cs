@@ -41,6 +41,26 @@ public class Area6PathTests
         Assert.DoesNotContain(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("spark01"));
     }
 
+    [Fact]
+    public void MutilProjectileParabolaRetargetedWhileAShotFliesStillFinishes()
+    {
+        using var site = Area6Fx.Boot(kBurst, Area6Fx.Art("burst01", "MutilProjectileParabola"), kArrow, Area6Fx.Art("arrow01", "ParabolaTrajectory"));
+        var burst = Area6Fx.Asset(kBurst).GetComponent<MutilProjectileParabola>();
+        burst._flyingPrefab = Area6Fx.Asset(kArrow);
+        burst._playTimes = 2;
+        burst._playInterval = 0.1f;
+        var arrow = Area6Fx.Asset(kArrow).GetComponent<ParabolaTrajectory>();
+        arrow.trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
+        arrow.linearSpeed = 20;
+
+        var shot = ioo.resourceManager.SpawnGameObject(kBurst).GetComponent<MutilProjectileParabola>();
+        shot.SetStartPosition(Vector3.zero);
+        shot.SetEndPosition(new Vector3(0, 0, 4));
+        Assert.True(Player.RunUntil(() => Area6Fx.Find<ParabolaTrajectory>().Length == 1, 10));
+        shot.SetEndPosition(new Vector3(0, 0, 8));
+        Assert.True(Player.RunUntil(() => shot.IsFinished(), 120));
+    }
+
     const string kRay = "Assets/Effects/ray01.prefab";
 
     [Fact]

@@ -136,11 +136,12 @@ public class MutilProjectileParabola : ProjectileParabola
     //重载设置位置 不能和base一样调用SetEndPosition
     public override void SetEndPosition(Vector3 endPos)
     {
-        // Only stores the target and drops shots in flight. The start position comes from
-        // SetStartPosition, and the play and finish counters keep their values.
+        // Only stores the target and drops shots in flight, which count as finished. The start
+        // position comes from SetStartPosition, and the play counter keeps its value.
         _endPos = endPos;
 
         //清空正在飞行的物体
+        _curFinishCount += _runningItem.Count;
         ClearRunningItem();
     }
     /// <summary>
