@@ -9,6 +9,7 @@ public class NgAnimation
     public static AnimationClip SetAnimation(Animation tarAnimation, int tarIndex, AnimationClip srcClip)
     {
         int nCount = 0;
+        AnimationClip tarClip = null;
 
         // Slots left unfilled stay null and are skipped when re-adding.
         AnimationClip[] clips = new AnimationClip[tarAnimation.GetClipCount() - tarIndex + 1];
@@ -16,14 +17,21 @@ public class NgAnimation
         {
             if (tarIndex == nCount)
             {
-                tarAnimation.RemoveClip(state.clip);
+                tarClip = state.clip;
             }
             if (tarIndex < nCount)
             {
                 clips[nCount - tarIndex - 1] = state.clip;
-                tarAnimation.RemoveClip(state.clip);
             }
             ++nCount;
+        }
+
+        if (tarClip != null)
+            tarAnimation.RemoveClip(tarClip);
+        for (int i = 0; i < clips.Length; i++)
+        {
+            if (clips[i] != null)
+                tarAnimation.RemoveClip(clips[i]);
         }
 
         tarAnimation.AddClip(srcClip, srcClip.name);
