@@ -140,7 +140,7 @@ public class ProjectileParabola : ProjectileBase
 			}
 			else
 			{
-				_headObject.transform.position = (_startPos + _endPos) * 0.5f;
+				_headObject.transform.position = _startPos;
 			}
 			// The head is stretched along local z to the path length: from (0,0,0) to (3,0,4)
 			// gives scale z = 5.
@@ -152,6 +152,10 @@ public class ProjectileParabola : ProjectileBase
 		bool isNew = false;
 		// Either the flying object or this object must carry a ParabolaTrajectory, or the lines
 		// below throw. Init runs only when the component is taken from this object.
+		if (_parabolaControl == null && _flyingObject != null)
+		{
+			_parabolaControl = _flyingObject.GetComponent<ParabolaTrajectory>();
+		}
 		if (_parabolaControl == null)
 		{
 			_parabolaControl = this.transform.GetComponent<ParabolaTrajectory>();
