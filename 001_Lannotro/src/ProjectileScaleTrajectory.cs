@@ -127,6 +127,10 @@ public class ProjectileScaleTrajectory : ProjectileBase
 				{
 					_flyingObject.SetActive(true);
 				}
+				if (_parabolaControl == null)
+				{
+					_parabolaControl = _flyingObject.GetComponent<ScaleTrajectory>();
+				}
 			}
 		}
 
@@ -141,7 +145,7 @@ public class ProjectileScaleTrajectory : ProjectileBase
 			}
 			else
 			{
-				_headObject.transform.position = (_startPos + _endPos) * 0.5f;
+				_headObject.transform.position = _startPos;
 			}
             // The head is stretched along local z to the path length: from (0,0,0) to (3,0,4)
             // gives scale z = 5.
