@@ -158,15 +158,15 @@ public class RemoteConfig
 		Debug.Assert(!string.IsNullOrEmpty(this.resource_ip), "resource_ip format error!");
 		Debug.Assert(!string.IsNullOrEmpty(this.resource_path), "resource_path format error!");
 		Debug.Assert(!string.IsNullOrEmpty(this.server_config), "server_config format error!");
-		if (!this.resource_ip.EndsWith("/"))
+		if (!string.IsNullOrEmpty(this.resource_ip) && !this.resource_ip.EndsWith("/"))
 		{
 			this.resource_ip += "/";
 		}
-		if (this.resource_path.StartsWith("/"))
+		if (!string.IsNullOrEmpty(this.resource_path) && this.resource_path.StartsWith("/"))
 		{
 			this.resource_path = this.resource_path.Substring(1);
 		}
-		if (this.server_config.StartsWith("/"))
+		if (!string.IsNullOrEmpty(this.server_config) && this.server_config.StartsWith("/"))
 		{
 			this.server_config = this.server_config.Substring(1);
 		}
