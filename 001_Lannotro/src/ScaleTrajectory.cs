@@ -129,10 +129,10 @@ public class ScaleTrajectory : Trajectory
         {
             distance = Vector3.Distance(position, targetPosition);
         }
-        // For example, a distance of 5 with lineInitLength 1 gives a z scale of 5; x and y grow
-        // with the length too.
+        // For example, a distance of 5 with lineInitLength 1 gives a z scale of 5; x and y stay
+        // at the stretch rates.
         float dmp = distance / lineInitLength;
-        transform.localScale = new Vector3(dmp * scaleXRate, dmp * scaleYRate, dmp);
+        transform.localScale = new Vector3(scaleXRate, scaleYRate, dmp);
     }
 
     protected override Vector3 CalcPosition()
