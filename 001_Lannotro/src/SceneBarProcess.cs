@@ -33,6 +33,7 @@ public class SceneBarProcess : LoadProcessBase
         _tipsText = _nego_Bars.Find("Nego_TipsRatio/TxtC_Tips").GetComponent<Text>();
         _imgBg = _nego_Bars.Find("ImgC_Bg").GetComponent<Image>();
         GuideRoot = _nego_Bars.Find("Nego_CelLoadingGuide");
+        spineRoot = _nego_Bars;
 
         Canvas thisCv = transform.GetComponent<Canvas>();
         thisCv.pixelPerfect = true;
