@@ -108,6 +108,7 @@ public class Area5BuildingTests
         MeshRenderer r = Model(a).GetComponent<MeshRenderer>();
         Assert.True(r.enabled);
         Assert.NotEqual(Color.white, r.sharedMaterial.GetColor("_Color"));
+        Assert.Equal(1f, r.sharedMaterial.GetColor("_Color").a);
         Transform inside = a.transform.Find("AttackRangeInside(Clone)") ?? a.transform.Find("AttackRangeInside");
         Assert.Equal(new Vector3(4, 4, 1), inside.localScale);
 

@@ -25,7 +25,7 @@ public class SelectObject : MonoBehaviour
 
 	private bool mIsDark = true;
 
-    private Color mColor_diff = Color.grey;
+    private Color mColor_diff = new Color(0.5f, 0.5f, 0.5f, 0f);
 
 
     float mTouthTime1 = 0.1f;
