@@ -165,6 +165,19 @@ public class Area11SignInTests : IDisposable
     }
 
     [Fact]
+    public void UnknownEntranceResultFailsTheLoginAndEndsTheFlow()
+    {
+        var account = Servers.AddAccount("suspended");
+        Start(() => PlayerPrefs.SetString("6wAccessToken", account.token));
+        QSDKManager.Instance.DoLogin();
+        Wait(() => Events.Count == 1);
+        Assert.Equal(-2, (int)Events[0]["code"]);
+        // The flow is over: a new login is answered again.
+        QSDKManager.Instance.DoLogin();
+        Wait(() => Events.Count == 2);
+    }
+
+    [Fact]
     public void LogoutFromTheInGamePageAndLocally()
     {
         var account = Servers.AddAccount("guest");

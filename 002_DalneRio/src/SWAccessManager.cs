@@ -343,7 +343,7 @@ namespace DalneRio
 				// produces an object that fails the check below.
 				JSONObject json = new JSONObject(www.text, -2, false, false);
 				if ((bool)json && !json.IsNull) {
-					LANRENODebug.Log("SWAccessManager SendEntrance Response: " + www.text);
+					LANRENODebug.Log("SWAccessManager SendEntrance Response: " + Regex.Replace(www.text, "\"access_token\"\\s*:\\s*\"[^\"]*\"", "\"access_token\":\"***\""));
 					// loginFlowDone is not reset on this path. HandleEntranceJson or a later
 					// webview result owns resetting it.
 					this.HandleEntranceJson(json, silentCallback);
@@ -499,8 +499,8 @@ namespace DalneRio
                             // loginFlowDone will be set after webview finished loading
                         }
                         else {
-                            // An unknown result value matches no branch, so no event fires and
-                            // loginFlowDone stays false. Later Start calls are then refused.
+                            // Any other action, or missing data, is reported as a login error
+                            // and ends the flow.
                             LANRENODebug.LogError("SWAccessManager HandleEntranceJson Error: invalid response (guest)");
                             LANRENODebug.Log("SWAccessManager Invoke onLoginError");
                             this.onLoginError.Invoke();
@@ -517,6 +517,18 @@ namespace DalneRio
                         }
                         this.loginFlowDone = true;
                     }
+                }
+                else {
+                    // An unknown result value is reported as a failure and ends the flow.
+                    LANRENODebug.LogError("SWAccessManager HandleEntranceJson Error: unknown result: " + result);
+                    if (silentCallback == null) {
+                        LANRENODebug.Log("SWAccessManager Invoke onLoginError");
+                        this.onLoginError.Invoke();
+                    }
+                    else {
+                        silentCallback(false);
+                    }
+                    this.loginFlowDone = true;
                 }
             }
             catch (Exception e) {
@@ -539,7 +551,7 @@ namespace DalneRio
         /// <returns>none</returns>
         private void OnHandleWebview(string webviewResponse)
         {
-            LANRENODebug.Log("SWAccessManager OnHandleWebview response: " + webviewResponse);
+            LANRENODebug.Log("SWAccessManager OnHandleWebview response: " + Regex.Replace(webviewResponse, "access_token=[^&]*", "access_token=***"));
 
             int positionSep = webviewResponse.IndexOf('#');
             // When "://" is absent, IndexOf returns -1 and this gives 2, so the ">= 3" checks
