@@ -109,9 +109,9 @@ namespace DalneRio {
 			if(appsFlyerType != null){
 				Dictionary<string, string> eventValues = new Dictionary<string, string>();
 				eventValues.Add("af_content_id", productId);
-				// The revenue is formatted to two decimals with the current culture, so 4.999
-				// becomes "5.00", and a comma decimal separator is possible.
-				eventValues.Add("af_revenue", String.Format("{0:0.00}", val));
+				// The revenue is formatted to two decimals with the invariant culture, so 4.999
+				// becomes "5.00", always with a dot decimal separator.
+				eventValues.Add("af_revenue", String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.00}", val));
 				eventValues.Add("af_currency", currency);
 				// The quantity is always 1. Multi-item purchases are reported as one unit.
 				eventValues.Add("af_quantity", "1");
