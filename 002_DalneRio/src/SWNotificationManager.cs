@@ -179,8 +179,8 @@ namespace DalneRio
                 !string.Equals(previousNotificationRegisteredUserId, SWAccessManager.userInfo.userId)) {
                 // Empty tokens are never stored or sent.
                 if (!string.IsNullOrEmpty(token)) {
-                    // The token is stored before the request completes, so a failed upload is not
-                    // retried for the same token and user.
+                    // The token is stored before the request completes. A failed upload clears it,
+                    // so the same token and user are registered again on a later call.
                     PlayerPrefs.SetString(SWNotificationManager.swNotificationDeviceToken, token);
                     PlayerPrefs.SetString(SWNotificationManager.swNotificationRegisteredUserId, SWAccessManager.userInfo.userId);
                     LANRENODebug.Log("SWNotificationManager RegisterNotificationToken: " + token);
@@ -219,6 +219,9 @@ namespace DalneRio
             yield return www;
             if (!string.IsNullOrEmpty(www.error)) {
                 LANRENODebug.LogError("SWNotificationManager RegisterNotificationToken Error: " + www.error);
+                if (string.Equals(PlayerPrefs.GetString(SWNotificationManager.swNotificationDeviceToken), token)) {
+                    PlayerPrefs.DeleteKey(SWNotificationManager.swNotificationDeviceToken);
+                }
             }
             else {
                 LANRENODebug.Log("SWNotificationManager RegisterNotificationToken Response: " + www.text);
