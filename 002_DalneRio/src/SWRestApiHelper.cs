@@ -94,12 +94,11 @@ namespace DalneRio {
 				return;
 			}
 
-			// val is a float formatted by the current culture, so some locales write a comma
-			// decimal, e.g. "0,99" rather than "0.99".
+			// val is formatted with the invariant culture, so it always has a dot decimal, e.g. "0.99".
 			var url = string.Format("{0}&event=purchase&item={1}&val={2}&currency={3}&receipt={4}",
 			                        BaseUrl(),
 			                        System.Uri.EscapeDataString(productId),
-			                        val,
+			                        val.ToString(System.Globalization.CultureInfo.InvariantCulture),
 			                        System.Uri.EscapeDataString(currency),
 			                        System.Uri.EscapeDataString(receipt));
 			LANRENODebug.Log("SWRestApiHelper LogIapPurchase: " + url);
@@ -116,7 +115,7 @@ namespace DalneRio {
 			var url = string.Format("{0}&event=vi&item={1}&val={2}&currency={3}&qty={4}&tag={5}",
 			                        BaseUrl(),
 			                        System.Uri.EscapeDataString(productId),
-			                        val,
+			                        val.ToString(System.Globalization.CultureInfo.InvariantCulture),
 			                        System.Uri.EscapeDataString(currency),
 			                        qty,
 			                        System.Uri.EscapeDataString(tag));
