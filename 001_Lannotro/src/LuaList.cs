@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LITJSON;
+using LitJson;
 using System.Security.Cryptography;
 
 public class LuaFileInfo
