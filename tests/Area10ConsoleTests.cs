@@ -248,7 +248,7 @@ public class Area10ConsoleTests
 /// </summary>
 public class Area10ConsoleLuaTests : IDisposable
 {
-    readonly Area3Site site = new Area3Site();
+    readonly UpdateSite site = new UpdateSite();
 
     public void Dispose() { site.Dispose(); }
 

@@ -9,7 +9,7 @@ using Xunit;
 /// </summary>
 public class Area12BinderTests : IDisposable
 {
-    readonly Area3Site site = new Area3Site();
+    readonly UpdateSite site = new UpdateSite();
 
     public void Dispose()
     {
@@ -17,7 +17,7 @@ public class Area12BinderTests : IDisposable
     }
 
     /// <summary>Starts the game against the update server until its start brings up the Lua main state; nothing is registered by hand.</summary>
-    static LuaState Boot(Area3Site site)
+    static LuaState Boot(UpdateSite site)
     {
         site.Boot();
         Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != null, 1000000), "the start did not bring up Lua");

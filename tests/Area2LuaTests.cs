@@ -11,7 +11,7 @@ using Xunit;
 /// </summary>
 public class Area2LuaTests : IDisposable
 {
-    readonly Area3Site site = new Area3Site();
+    readonly UpdateSite site = new UpdateSite();
 
     public void Dispose()
     {

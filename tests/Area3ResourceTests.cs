@@ -9,15 +9,15 @@ public class Area3ResourceTests
 {
     const string kChar = "Assets/Prefabs/Char/C1.prefab";
 
-    static Area3Site SiteWithCharacter()
+    static UpdateSite SiteWithCharacter()
     {
-        var site = new Area3Site();
+        var site = new UpdateSite();
         site.AddBundle("assets/prefabs/char/shared.assetbundle", "assets/prefabs/char/shared.png", "null");
         site.AddBundle("assets/prefabs/char/c1.assetbundle", "assets/prefabs/char/c1.prefab",
             "{ \"name\": \"C1\", \"components\": [\"UnityEngine.Transform\"], \"children\": [ { \"name\": \"gua_head\" } ] }", "assets/prefabs/char/shared.assetbundle");
         site.Build();
         site.Boot();
-        Area3Site.RunToResources();
+        UpdateSite.RunToResources();
         return site;
     }
 
@@ -92,7 +92,7 @@ public class Area3ResourceTests
     {
         using (SiteWithCharacter())
         {
-            byte[] file = File.ReadAllBytes(Area3Site.Persistent("assets/prefabs/char/c1.assetbundle"));
+            byte[] file = File.ReadAllBytes(UpdateSite.Persistent("assets/prefabs/char/c1.assetbundle"));
             int header = EncryRes.GetEncryLength("assets/prefabs/char/c1.assetbundle");
             Assert.True(EncryRes.IsFileEncryed(file.Skip(header - EncryRes.HeadLength).Take(EncryRes.HeadLength).ToArray()));
 
@@ -122,7 +122,7 @@ public class Area3ResourceTests
     [Fact]
     public void LanguageBundlesAreReadFromTheAppLanguagesFile()
     {
-        var site = new Area3Site();
+        var site = new UpdateSite();
         using (site)
         {
             site.AddBundle("assets/i18n/text.english", "assets/i18n/text/title.txt", "\"Kingdoms\"");
@@ -135,7 +135,7 @@ public class Area3ResourceTests
             {
                 Application.systemLanguage = SystemLanguage.Japanese;
                 site.Boot();
-                Area3Site.RunToResources();
+                UpdateSite.RunToResources();
                 var text = (TextAsset)ioo.resourceManager.SpawnRawResources("Assets/I18n/Text/title.txt", typeof(TextAsset));
                 Assert.Equal("Oukoku", text.text);
                 Assert.Contains("text.japanese", LoadedBundles());

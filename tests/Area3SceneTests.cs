@@ -19,10 +19,10 @@ public class Area3SceneTests
     [Fact]
     public void StartLoadsTheFirstSceneBehindTheCloudScreen()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             var cloud = (SceneCloudProcess)ioo.loadSceneMgr.LoadProcess;
             Animator animator = cloud.transform.Find("Nego_Cloud").GetComponent<Animator>();
             Assert.True(animator.gameObject.activeSelf);
@@ -38,10 +38,10 @@ public class Area3SceneTests
     [Fact]
     public void SceneLoadsBehindTheProgressBarWithItsBundleThatTheNextLoadUnloads()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             FinishLoad(ioo.loadSceneMgr.LoadProcess);
 
             ioo.loadSceneMgr.StartLoadScene("town", "Assets/UI/res/textures/loading_bg.png", false, null, null, null, "Assets/UI/res/prefab/LoadingGuide.prefab");

@@ -8,14 +8,14 @@ using Xunit;
 /// <summary>
 /// An update server on 127.0.0.1 serving a copy of stubs/UpdateServer, and a game booted against it.
 /// </summary>
-public sealed class Area3Site : IDisposable
+public sealed class UpdateSite : IDisposable
 {
     public readonly string Src, Root;
     public readonly UpdateServer Server;
     public readonly List<string> Log = new List<string>();
     static readonly string GameRoot = Program.FindGameRoot(AppContext.BaseDirectory);
 
-    public Area3Site()
+    public UpdateSite()
     {
         string dir = Path.Combine(Path.GetTempPath(), "gametests", "site-" + Guid.NewGuid().ToString("N"));
         Src = Path.Combine(dir, "src");
@@ -102,16 +102,16 @@ public class Area3UpdateTests
     [Fact]
     public void UpdateDownloadsOnlyChangedBundlesRemovesStaleOnesAndWritesTheVersion()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             // A bundle the step leaves unchanged, whose name is not a multiple of 4 bytes long (its header has a prefix).
             site.AddBundle("assets/ui/res/prefab/pnlbag.assetbundle", "assets/ui/res/prefab/pnlbag.prefab", "{ \"name\": \"PnlBag\" }");
             site.Build();
             site.Boot();
-            Area3Site.RunToResources();
-            Assert.Equal("1.0.1", File.ReadAllText(Area3Site.Persistent("version")));
+            UpdateSite.RunToResources();
+            Assert.Equal("1.0.1", File.ReadAllText(UpdateSite.Persistent("version")));
             Assert.Equal(3, site.BundleRequests().Length);
-            Assert.True(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
+            Assert.True(File.Exists(UpdateSite.Persistent("assets/scenes/town/town.assetbundle")));
             Assert.Contains("开始加载场景:login", site.Log);
 
             // 1.0.2 changes one bundle and drops another.
@@ -120,11 +120,11 @@ public class Area3UpdateTests
             site.Build("1.0.2");
             site.Server.Requests.Clear();
             site.Boot(false);
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             Assert.Equal(new[] { "res/android/asset_bundle/assets/effects/e_ui/e_common015.assetbundle" }, site.BundleRequests().Select(p => p.Substring(0, p.LastIndexOf('.'))));
-            Assert.Equal("1.0.2", File.ReadAllText(Area3Site.Persistent("version")));
-            Assert.False(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
-            var list = Util.Json2Object<ABList>(File.ReadAllText(Area3Site.Persistent("asset_bundle_list.json")));
+            Assert.Equal("1.0.2", File.ReadAllText(UpdateSite.Persistent("version")));
+            Assert.False(File.Exists(UpdateSite.Persistent("assets/scenes/town/town.assetbundle")));
+            var list = Util.Json2Object<ABList>(File.ReadAllText(UpdateSite.Persistent("asset_bundle_list.json")));
             Assert.Equal(4, list.files.Count);
             Assert.Equal("hit2", ioo.resourceManager.SpawnGameObject("Assets/Effects/E_UI/e_common015/e_common015_01_hit.prefab").name.Replace("(Clone)", ""));
         }
@@ -133,7 +133,7 @@ public class Area3UpdateTests
     [Fact]
     public void BundleWithWrongMd5IsRetriedThenReportedAndTheRetryButtonRestartsTheUpdate()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             string served = site.Served("e_common015.assetbundle");
             byte[] good = File.ReadAllBytes(served);
@@ -144,14 +144,14 @@ public class Area3UpdateTests
             Assert.Equal(UpdateError.Md5Error, UpdateInfo.Instance.error);
             // The first try and five more, then the update stops.
             Assert.Equal(6, site.BundleRequests().Count(p => p.Contains("e_common015.assetbundle")));
-            Assert.False(File.Exists(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
+            Assert.False(File.Exists(UpdateSite.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
 
             // The retry, on a mended server, fetches and counts the bundle once; the progress ends at 100%.
             File.WriteAllBytes(served, good);
             site.Server.Requests.Clear();
             NativeDialog.Current.Press(true);
-            Area3Site.RunToResources();
-            Assert.Equal(good, File.ReadAllBytes(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
+            UpdateSite.RunToResources();
+            Assert.Equal(good, File.ReadAllBytes(UpdateSite.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
             Assert.Single(site.BundleRequests());
             Assert.Equal(1, UpdateInfo.Instance.numBundle);
             Assert.Equal(1, UpdateInfo.Instance.numBundleUpdated);
@@ -162,7 +162,7 @@ public class Area3UpdateTests
     [Fact]
     public void InterruptedDownloadResumesWithARangeRequest()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             const string name = "assets/effects/e_ui/e_common015.assetbundle";
             byte[] full = File.ReadAllBytes(site.Served(name));
@@ -176,10 +176,10 @@ public class Area3UpdateTests
             tempList.files[name] = remote.files[name];
             File.WriteAllText(Path.Combine(temp, "asset_bundle_list.json"), Util.Object2Json(tempList));
 
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             lock (site.Server.Requests)
                 Assert.Equal("bytes=100-", site.Server.Requests.Single(r => r.Key.Contains("e_common015")).Value);
-            Assert.Equal(full, File.ReadAllBytes(Area3Site.Persistent(name)));
+            Assert.Equal(full, File.ReadAllBytes(UpdateSite.Persistent(name)));
             Assert.False(File.Exists(Path.Combine(temp, "asset_bundle_list.json")));
         }
     }
@@ -187,10 +187,10 @@ public class Area3UpdateTests
     [Fact]
     public void NewAppVersionAsksForTheAppUpdateAndWipesDownloadedResources()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot(isInternal: false);
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             site.Build("1.1.0");
             site.Boot(false, isInternal: false);
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
@@ -205,14 +205,14 @@ public class Area3UpdateTests
     [Fact]
     public void NotNowToTheAppUpdateOnAnInternalBuildGoesOnWithTheBundlesTheAppShips()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Build("1.1.0");
             site.Boot();
             Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
             Assert.Equal(UpdateInfo.UpdateState.NeedAppUpdate, UpdateInfo.Instance.state);
             NativeDialog.Current.Press(true);
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             Assert.Empty(site.BundleRequests());
             Assert.IsType<SceneCloudProcess>(ioo.loadSceneMgr.LoadProcess);
             Assert.Equal("LoadingGuide(Clone)", ioo.resourceManager.SpawnGameObject("Assets/UI/res/prefab/LoadingGuide.prefab").name);
@@ -222,7 +222,7 @@ public class Area3UpdateTests
     [Fact]
     public void UnreachableServerShowsTheConnectionDialogAndRetries()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
             site.Server.Dispose();
@@ -233,16 +233,16 @@ public class Area3UpdateTests
             using (new UpdateServer(site.Root, site.Server.Port))
             {
                 NativeDialog.Current.Press(true);
-                Area3Site.RunToResources();
+                UpdateSite.RunToResources();
             }
-            Assert.Equal("1.0.1", File.ReadAllText(Area3Site.Persistent("version")));
+            Assert.Equal("1.0.1", File.ReadAllText(UpdateSite.Persistent("version")));
         }
     }
 
     [Fact]
     public void ManifestAndBundlesCutOffByALostConnectionAreFetchedOnTheRetry()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
             // The connection is lost before the manifest, and again before the bundles; each time it comes back
@@ -259,16 +259,16 @@ public class Area3UpdateTests
             }
             using (server)
                 Assert.True(Player.RunUntil(() => { NativeDialog.Current?.Press(true); return ioo.resourceManager.isFinish; }, 1000000));
-            Assert.True(File.Exists(Area3Site.Persistent("asset_bundle")));
-            Assert.True(File.Exists(Area3Site.Persistent("assets/scenes/town/town.assetbundle")));
-            Assert.True(File.Exists(Area3Site.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
+            Assert.True(File.Exists(UpdateSite.Persistent("asset_bundle")));
+            Assert.True(File.Exists(UpdateSite.Persistent("assets/scenes/town/town.assetbundle")));
+            Assert.True(File.Exists(UpdateSite.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
         }
     }
 
     [Fact]
     public void PauseDuringTheDownloadsKeepsTheFinishedOnesAndResumes()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
             Assert.True(Player.RunUntil(() => UpdateInfo.Instance.state == UpdateInfo.UpdateState.Updating && UpdateInfo.Instance.numBundleUpdated == 2, 1000000));
@@ -276,7 +276,7 @@ public class Area3UpdateTests
             updater.SendMessage("OnApplicationPause", true);
             Assert.True(UpdateInfo.Instance.isPause);
             updater.SendMessage("OnApplicationPause", false);
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             Assert.Equal(2, site.BundleRequests().Length);
             Assert.Equal(2, UpdateInfo.Instance.numBundleUpdated);
         }

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Area 4: scripts build and drive the camera controllers through their wraps in the start's Lua main state.</summary>
 public class Area4LuaTests : IDisposable
 {
-    readonly Area3Site site = new Area3Site();
+    readonly UpdateSite site = new UpdateSite();
 
     public void Dispose() { site.Dispose(); }
 

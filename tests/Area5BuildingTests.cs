@@ -16,7 +16,7 @@ public class Area5BuildingTests
     }
 
     // The building's own mesh is batched; its base plate ("b...") is the part whose materials change.
-    static Area3Site BootBattle(params string[] art)
+    static UpdateSite BootBattle(params string[] art)
     {
         return Area5Battle.Boot(art.Concat(new[] {
             kBuild, "{\"name\":\"build_10101\",\"components\":[\"MeshFilter\",\"MeshRenderer\",\"BoxCollider\"],\"children\":[" +

@@ -12,7 +12,7 @@ public class Area5UnitTests
     const string kSoldier = "Assets/Prefabs/soldier/s101/s101.prefab";
     const string kHpBar = "Assets/UI/blood/prefab/HpBar.prefab";
 
-    static Area3Site BootBattle(params string[] art)
+    static UpdateSite BootBattle(params string[] art)
     {
         return Area5Battle.Boot(art.Concat(new[] { kSoldier, "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
             "{\"name\":\"body\",\"components\":[\"SkinnedMeshRenderer\"]},{\"name\":\"gua_hp\"}," +
@@ -228,14 +228,14 @@ public class Area5UnitTests
 /// <summary>Boots the game against an update site whose bundles hold the given art (path, description pairs).</summary>
 public static class Area5Battle
 {
-    public static Area3Site Boot(string[] art)
+    public static UpdateSite Boot(string[] art)
     {
-        var site = new Area3Site();
+        var site = new UpdateSite();
         for (int i = 0; i < art.Length; i += 2)
             site.AddBundle("assets/area5/art" + i + ".assetbundle", art[i].ToLowerInvariant(), art[i + 1]);
         site.Build();
         site.Boot();
-        Area3Site.RunToResources();
+        UpdateSite.RunToResources();
         ObjectManager.Instance.Clear();
         CallbackManager.instance.GetCallBackList();
         return site;

@@ -12,7 +12,7 @@ public static class Area6Fx
         "{\"name\":\"gua_spine\"},{\"name\":\"gua_fire\"},{\"name\":\"gua_buff\"},{\"name\":\"gua_hp\"}]}";
 
     /// <summary>Boots against an update site holding the unit and the given art (path, description pairs).</summary>
-    public static Area3Site Boot(params string[] art) { return Area5Battle.Boot(art.Concat(new[] { kUnit, kUnitArt }).ToArray()); }
+    public static UpdateSite Boot(params string[] art) { return Area5Battle.Boot(art.Concat(new[] { kUnit, kUnitArt }).ToArray()); }
 
     /// <summary>A prefab description: its name and component types.</summary>
     public static string Art(string name, params string[] components)
@@ -372,7 +372,7 @@ public class Area6EffectTests
     const string kArrow = "Assets/Effects/arrow01.prefab";
     const string kSpark = "Assets/Effects/spark01.prefab";
 
-    static Area3Site BootFly(string[] effect, params string[] flying)
+    static UpdateSite BootFly(string[] effect, params string[] flying)
     {
         var site = Area6Fx.Boot(kFly, Area6Fx.Art(effect[0], effect.Skip(1).ToArray()),
             kArrow, Area6Fx.Art("arrow01", flying), kSpark, Area6Fx.Art("spark01"));

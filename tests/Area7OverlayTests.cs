@@ -12,7 +12,7 @@ public class Area7OverlayTests
     const string kQuad = "Assets/Prefabs/others/PostTipsQuad.prefab";
     const string kMat = "Assets/Common/Materials/PostTips.mat";
 
-    static Area3Site Boot()
+    static UpdateSite Boot()
     {
         return Area5Battle.Boot(new[] {
             kQuad, "{\"name\":\"PostTipsQuad\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]}", kMat, "null", "Assets/Common/Textures/home/PostArea.png", "null", "Assets/Common/Materials/GridObject.mat", "null",

@@ -14,7 +14,7 @@ public class Area7PlacementTests
     const string kWall = "Assets/Prefabs/build/wall_1.prefab";
     const string kQuad = "Assets/Prefabs/others/BottomQuad.prefab";
 
-    static Area3Site Boot()
+    static UpdateSite Boot()
     {
         const string quad = "{\"name\":\"Quad\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]}";
         return Area5Battle.Boot(new[] {
@@ -142,7 +142,7 @@ public class Area7PlacementTests
     [Fact]
     public void LateMapDataKeepsTheLowerStateAndReadsItsTempGridFromLua()
     {
-        using var site = new Area3Site();
+        using var site = new UpdateSite();
         site.Boot();
         Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != null, 1000000), "the start did not bring up Lua");
         LuaState L = LuaClient.GetMainState();

@@ -159,13 +159,13 @@ public class Area8TipsTests
     [Fact]
     public void ProgressTipsFollowAnObjectAndCountDown()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.AddBundle("assets/ui/blood/prefab/progbarandtext.assetbundle", "assets/ui/blood/prefab/progbarandtext.prefab",
                 "{\"name\":\"ProgBarAndText\",\"components\":[\"UnityEngine.RectTransform\"],\"children\":[{\"name\":\"ProgTime\",\"components\":[\"UnityEngine.UI.Text\"]},{\"name\":\"ProgBar\",\"components\":[\"UnityEngine.UI.Image\"]}]}");
             site.Build();
             site.Boot();
-            Area3Site.RunToResources();
+            UpdateSite.RunToResources();
             var cam = new GameObject("battle_camera").AddComponent<Camera>();
             var barracks = new GameObject("barracks");
             barracks.transform.position = new Vector3(0, 0, 10);

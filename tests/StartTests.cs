@@ -93,7 +93,7 @@ public class StartTests
     [Fact]
     public void ReloadDuringTheUpdateTakesDownItsScreenAndEachStartLoadsTheFirstScene()
     {
-        using (var site = new Area3Site())
+        using (var site = new UpdateSite())
         {
             site.Boot();
             Player.RunFrames(5);
