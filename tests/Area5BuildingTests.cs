@@ -18,7 +18,7 @@ public class Area5BuildingTests
     // The building's own mesh is batched; its base plate ("b...") is the part whose materials change.
     static UpdateSite BootBattle(params string[] art)
     {
-        return Area5Battle.Boot(art.Concat(new[] {
+        return BattleSite.Boot(art.Concat(new[] {
             kBuild, "{\"name\":\"build_10101\",\"components\":[\"MeshFilter\",\"MeshRenderer\",\"BoxCollider\"],\"children\":[" +
             "{\"name\":\"b10101_base\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]},{\"name\":\"gua_hp\"}]}",
             "Assets/UI/blood/prefab/HpBar.prefab", "{\"name\":\"HpBar\",\"children\":[{\"name\":\"ImgC_Blood\",\"components\":[\"Image\"]}]}" }).ToArray());

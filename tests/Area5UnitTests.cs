@@ -14,7 +14,7 @@ public class Area5UnitTests
 
     static UpdateSite BootBattle(params string[] art)
     {
-        return Area5Battle.Boot(art.Concat(new[] { kSoldier, "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
+        return BattleSite.Boot(art.Concat(new[] { kSoldier, "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
             "{\"name\":\"body\",\"components\":[\"SkinnedMeshRenderer\"]},{\"name\":\"gua_hp\"}," +
             "{\"name\":\"buffs\",\"children\":[{\"name\":\"gua_buff\"},{\"name\":\"gua_buff_ring\"},{\"name\":\"cape\"}]}]}",
             kHpBar, "{\"name\":\"HpBar\",\"children\":[{\"name\":\"ImgC_Blood\",\"components\":[\"Image\",\"UISpriteChange\"]}," +
@@ -226,7 +226,7 @@ public class Area5UnitTests
 }
 
 /// <summary>Boots the game against an update site whose bundles hold the given art (path, description pairs).</summary>
-public static class Area5Battle
+public static class BattleSite
 {
     public static UpdateSite Boot(string[] art)
     {

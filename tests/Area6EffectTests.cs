@@ -12,7 +12,7 @@ public static class Area6Fx
         "{\"name\":\"gua_spine\"},{\"name\":\"gua_fire\"},{\"name\":\"gua_buff\"},{\"name\":\"gua_hp\"}]}";
 
     /// <summary>Boots against an update site holding the unit and the given art (path, description pairs).</summary>
-    public static UpdateSite Boot(params string[] art) { return Area5Battle.Boot(art.Concat(new[] { kUnit, kUnitArt }).ToArray()); }
+    public static UpdateSite Boot(params string[] art) { return BattleSite.Boot(art.Concat(new[] { kUnit, kUnitArt }).ToArray()); }
 
     /// <summary>A prefab description: its name and component types.</summary>
     public static string Art(string name, params string[] components)

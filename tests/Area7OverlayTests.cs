@@ -14,7 +14,7 @@ public class Area7OverlayTests
 
     static UpdateSite Boot()
     {
-        return Area5Battle.Boot(new[] {
+        return BattleSite.Boot(new[] {
             kQuad, "{\"name\":\"PostTipsQuad\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]}", kMat, "null", "Assets/Common/Textures/home/PostArea.png", "null", "Assets/Common/Materials/GridObject.mat", "null",
             "Assets/Prefabs/others/SceneGrid.prefab", "{\"name\":\"SceneGrid\",\"components\":[\"MeshFilter\",\"MeshRenderer\",\"SceneGrid\"]}" });
     }

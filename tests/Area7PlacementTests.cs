@@ -17,7 +17,7 @@ public class Area7PlacementTests
     static UpdateSite Boot()
     {
         const string quad = "{\"name\":\"Quad\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]}";
-        return Area5Battle.Boot(new[] {
+        return BattleSite.Boot(new[] {
             kBuild, "{\"name\":\"build_10101\",\"components\":[\"MeshFilter\",\"MeshRenderer\"]}",
             kWall, "{\"name\":\"wall_1\",\"components\":[\"MeshFilter\",\"MeshRenderer\"],\"children\":[{\"name\":\"wall_1\"},{\"name\":\"link_a\"}]}",
             kQuad, quad, "Assets/Prefabs/others/BottomGrid.prefab", quad, "Assets/Common/Materials/BottomGrid.mat", "null",
