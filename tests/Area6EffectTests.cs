@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Battle art for the effect tests: units, effect prefabs with the values their art would hold.</summary>
-public static class Area6Fx
+public static class EffectArt
 {
     public const string kUnit = "Assets/Prefabs/soldier/s101/s101.prefab";
     const string kUnitArt = "{\"name\":\"s101\",\"components\":[\"Animator\",\"CapsuleCollider\"],\"children\":[" +
@@ -108,22 +108,22 @@ public class Area6EffectTests
     [Fact]
     public void CastEffectSitsOnTheCastersFireJointFacesTheTargetAndFinishesAfterItsTimes()
     {
-        using var site = Area6Fx.Boot(kCast, Area6Fx.Art("cast01", "CastEffectInfo"));
-        var info = Area6Fx.Asset(kCast).GetComponent<CastEffectInfo>();
+        using var site = EffectArt.Boot(kCast, EffectArt.Art("cast01", "CastEffectInfo"));
+        var info = EffectArt.Asset(kCast).GetComponent<CastEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_fire;
         info._rotateToTarget = true;
         info._startHitTime = 0.1f; info._lifeTime = 0.2f; info._endHitTime = 0.1f;
-        var caster = Area6Fx.Unit(1, new Vector3(2, 0, 0));
-        Area6Fx.Unit(2, new Vector3(2, 0, 5));
+        var caster = EffectArt.Unit(1, new Vector3(2, 0, 0));
+        EffectArt.Unit(2, new Vector3(2, 0, 5));
 
-        var cast = Area6Fx.Effect<CastEffect>(100, 1, 2, kCast);
+        var cast = EffectArt.Effect<CastEffect>(100, 1, 2, kCast);
         Assert.Same(caster.FireTransform, cast.transform.parent);
         var body = cast.transform.GetChild(0);
         Assert.True(Vector3.Angle(body.forward, new Vector3(0, 0, 1)) < 1f);
 
         var seen = new List<(int obj, int cb, string p)>();
-        int frames = Area6Fx.RunTo(100, 3, seen);
+        int frames = EffectArt.RunTo(100, 3, seen);
         Assert.InRange(frames, 23, 27);
         Assert.Equal(new[] { (100, 3, "") }, seen);
         cast.Destroy();
@@ -138,16 +138,16 @@ public class Area6EffectTests
     [Fact]
     public void HitAndScaleHitSparksSitOnTheTargetsJointWithinTheirOffsetAndScaleThenFinish()
     {
-        using var site = Area6Fx.Boot(kHit, Area6Fx.Art("hit01", "ScaleHitEffectInfo"));
-        var info = Area6Fx.Asset(kHit).GetComponent<ScaleHitEffectInfo>();
+        using var site = EffectArt.Boot(kHit, EffectArt.Art("hit01", "ScaleHitEffectInfo"));
+        var info = EffectArt.Asset(kHit).GetComponent<ScaleHitEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_spine;
         info._minOffset = new Vector3(0.1f, 0.2f, 0.3f); info._maxOffset = new Vector3(0.2f, 0.4f, 0.6f);
         info._lifeTime = 0.1f; info._delayTime = 0.05f; info._rotationAngle = 30;
-        Area6Fx.Unit(1, Vector3.zero);
-        var target = Area6Fx.Unit(2, new Vector3(0, 0, 4));
+        EffectArt.Unit(1, Vector3.zero);
+        var target = EffectArt.Unit(2, new Vector3(0, 0, 4));
 
-        var hit = Area6Fx.Effect<HitEffect>(100, 1, 2, kHit);
+        var hit = EffectArt.Effect<HitEffect>(100, 1, 2, kHit);
         var spark = target.SpinTransform.GetChild(0);
         Assert.InRange(spark.localPosition.x, 0.1f, 0.2f);
         Assert.InRange(spark.localPosition.y, 0.2f, 0.4f);
@@ -156,18 +156,18 @@ public class Area6EffectTests
         Player.RunFrames(3);
         Assert.True(spark.gameObject.activeSelf);
         var seen = new List<(int obj, int cb, string p)>();
-        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 5, 8);
+        Assert.InRange(EffectArt.RunTo(100, 3, seen), 5, 8);
         hit.Destroy();
         Assert.Null(spark.parent);
 
-        var scaled = Area6Fx.Effect<ScaleHitEffect>(101, 1, 2, kHit);
+        var scaled = EffectArt.Effect<ScaleHitEffect>(101, 1, 2, kHit);
         var big = target.SpinTransform.GetChild(0);
         Assert.Equal(new Vector3(target.GetWidth(), target.GetHeight(), target.GetLength()), big.localScale);
         Assert.InRange(Quaternion.Angle(Quaternion.identity, big.localRotation), 0f, 30.01f);
         Assert.Equal(0f, Vector3.Angle(Vector3.up, big.up), 2);
 
-        Area6Fx.Effect<HitEffect>(102, 1, 99, kHit);
-        Assert.Equal(new[] { (102, 3, "") }, Area6Fx.Calls());
+        EffectArt.Effect<HitEffect>(102, 1, 99, kHit);
+        Assert.Equal(new[] { (102, 3, "") }, EffectArt.Calls());
     }
 
     const string kEnd = "Assets/Effects/end01.prefab";
@@ -175,12 +175,12 @@ public class Area6EffectTests
     [Fact]
     public void EndEffectStandsAtItsPointHitsOnEachBeatOfItsLifeThenEndsAndFinishes()
     {
-        using var site = Area6Fx.Boot(kEnd, Area6Fx.Art("end01", "EndEffectInfo"));
-        var info = Area6Fx.Asset(kEnd).GetComponent<EndEffectInfo>();
+        using var site = EffectArt.Boot(kEnd, EffectArt.Art("end01", "EndEffectInfo"));
+        var info = EffectArt.Asset(kEnd).GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._offsetPosition = new Vector3(0, 0.5f, 0);
         info._beat = 0.25f; info._lifeTime = 0.6f; info._endHitTime = 0.1f;
-        Area6Fx.Unit(1, Vector3.zero);
+        EffectArt.Unit(1, Vector3.zero);
 
         var end = new GameObject("end").AddComponent<EndEffect>();
         end.SetAttackerId(1);
@@ -188,11 +188,11 @@ public class Area6EffectTests
         end.SetOffsetPosition(new Vector3(1, 0, 0));
         end.InitAssetPath(kEnd);
         end.Init(100);
-        var body = Area6Fx.Find<EndEffectInfo>().Single();
+        var body = EffectArt.Find<EndEffectInfo>().Single();
         Assert.Equal(new Vector3(4, 0.5f, 3), body.transform.position);
 
         var seen = new List<(int obj, int cb, string p)>();
-        int frames = Area6Fx.RunTo(100, 3, seen);
+        int frames = EffectArt.RunTo(100, 3, seen);
         Assert.InRange(frames, 42, 46);
         Assert.Equal(new[] { 1, 1, 1, 2, 3 }, seen.Select(c => c.cb));
         Assert.All(seen, c => Assert.Equal(100, c.obj));
@@ -203,62 +203,62 @@ public class Area6EffectTests
     [Fact]
     public void EndBoxEffectReportsTheUnitsInsideItsTriggerOnEachBeatAndForgetsThoseThatLeave()
     {
-        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
-        var asset = Area6Fx.Asset(kBox);
+        using var site = EffectArt.Boot(kBox, EffectArt.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
+        var asset = EffectArt.Asset(kBox);
         var info = asset.GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._beat = 0.2f; info._lifeTime = 0.3f; info._startHitTime = 0.05f; info._endHitTime = 0f;
-        Area6Fx.Box(asset, Vector3.zero, new Vector3(4, 2, 4));
-        Area6Fx.Unit(1, Vector3.zero);
-        Area6Fx.Unit(2, new Vector3(0, 0, 10.5f));
-        var leaving = Area6Fx.Unit(3, new Vector3(1, 0, 9));
-        Area6Fx.Unit(4, new Vector3(6, 0, 10));
+        EffectArt.Box(asset, Vector3.zero, new Vector3(4, 2, 4));
+        EffectArt.Unit(1, Vector3.zero);
+        EffectArt.Unit(2, new Vector3(0, 0, 10.5f));
+        var leaving = EffectArt.Unit(3, new Vector3(1, 0, 9));
+        EffectArt.Unit(4, new Vector3(6, 0, 10));
 
-        Area6Fx.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
+        EffectArt.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
         var seen = new List<(int obj, int cb, string p)>();
-        Area6Fx.RunTo(100, 1, seen);
-        Assert.Equal("2,3", Area6Fx.Ids(seen.Single().p));
+        EffectArt.RunTo(100, 1, seen);
+        Assert.Equal("2,3", EffectArt.Ids(seen.Single().p));
         leaving.transform.position = new Vector3(20, 0, 0);
-        Area6Fx.RunTo(100, 3, seen);
-        Assert.Equal(new[] { (1, "2,3"), (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+        EffectArt.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "2,3"), (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, EffectArt.Ids(c.p))));
     }
 
     [Fact]
     public void EndBoxEffectTurnedToItsTargetStandsAtItsPointWhenItHasNone()
     {
-        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
-        var info = Area6Fx.Asset(kBox).GetComponent<EndEffectInfo>();
+        using var site = EffectArt.Boot(kBox, EffectArt.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
+        var info = EffectArt.Asset(kBox).GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._isRotationToTarget = true; info._lifeTime = 0.1f;
-        Area6Fx.Unit(1, Vector3.zero);
-        Area6Fx.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
-        Assert.True(Area6Fx.RunTo(100, 3, new List<(int obj, int cb, string p)>()) > 0);
+        EffectArt.Unit(1, Vector3.zero);
+        EffectArt.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
+        Assert.True(EffectArt.RunTo(100, 3, new List<(int obj, int cb, string p)>()) > 0);
     }
 
     [Fact]
     public void EndBoxLaserEffectWithoutDelayShowsAtTheAttackerAlongItsDirectionAndReportsWhatItCovers()
     {
-        using var site = Area6Fx.Boot(kBox, Area6Fx.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
-        var asset = Area6Fx.Asset(kBox);
+        using var site = EffectArt.Boot(kBox, EffectArt.Art("box01", "EndEffectInfo", "BoxCollider", "ColliderListener"));
+        var asset = EffectArt.Asset(kBox);
         var info = asset.GetComponent<EndEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._lifeTime = 0.1f; info._startHitTime = 0.05f;
-        Area6Fx.Box(asset, new Vector3(0, 0, 6), new Vector3(2, 2, 8));
-        Area6Fx.Unit(1, new Vector3(-5, 0, 0));
-        Area6Fx.Unit(2, new Vector3(-5, 0, 6));
-        Area6Fx.Unit(3, new Vector3(5, 0, 6));
+        EffectArt.Box(asset, new Vector3(0, 0, 6), new Vector3(2, 2, 8));
+        EffectArt.Unit(1, new Vector3(-5, 0, 0));
+        EffectArt.Unit(2, new Vector3(-5, 0, 6));
+        EffectArt.Unit(3, new Vector3(5, 0, 6));
 
         var laser = new GameObject("laser").AddComponent<EndBoxLaserEffect>();
         laser.SetAttackerId(1);
         laser.SetDefaultDirection(Vector3.forward);
         laser.InitAssetPath(kBox);
         laser.Init(100);
-        var box = Area6Fx.Find<ColliderListener>().Single();
+        var box = EffectArt.Find<ColliderListener>().Single();
         Assert.True(box.gameObject.activeSelf);
         Assert.Equal((new Vector3(-5, 0, 0), Vector3.forward), (box.transform.position, box.transform.forward));
         var seen = new List<(int obj, int cb, string p)>();
-        Area6Fx.RunTo(100, 3, seen);
-        Assert.Equal(new[] { (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+        EffectArt.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, EffectArt.Ids(c.p))));
     }
 
     const string kBuff = "Assets/Effects/buff01.prefab";
@@ -268,18 +268,18 @@ public class Area6EffectTests
     [Fact]
     public void BuffEffectKeepsOneEffectPerPathOnTheTargetAndOnLeavingPlaysTheEndEffectsThenRemovesItself()
     {
-        using var site = Area6Fx.Boot(kBuff, Area6Fx.Art("buff01", "BuffEffectInfo"),
-            kRing, Area6Fx.Art("ring01", "BuffEffectInfo"),
-            kBuffEnd, Area6Fx.Art("buffend01", "BuffEffectInfo"));
-        var buffInfo = Area6Fx.Asset(kBuff).GetComponent<BuffEffectInfoBase>();
-        var ringInfo = Area6Fx.Asset(kRing).GetComponent<BuffEffectInfoBase>();
-        var endInfo = Area6Fx.Asset(kBuffEnd).GetComponent<BuffEffectInfoBase>();
+        using var site = EffectArt.Boot(kBuff, EffectArt.Art("buff01", "BuffEffectInfo"),
+            kRing, EffectArt.Art("ring01", "BuffEffectInfo"),
+            kBuffEnd, EffectArt.Art("buffend01", "BuffEffectInfo"));
+        var buffInfo = EffectArt.Asset(kBuff).GetComponent<BuffEffectInfoBase>();
+        var ringInfo = EffectArt.Asset(kRing).GetComponent<BuffEffectInfoBase>();
+        var endInfo = EffectArt.Asset(kBuffEnd).GetComponent<BuffEffectInfoBase>();
         foreach (var i in new[] { buffInfo, ringInfo, endInfo }) { i._pointion = EffectInfoBase.Positions.Person; i._joint = EffectInfoBase.Joints.gua_buff; }
         buffInfo._scaleAsTarget = true;
         buffInfo._endBuffEffect = endInfo.gameObject;
         endInfo._lifeTime = 0.1f;
-        Area6Fx.Unit(1, Vector3.zero);
-        var target = Area6Fx.Unit(2, new Vector3(0, 0, 4));
+        EffectArt.Unit(1, Vector3.zero);
+        var target = EffectArt.Unit(2, new Vector3(0, 0, 4));
 
         var buff = new GameObject("buff").AddComponent<BuffEffect>();
         buff.SetAttackerId(1);
@@ -307,7 +307,7 @@ public class Area6EffectTests
         Assert.DoesNotContain(joint.Cast<Transform>(), t => t.name.StartsWith("buffend01"));
         Player.RunFrame();
         Assert.True(buff == null);
-        Assert.Empty(Area6Fx.Calls());
+        Assert.Empty(EffectArt.Calls());
     }
 
     const string kScene = "Assets/Effects/scene01.prefab";
@@ -315,8 +315,8 @@ public class Area6EffectTests
     [Fact]
     public void SceneEffectStandsAtItsPointFacingItsDirectionShowsAfterItsDelayAndFinishesAfterItsLife()
     {
-        using var site = Area6Fx.Boot(kScene, Area6Fx.Art("scene01", "SceneEffectInfo"));
-        var info = Area6Fx.Asset(kScene).GetComponent<SceneEffectInfo>();
+        using var site = EffectArt.Boot(kScene, EffectArt.Art("scene01", "SceneEffectInfo"));
+        var info = EffectArt.Asset(kScene).GetComponent<SceneEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._lifeTime = 0.2f; info._delayTime = 0.1f;
 
@@ -325,14 +325,14 @@ public class Area6EffectTests
         scene.SetDefaultDirection(Vector3.right);
         scene.InitAssetPath(kScene);
         scene.Init(100);
-        var body = Area6Fx.Find<SceneEffectInfo>().Single();
+        var body = EffectArt.Find<SceneEffectInfo>().Single();
         Assert.Equal(new Vector3(5, 0, 5), body.transform.position);
         Assert.True(Vector3.Angle(Vector3.right, body.transform.forward) < 1f);
         Assert.False(body.gameObject.activeSelf);
         Player.RunFrame();
         Assert.True(body.gameObject.activeSelf);
         var seen = new List<(int obj, int cb, string p)>();
-        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 11, 14);
+        Assert.InRange(EffectArt.RunTo(100, 3, seen), 11, 14);
         scene.SetPauseState(true);
         scene.SetPosition(new Vector3(1, 0, 1));
         Assert.Equal(new Vector3(1, 0, 1), body.transform.position);
@@ -343,15 +343,15 @@ public class Area6EffectTests
     [Fact]
     public void EarlyWarningFollowsNeitherUnitItStandsAtTheAttackerTurnedLikeItOrAtTheTargetWithoutOne()
     {
-        using var site = Area6Fx.Boot(kWarn, Area6Fx.Art("warn01", "EffectInfo"));
-        var info = Area6Fx.Asset(kWarn).GetComponent<EffectInfo>();
+        using var site = EffectArt.Boot(kWarn, EffectArt.Art("warn01", "EffectInfo"));
+        var info = EffectArt.Asset(kWarn).GetComponent<EffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._offsetPosition = new Vector3(0, 0.1f, 0);
-        var attacker = Area6Fx.Unit(1, new Vector3(2, 0, 2));
+        var attacker = EffectArt.Unit(1, new Vector3(2, 0, 2));
         attacker.transform.rotation = Quaternion.Euler(0, 90, 0);
-        Area6Fx.Unit(2, new Vector3(8, 0, 2));
+        EffectArt.Unit(2, new Vector3(8, 0, 2));
 
-        var warn = Area6Fx.Effect<EarlyWarningEffect>(100, 1, 2, kWarn);
+        var warn = EffectArt.Effect<EarlyWarningEffect>(100, 1, 2, kWarn);
         Assert.Null(warn.transform.parent);
         Assert.Equal(new Vector3(2, 0.1f, 2), warn.transform.position);
         Assert.True(Quaternion.Angle(attacker.transform.rotation, warn.transform.GetChild(0).rotation) < 0.1f);
@@ -359,13 +359,13 @@ public class Area6EffectTests
         Player.RunFrames(5);
         Assert.Equal(new Vector3(2, 0.1f, 2), warn.transform.position);
 
-        var alone = Area6Fx.Effect<EarlyWarningEffect>(101, 0, 2, kWarn);
+        var alone = EffectArt.Effect<EarlyWarningEffect>(101, 0, 2, kWarn);
         Assert.Equal(new Vector3(8, 0, 2), alone.transform.GetChild(0).position);
         warn.Destroy();
         alone.Destroy();
         Player.RunFrames(30);
         Assert.DoesNotContain(Object.FindObjectsOfType<EffectInfo>(), i => i.gameObject.activeInHierarchy && i.transform.parent != null);
-        Assert.Empty(Area6Fx.Calls());
+        Assert.Empty(EffectArt.Calls());
     }
 
     const string kFly = "Assets/Effects/fly01.prefab";
@@ -374,11 +374,11 @@ public class Area6EffectTests
 
     static UpdateSite BootFly(string[] effect, params string[] flying)
     {
-        var site = Area6Fx.Boot(kFly, Area6Fx.Art(effect[0], effect.Skip(1).ToArray()),
-            kArrow, Area6Fx.Art("arrow01", flying), kSpark, Area6Fx.Art("spark01"));
-        var shot = Area6Fx.Asset(kFly).GetComponent<ProjectileParabola>();
-        shot._flyingPrefab = Area6Fx.Asset(kArrow);
-        shot._hitPrefab = Area6Fx.Asset(kSpark);
+        var site = EffectArt.Boot(kFly, EffectArt.Art(effect[0], effect.Skip(1).ToArray()),
+            kArrow, EffectArt.Art("arrow01", flying), kSpark, EffectArt.Art("spark01"));
+        var shot = EffectArt.Asset(kFly).GetComponent<ProjectileParabola>();
+        shot._flyingPrefab = EffectArt.Asset(kArrow);
+        shot._hitPrefab = EffectArt.Asset(kSpark);
         return site;
     }
 
@@ -386,23 +386,23 @@ public class Area6EffectTests
     public void FlyEffectShootsAnArcFromTheFireJointToTheTargetsSpineHitsOnLandingThenEndsAndFinishes()
     {
         using var site = BootFly(new[] { "fly01", "FlyEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory");
-        var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
+        var info = EffectArt.Asset(kFly).GetComponent<FlyEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_fire;
         info._endHitTime = 0.1f;
-        Area6Fx.Asset(kArrow).GetComponent<ParabolaTrajectory>().angleToInterpolate = 60;
-        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        EffectArt.Asset(kArrow).GetComponent<ParabolaTrajectory>().angleToInterpolate = 60;
+        var attacker = EffectArt.Unit(1, Vector3.zero);
         attacker.FireTransform.localPosition = Vector3.up;
-        var target = Area6Fx.Unit(2, new Vector3(0, 0, 8));
+        var target = EffectArt.Unit(2, new Vector3(0, 0, 8));
 
-        var fly = Area6Fx.Effect<FlyEffect>(100, 1, 2, kFly);
+        var fly = EffectArt.Effect<FlyEffect>(100, 1, 2, kFly);
         float top = 0f;
         var seen = new List<(int obj, int cb, string p)>();
         Transform arrow = null;
         for (int i = 0; i < 60 && !seen.Any(); i++)
         {
             Player.RunFrame();
-            seen.AddRange(Area6Fx.Calls());
+            seen.AddRange(EffectArt.Calls());
             arrow = fly.GetProjectile().GetMainObject().transform;
             if (i > 0) top = Mathf.Max(top, arrow.position.y);
             if (i == 5) Assert.True(arrow.forward.z > 0.5f && arrow.forward.y > 0f);
@@ -410,33 +410,33 @@ public class Area6EffectTests
         Assert.Equal(new[] { (100, 1, "") }, seen);
         Assert.InRange(top, 1.6f, 1.75f);
         Assert.True(Vector3.Distance(target.SpinTransform.position, arrow.position) < 0.3f);
-        var spark = Area6Fx.Find<GameObjectTracker>().Single(t => t.name.StartsWith("spark01"));
+        var spark = EffectArt.Find<GameObjectTracker>().Single(t => t.name.StartsWith("spark01"));
         Assert.Equal(target.SpinTransform.position, spark.transform.position);
-        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 6, 8);
+        Assert.InRange(EffectArt.RunTo(100, 3, seen), 6, 8);
         Assert.Equal(new[] { 1, 2, 3 }, seen.Select(c => c.cb));
         fly.Destroy();
         Player.RunFrame();
         Assert.True(arrow == null && spark == null);
 
-        var second = Area6Fx.Effect<FlyEffect>(101, 1, 2, kFly);
+        var second = EffectArt.Effect<FlyEffect>(101, 1, 2, kFly);
         Player.RunFrames(5);
         second.LeaveScene();
         Assert.Null(ObjectManager.Instance.GetObject(101));
-        Assert.Empty(Area6Fx.Calls());
+        Assert.Empty(EffectArt.Calls());
     }
 
     [Fact]
     public void FlyBoxEffectReportsTheUnitsItsFlyingBoxPassesThroughOnItsWayThenEnds()
     {
         using var site = BootFly(new[] { "flybox01", "FlyBoxEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "BoxCollider", "ColliderListener");
-        Area6Fx.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._pointion = EffectInfoBase.Positions.Position;
-        var flying = Area6Fx.Asset(kArrow);
-        Area6Fx.Box(flying, Vector3.zero, new Vector3(2, 2, 2));
+        EffectArt.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._pointion = EffectInfoBase.Positions.Position;
+        var flying = EffectArt.Asset(kArrow);
+        EffectArt.Box(flying, Vector3.zero, new Vector3(2, 2, 2));
         flying.GetComponent<ParabolaTrajectory>().trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
-        Area6Fx.Unit(1, Vector3.zero);
-        Area6Fx.Unit(2, new Vector3(0, 0, 5));
-        Area6Fx.Unit(3, new Vector3(0.5f, 0, 9));
-        Area6Fx.Unit(4, new Vector3(5, 0, 5));
+        EffectArt.Unit(1, Vector3.zero);
+        EffectArt.Unit(2, new Vector3(0, 0, 5));
+        EffectArt.Unit(3, new Vector3(0.5f, 0, 9));
+        EffectArt.Unit(4, new Vector3(5, 0, 5));
 
         var box = new GameObject("flybox").AddComponent<FlyBoxEffect>();
         box.SetAttackerId(1);
@@ -444,12 +444,12 @@ public class Area6EffectTests
         box.InitAssetPath(kFly);
         box.Init(100);
         var seen = new List<(int obj, int cb, string p)>();
-        int frames = Area6Fx.RunTo(100, 3, seen);
+        int frames = EffectArt.RunTo(100, 3, seen);
         Assert.InRange(frames, 60, 64);
-        var hits = seen.Where(c => c.cb == 1).Select(c => Area6Fx.Ids(c.p)).Where(p => p != "" && p != "1").ToList();
+        var hits = seen.Where(c => c.cb == 1).Select(c => EffectArt.Ids(c.p)).Where(p => p != "" && p != "1").ToList();
         Assert.Equal("2", hits.First());
         Assert.Equal("3", hits.Last());
-        Assert.Equal("2,3", Area6Fx.Ids(string.Join(",", hits.SelectMany(h => h.Split(',')).Distinct())));
+        Assert.Equal("2,3", EffectArt.Ids(string.Join(",", hits.SelectMany(h => h.Split(',')).Distinct())));
         Assert.Equal(new[] { 2, 3 }, seen.Select(c => c.cb).Skip(seen.Count - 2));
     }
 
@@ -457,39 +457,39 @@ public class Area6EffectTests
     public void FlyBoxEffectWaitingOnItsDelayFinishesWhenItsAttackerIsGone()
     {
         using var site = BootFly(new[] { "flybox01", "FlyBoxEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "BoxCollider", "ColliderListener");
-        Area6Fx.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._delayTime = 0.1f;
-        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        EffectArt.Asset(kFly).GetComponent<FlyBoxEffectInfo>()._delayTime = 0.1f;
+        var attacker = EffectArt.Unit(1, Vector3.zero);
         var box = new GameObject("flybox").AddComponent<FlyBoxEffect>();
         box.SetAttackerId(1);
         box.SetDefaultPosition(new Vector3(0, 0, 10));
         box.InitAssetPath(kFly);
         box.Init(100);
         attacker.Destroy();
-        Assert.True(Area6Fx.RunTo(100, 3, new List<(int obj, int cb, string p)>(), 30) > 0);
+        Assert.True(EffectArt.RunTo(100, 3, new List<(int obj, int cb, string p)>(), 30) > 0);
     }
 
     [Fact]
     public void FlyFanEffectReportsOnceTheUnitsWithinItsAngleInsideItsBoxThenEnds()
     {
         using var site = BootFly(new[] { "fan01", "FlyFanEffectInfo", "BoxCollider", "FanColliderListener", "ProjectileParabola" }, "ParabolaTrajectory");
-        var asset = Area6Fx.Asset(kFly);
+        var asset = EffectArt.Asset(kFly);
         var info = asset.GetComponent<FlyFanEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._startHitTime = 0.05f;
-        Area6Fx.Box(asset, new Vector3(0, 0, 6), new Vector3(10, 2, 8));
-        Area6Fx.Unit(1, Vector3.zero);
-        Area6Fx.Unit(2, new Vector3(0, 0, 6));
-        Area6Fx.Unit(3, new Vector3(4, 0, 3));
-        Area6Fx.Unit(4, new Vector3(0, 0, -4));
-        Area6Fx.Unit(5, new Vector3(-1, 0, 4));
+        EffectArt.Box(asset, new Vector3(0, 0, 6), new Vector3(10, 2, 8));
+        EffectArt.Unit(1, Vector3.zero);
+        EffectArt.Unit(2, new Vector3(0, 0, 6));
+        EffectArt.Unit(3, new Vector3(4, 0, 3));
+        EffectArt.Unit(4, new Vector3(0, 0, -4));
+        EffectArt.Unit(5, new Vector3(-1, 0, 4));
 
-        Area6Fx.Effect<FlyFanEffect>(100, 1, 2, kFly);
+        EffectArt.Effect<FlyFanEffect>(100, 1, 2, kFly);
         var seen = new List<(int obj, int cb, string p)>();
-        Area6Fx.RunTo(100, 3, seen);
-        Assert.Equal(new[] { (1, "2,5"), (2, ""), (3, "") }, seen.Select(c => (c.cb, Area6Fx.Ids(c.p))));
+        EffectArt.RunTo(100, 3, seen);
+        Assert.Equal(new[] { (1, "2,5"), (2, ""), (3, "") }, seen.Select(c => (c.cb, EffectArt.Ids(c.p))));
 
-        Area6Fx.Effect<FlyFanEffect>(101, 99, 2, kFly);
-        Assert.Equal(new[] { (101, 3, "") }, Area6Fx.Calls());
+        EffectArt.Effect<FlyFanEffect>(101, 99, 2, kFly);
+        Assert.Equal(new[] { (101, 3, "") }, EffectArt.Calls());
     }
 
     const string kLaser = "Assets/Effects/laser01.prefab";
@@ -498,17 +498,17 @@ public class Area6EffectTests
     [Fact]
     public void LaserEffectStretchesItsBeamToTheTargetTurnsTheAttackerAndHitsOnEachAttackDelay()
     {
-        using var site = Area6Fx.Boot(kLaser, Area6Fx.Art("laser01", "EffectInfo", "ProjectileLaser"),
-            kBeam, Area6Fx.Art("beam01", "LaserBodyAnimation", "MeshRenderer"));
-        var asset = Area6Fx.Asset(kLaser);
+        using var site = EffectArt.Boot(kLaser, EffectArt.Art("laser01", "EffectInfo", "ProjectileLaser"),
+            kBeam, EffectArt.Art("beam01", "LaserBodyAnimation", "MeshRenderer"));
+        var asset = EffectArt.Asset(kLaser);
         var info = asset.GetComponent<EffectInfo>();
         info._pointion = EffectInfoBase.Positions.Person;
         info._joint = EffectInfoBase.Joints.gua_fire;
         info._isNotParent = true;
-        asset.GetComponent<ProjectileLaser>()._laserPrefab = Area6Fx.Asset(kBeam);
-        var attacker = Area6Fx.Unit(1, Vector3.zero);
+        asset.GetComponent<ProjectileLaser>()._laserPrefab = EffectArt.Asset(kBeam);
+        var attacker = EffectArt.Unit(1, Vector3.zero);
         attacker.FireTransform.localPosition = Vector3.up;
-        var target = Area6Fx.Unit(2, new Vector3(6, 0, 8));
+        var target = EffectArt.Unit(2, new Vector3(6, 0, 8));
 
         var laser = new GameObject("laser").AddComponent<LaserEffect>();
         laser.SetAttackerId(1);
@@ -517,7 +517,7 @@ public class Area6EffectTests
         laser.InitAssetPath(kLaser);
         laser.Init(100);
         Player.RunFrames(61);
-        var seen = Area6Fx.Calls();
+        var seen = EffectArt.Calls();
         Assert.Equal(4, seen.Count(c => c == (100, 1, "")));
         var beam = laser.GetProjectile().GetMainObject().transform;
         Assert.Equal(new Vector3(0, 1, 0), beam.position);
@@ -530,7 +530,7 @@ public class Area6EffectTests
         Assert.Equal(5f, beam.localScale.z, 3);
         target.Destroy();
         Player.RunFrame();
-        Assert.Equal(new[] { (100, 3, "") }, Area6Fx.Calls());
+        Assert.Equal(new[] { (100, 3, "") }, EffectArt.Calls());
         laser.Destroy();
         Player.RunFrame();
         Assert.True(beam == null);
@@ -543,61 +543,61 @@ public class Area6EffectTests
     [Fact]
     public void EndFireRainDropsArcOntoItsPointsOnEachBeatReportingWhereEachLandsThenEnds()
     {
-        using var site = Area6Fx.Boot(kRain, Area6Fx.Art("rain01", "EndFireRainEffectInfo"),
-            kDrop, Area6Fx.Art("drop01", "ParabolaTrajectory"), kBoom, Area6Fx.Art("boom01"));
-        var info = Area6Fx.Asset(kRain).GetComponent<EndFireRainEffectInfo>();
+        using var site = EffectArt.Boot(kRain, EffectArt.Art("rain01", "EndFireRainEffectInfo"),
+            kDrop, EffectArt.Art("drop01", "ParabolaTrajectory"), kBoom, EffectArt.Art("boom01"));
+        var info = EffectArt.Asset(kRain).GetComponent<EndFireRainEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
-        info._fireRain = Area6Fx.Asset(kDrop);
-        info._endEffect = Area6Fx.Asset(kBoom);
+        info._fireRain = EffectArt.Asset(kDrop);
+        info._endEffect = EffectArt.Asset(kBoom);
         info._random = false;
         info._positions = new List<Vector2> { new Vector2(1, 0), new Vector2(-1, 0) };
         info._beat = 0.2f; info._lifeTime = 0.3f; info._endHitTime = 0.1f;
         info._offsetPosition = new Vector3(-4, 6, 0);
 
-        Area6Fx.Effect<EndFireRainEffect>(100, 0, 0, kRain, new Vector3(0, 0, 10));
-        var drops = Area6Fx.Find<ParabolaTrajectory>();
+        EffectArt.Effect<EndFireRainEffect>(100, 0, 0, kRain, new Vector3(0, 0, 10));
+        var drops = EffectArt.Find<ParabolaTrajectory>();
         Assert.Equal(new Vector3(-3, 6, 10), drops.Single().transform.position);
         var seen = new List<(int obj, int cb, string p)>();
-        Area6Fx.RunTo(100, 1, seen);
-        Assert.Single(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01") && t.transform.position == new Vector3(1, 0, 10));
-        Area6Fx.RunTo(100, 3, seen);
+        EffectArt.RunTo(100, 1, seen);
+        Assert.Single(EffectArt.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01") && t.transform.position == new Vector3(1, 0, 10));
+        EffectArt.RunTo(100, 3, seen);
         Assert.Equal(new[] { (1, "1000,0,10000"), (1, "-1000,0,10000"), (2, ""), (3, "") }, seen.Select(c => (c.cb, c.p)));
-        Assert.Empty(Area6Fx.Find<ParabolaTrajectory>());
-        Assert.DoesNotContain(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01"));
+        Assert.Empty(EffectArt.Find<ParabolaTrajectory>());
+        Assert.DoesNotContain(EffectArt.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01"));
     }
 
     [Fact]
     public void FlyEffectHitStartsTheEndAnimationOfItsFlyingObjectWhichFadesItAndFinishesTheEffect()
     {
         using var site = BootFly(new[] { "fly01", "FlyEffectInfo", "ProjectileParabola" }, "ParabolaTrajectory", "EffectEndAnimate", "ParticleSystem", "MeshRenderer");
-        var info = Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>();
+        var info = EffectArt.Asset(kFly).GetComponent<FlyEffectInfo>();
         info._pointion = EffectInfoBase.Positions.Position;
         info._endHitTime = 5f;
-        var flying = Area6Fx.Asset(kArrow);
+        var flying = EffectArt.Asset(kArrow);
         flying.GetComponent<ParabolaTrajectory>().trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
         var fade = flying.GetComponent(Prefab.FindType("EffectEndAnimate"));
-        Area6Fx.Set(fade, "animateType", System.Enum.ToObject(fade.GetType().GetNestedType("AnimateType"), 3));
-        Area6Fx.Set(fade, "endAlpha", 0f);
-        Area6Fx.Set(fade, "animateTime", 0.2f);
-        Area6Fx.Set(fade, "colorKey", "_Color");
-        Area6Fx.Unit(1, Vector3.zero);
-        Area6Fx.Unit(2, new Vector3(0, 0, 2));
+        EffectArt.Set(fade, "animateType", System.Enum.ToObject(fade.GetType().GetNestedType("AnimateType"), 3));
+        EffectArt.Set(fade, "endAlpha", 0f);
+        EffectArt.Set(fade, "animateTime", 0.2f);
+        EffectArt.Set(fade, "colorKey", "_Color");
+        EffectArt.Unit(1, Vector3.zero);
+        EffectArt.Unit(2, new Vector3(0, 0, 2));
 
-        var fly = Area6Fx.Effect<FlyEffect>(100, 1, 2, kFly);
+        var fly = EffectArt.Effect<FlyEffect>(100, 1, 2, kFly);
         var seen = new List<(int obj, int cb, string p)>();
-        Area6Fx.RunTo(100, 1, seen);
+        EffectArt.RunTo(100, 1, seen);
         var arrow = fly.GetProjectile().GetMainObject();
         Player.RunFrames(6);
         Assert.InRange(arrow.GetComponent<MeshRenderer>().material.color.a, 0.35f, 0.65f);
-        Assert.InRange(Area6Fx.RunTo(100, 3, seen), 5, 8);
+        Assert.InRange(EffectArt.RunTo(100, 3, seen), 5, 8);
         Assert.Equal(new[] { 1, 3 }, seen.Select(c => c.cb));
         Assert.Equal(0f, arrow.GetComponent<ParticleSystem>().main.startColor.color.a);
         Assert.Equal(0f, arrow.GetComponent<MeshRenderer>().material.color.a);
 
         var log = new List<string>();
         Application.logMessageReceived += (c, t, k) => log.Add(c);
-        Object.DestroyImmediate(Area6Fx.Asset(kFly).GetComponent<FlyEffectInfo>(), true);
-        Assert.ThrowsAny<System.Exception>(() => Area6Fx.Effect<FlyEffect>(101, 1, 2, kFly));
+        Object.DestroyImmediate(EffectArt.Asset(kFly).GetComponent<FlyEffectInfo>(), true);
+        Assert.ThrowsAny<System.Exception>(() => EffectArt.Effect<FlyEffect>(101, 1, 2, kFly));
         Assert.Contains(log, l => l.Contains("effect info is nil"));
     }
 }

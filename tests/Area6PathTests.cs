@@ -13,14 +13,14 @@ public class Area6PathTests
     [Fact]
     public void MutilProjectileParabolaFiresItsShotsAtItsIntervalCountsEachHitAndClearsAfterTheLast()
     {
-        using var site = Area6Fx.Boot(kBurst, Area6Fx.Art("burst01", "MutilProjectileParabola"),
-            kArrow, Area6Fx.Art("arrow01", "ParabolaTrajectory"), kSpark, Area6Fx.Art("spark01"));
-        var burst = Area6Fx.Asset(kBurst).GetComponent<MutilProjectileParabola>();
-        burst._flyingPrefab = Area6Fx.Asset(kArrow);
-        burst._hitPrefab = Area6Fx.Asset(kSpark);
+        using var site = EffectArt.Boot(kBurst, EffectArt.Art("burst01", "MutilProjectileParabola"),
+            kArrow, EffectArt.Art("arrow01", "ParabolaTrajectory"), kSpark, EffectArt.Art("spark01"));
+        var burst = EffectArt.Asset(kBurst).GetComponent<MutilProjectileParabola>();
+        burst._flyingPrefab = EffectArt.Asset(kArrow);
+        burst._hitPrefab = EffectArt.Asset(kSpark);
         burst._playTimes = 3;
         burst._playInterval = 0.1f;
-        var arrow = Area6Fx.Asset(kArrow).GetComponent<ParabolaTrajectory>();
+        var arrow = EffectArt.Asset(kArrow).GetComponent<ParabolaTrajectory>();
         arrow.trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
         arrow.linearSpeed = 20;
 
@@ -31,32 +31,32 @@ public class Area6PathTests
         int most = 0;
         Assert.True(Player.RunUntil(() =>
         {
-            most = System.Math.Max(most, Area6Fx.Find<ParabolaTrajectory>().Length);
+            most = System.Math.Max(most, EffectArt.Find<ParabolaTrajectory>().Length);
             return shot.IsFinished();
         }, 120));
         Assert.Equal(3, most);
         Assert.Equal(3, shot.hitPointCount);
         Player.RunFrame();
-        Assert.Empty(Area6Fx.Find<ParabolaTrajectory>());
-        Assert.DoesNotContain(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("spark01"));
+        Assert.Empty(EffectArt.Find<ParabolaTrajectory>());
+        Assert.DoesNotContain(EffectArt.Find<GameObjectTracker>(), t => t.name.StartsWith("spark01"));
     }
 
     [Fact]
     public void MutilProjectileParabolaRetargetedWhileAShotFliesStillFinishes()
     {
-        using var site = Area6Fx.Boot(kBurst, Area6Fx.Art("burst01", "MutilProjectileParabola"), kArrow, Area6Fx.Art("arrow01", "ParabolaTrajectory"));
-        var burst = Area6Fx.Asset(kBurst).GetComponent<MutilProjectileParabola>();
-        burst._flyingPrefab = Area6Fx.Asset(kArrow);
+        using var site = EffectArt.Boot(kBurst, EffectArt.Art("burst01", "MutilProjectileParabola"), kArrow, EffectArt.Art("arrow01", "ParabolaTrajectory"));
+        var burst = EffectArt.Asset(kBurst).GetComponent<MutilProjectileParabola>();
+        burst._flyingPrefab = EffectArt.Asset(kArrow);
         burst._playTimes = 2;
         burst._playInterval = 0.1f;
-        var arrow = Area6Fx.Asset(kArrow).GetComponent<ParabolaTrajectory>();
+        var arrow = EffectArt.Asset(kArrow).GetComponent<ParabolaTrajectory>();
         arrow.trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
         arrow.linearSpeed = 20;
 
         var shot = ioo.resourceManager.SpawnGameObject(kBurst).GetComponent<MutilProjectileParabola>();
         shot.SetStartPosition(Vector3.zero);
         shot.SetEndPosition(new Vector3(0, 0, 4));
-        Assert.True(Player.RunUntil(() => Area6Fx.Find<ParabolaTrajectory>().Length == 1, 10));
+        Assert.True(Player.RunUntil(() => EffectArt.Find<ParabolaTrajectory>().Length == 1, 10));
         shot.SetEndPosition(new Vector3(0, 0, 8));
         Assert.True(Player.RunUntil(() => shot.IsFinished(), 120));
     }
@@ -66,9 +66,9 @@ public class Area6PathTests
     [Fact]
     public void ProjectileScaleTrajectoryGrowsItsBeamToTheTargetThenOnLeavingDrawsItIntoTheTarget()
     {
-        using var site = Area6Fx.Boot(kRay, Area6Fx.Art("ray01", "ProjectileScaleTrajectory", "ScaleTrajectory"),
-            kSpark, Area6Fx.Art("spark01"));
-        Area6Fx.Asset(kRay).GetComponent<ProjectileScaleTrajectory>()._hitPrefab = Area6Fx.Asset(kSpark);
+        using var site = EffectArt.Boot(kRay, EffectArt.Art("ray01", "ProjectileScaleTrajectory", "ScaleTrajectory"),
+            kSpark, EffectArt.Art("spark01"));
+        EffectArt.Asset(kRay).GetComponent<ProjectileScaleTrajectory>()._hitPrefab = EffectArt.Asset(kSpark);
 
         var shot = ioo.resourceManager.SpawnGameObject(kRay).GetComponent<ProjectileScaleTrajectory>();
         int done = 0, ended = 0;
@@ -86,7 +86,7 @@ public class Area6PathTests
         Assert.Equal(1, done);
         Assert.Equal(5f, beam.localScale.z, 2);
         Assert.True(shot.isHitPoint);
-        Assert.Single(Area6Fx.Find<GameObjectTracker>(), t => t.name.StartsWith("spark01") && t.transform.position == new Vector3(0, 0, 5));
+        Assert.Single(EffectArt.Find<GameObjectTracker>(), t => t.name.StartsWith("spark01") && t.transform.position == new Vector3(0, 0, 5));
 
         shot.StarDestroy();
         var retract = beam.GetComponent<ScaleTrajectory>();

@@ -113,7 +113,7 @@ public class Area6PropTests
         model.AddComponent<NcCurveAnimation>().enabled = false;
         var effect = Made<GhostEffect>("trail", g =>
         {
-            Area6Fx.Set(g, "_ghostModel", model.transform);
+            EffectArt.Set(g, "_ghostModel", model.transform);
             g.firstGhostTime = 0.1f; g.interval = 0.3f; g.lifeCycle = 2f; g.outOfCreateTime = 1f;
             g.effectDestroyTime = 1.5f; g.activeTime = -1f; g.endEffectType = GhostEffect.EndAnimationType.NcEffect;
         });
@@ -121,7 +121,7 @@ public class Area6PropTests
         body.transform.SetParent(effect.transform);
         body.transform.position = new Vector3(3, 0, 0);
         body.AddComponent<SkinnedMeshRenderer>().sharedMesh = pose;
-        System.Func<MeshFilter[]> ghosts = () => Area6Fx.Find<MeshFilter>().Where(f => f.name.StartsWith("ghost(")).ToArray();
+        System.Func<MeshFilter[]> ghosts = () => EffectArt.Find<MeshFilter>().Where(f => f.name.StartsWith("ghost(")).ToArray();
 
         Player.RunFrames(7);
         Assert.Single(ghosts());
@@ -165,12 +165,12 @@ public class Area6PropTests
         var b = new GameObject("b"); b.AddComponent<Animator>();
         Made<SoundEffectTool>("tool", t => { t.golist = new[] { a, b }; t.aniState = new[] { 3, 5 }; });
         Player.RunFrame();
-        var first = Area6Fx.Find<Animator>().Single(x => x.name == "a(Clone)");
+        var first = EffectArt.Find<Animator>().Single(x => x.name == "a(Clone)");
         Assert.Equal(3, first.GetInteger("state"));
         Player.RunFrames(28);
-        Assert.DoesNotContain(Area6Fx.Find<Animator>(), x => x.name == "b(Clone)");
+        Assert.DoesNotContain(EffectArt.Find<Animator>(), x => x.name == "b(Clone)");
         Player.RunFrames(2);
-        var second = Area6Fx.Find<Animator>().Single(x => x.name == "b(Clone)");
+        var second = EffectArt.Find<Animator>().Single(x => x.name == "b(Clone)");
         Assert.Equal(new Vector3(1, 1, 1), second.transform.position);
         Assert.Equal(5, second.GetInteger("state"));
     }
@@ -181,10 +181,10 @@ public class Area6PropTests
         Game.Boot();
         var mover = Made<RandomTime2MoveLeftRight>("cloud", m =>
         {
-            Area6Fx.Set(m, "m_distance", new Vector2(2, 2));
-            Area6Fx.Set(m, "m_randomMoveTimeRange", new Vector2(1, 1));
-            Area6Fx.Set(m, "m_randomWaitTimeRange", new Vector2(0.5f, 0.5f));
-            Area6Fx.Set(m, "m_randomWaitRangeTimeEnd", new Vector2(0.5f, 0.5f));
+            EffectArt.Set(m, "m_distance", new Vector2(2, 2));
+            EffectArt.Set(m, "m_randomMoveTimeRange", new Vector2(1, 1));
+            EffectArt.Set(m, "m_randomWaitTimeRange", new Vector2(0.5f, 0.5f));
+            EffectArt.Set(m, "m_randomWaitRangeTimeEnd", new Vector2(0.5f, 0.5f));
         });
         mover.transform.localPosition = new Vector3(0, 5, 0);
         Player.RunFrames(30);
@@ -203,7 +203,7 @@ public class Area6PropTests
     public void TrailFadeNarrowsTheTrailToNothingOverItsTimeOncePlayed()
     {
         Game.Boot();
-        var fade = Made<TrailRendererFade>("trail", f => Area6Fx.Set(f, "_time", 0.5f), typeof(TrailRenderer));
+        var fade = Made<TrailRendererFade>("trail", f => EffectArt.Set(f, "_time", 0.5f), typeof(TrailRenderer));
         var trail = fade.GetComponent<TrailRenderer>();
         trail.startWidth = 2;
         Player.RunFrames(10);
