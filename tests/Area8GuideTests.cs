@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>A button under the guide mask: counts the clicks that reach it.</summary>
-public class Area8ClickCounter : MonoBehaviour, IPointerClickHandler
+public class ClickCounter : MonoBehaviour, IPointerClickHandler
 {
     public int clicks;
     public void OnPointerClick(PointerEventData eventData) { clicks++; }
@@ -34,7 +34,7 @@ public class Area8GuideTests
         var canvas = Area8Ui.Canvas("guide_canvas", uiCam);
         var button = Area8Ui.Rect("button", canvas.transform, new Vector2(1280, 720)).gameObject;
         button.AddComponent<Image>();
-        var counter = button.AddComponent<Area8ClickCounter>();
+        var counter = button.AddComponent<ClickCounter>();
         var mask = Area8Ui.Rect("mask", canvas.transform, new Vector2(1280, 720)).gameObject.AddComponent<GoHighLightMask>();
         mask.uiCamera = uiCam; mask.mainCamera = mainCam;
         var target = new GameObject("building").transform;
@@ -126,7 +126,7 @@ public class Area8GuideTests
         var item = Area8Ui.Rect("item", canvas.transform, new Vector2(100, 100), new Vector3(100, 0, 0));
         item.gameObject.AddComponent<Image>();
         item.gameObject.AddComponent<DragItem>();
-        var clicks = item.gameObject.AddComponent<Area8ClickCounter>();
+        var clicks = item.gameObject.AddComponent<ClickCounter>();
         es.PointerDown(new Vector2(760, 380));
         es.PointerMove(new Vector2(800, 400));
         es.PointerMove(new Vector2(700, 300));

@@ -155,7 +155,7 @@ public class Area8WidgetTests
         panel.gameObject.AddComponent<Canvas>().overrideSorting = true;
         var button = Area8Ui.Rect("button", panel, new Vector2(100, 100), new Vector3(200, 0, 0)).gameObject;
         button.AddComponent<Image>();
-        var counter = button.AddComponent<Area8ClickCounter>();
+        var counter = button.AddComponent<ClickCounter>();
         Area8Ui.Click(es, new Vector2(840, 360));
         Assert.Equal(1, counter.clicks);
         Area8Ui.Click(es, new Vector2(640, 360));
