@@ -196,7 +196,7 @@ public class Area5UnitTests
         boss.InitAssetPath(kSoldier);
         boss.Init(901);
         // Each fill's colour schemes, as the bar's art holds them: one sprite per state.
-        Sprite[] scheme = { Area8Ui.Sprite("red"), Area8Ui.Sprite("orange"), Area8Ui.Sprite("purple") };
+        Sprite[] scheme = { UiBuilder.Sprite("red"), UiBuilder.Sprite("orange"), UiBuilder.Sprite("purple") };
         foreach (var change in EffectArt.Asset(kHpBar).GetComponentsInChildren<UISpriteChange>(true))
         {
             change.spriteNormal = scheme[0]; change.spriteHighLighted = scheme[1]; change.spritePress = scheme[2];

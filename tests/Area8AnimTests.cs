@@ -10,12 +10,12 @@ public class Area8AnimTests
     public void ScaleFadeRevealsChildrenOneAfterAnother()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var panel = Area8Ui.Rect("rewards", canvas.transform, new Vector2(300, 100));
+        var canvas = UiBuilder.Canvas();
+        var panel = UiBuilder.Rect("rewards", canvas.transform, new Vector2(300, 100));
         var images = new List<Image>();
         foreach (var n in new[] { "item0", "item1", "item_title", "item2" })
         {
-            var go = Area8Ui.Rect(n, panel, new Vector2(100, 100)).gameObject;
+            var go = UiBuilder.Rect(n, panel, new Vector2(100, 100)).gameObject;
             images.Add(go.AddComponent<Image>());
             go.AddComponent<UIFade>();
             go.AddComponent<Animator>();
@@ -53,7 +53,7 @@ public class Area8AnimTests
     public void SpineControllerShowsLinkedAnimatorsOnEventsAndReportsCompletion()
     {
         Game.Boot();
-        var fx = Object.Instantiate(Area8Ui.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
+        var fx = Object.Instantiate(UiBuilder.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
         var go = new GameObject("hero_spine");
         go.SetActive(false);
         fx.transform.SetParent(go.transform);
@@ -98,7 +98,7 @@ public class Area8AnimTests
         go.SetActive(false);
         // UISpineControler requires a SkeletonGraphic: AddComponent adds it first, as Unity does.
         var ctrl = go.AddComponent<UISpineControler>();
-        var fx = Object.Instantiate(Area8Ui.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
+        var fx = Object.Instantiate(UiBuilder.BundlePrefab("fx", "{\"name\":\"fx_slash\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"boom\"}]}"));
         fx.transform.SetParent(go.transform);
         ctrl.skeletonAnims.Add(new SkeletonAnim { skeAnimName = "hit", animatorList = new List<AnimatorEntity> { new AnimatorEntity { animator = fx.GetComponent<Animator>(), state = "idle" } } });
         var helper = go.AddComponent<UiHelper>();
@@ -174,7 +174,7 @@ public class Area8TipsTests
             top.localPosition = new Vector3(0, 1, 0);
             var tips = barracks.AddComponent<ObjectProgressTips>();
             tips.Init();
-            var canvas = Area8Ui.Canvas("tips_canvas");
+            var canvas = UiBuilder.Canvas("tips_canvas");
             tips.SetCanvasAndCamera(canvas.gameObject, cam, null);
             tips.SetTargetTransform(barracks.transform, "gua_top");
             tips.SetWorkingInfo(3725.4f, 7200f);

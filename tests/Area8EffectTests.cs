@@ -18,9 +18,9 @@ public class Area8EffectTests
     public void EffectCreatorSpreadsCopiesSortsAboveCanvasAndFadesIn()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
+        var canvas = UiBuilder.Canvas();
         canvas.sortingOrder = 5;
-        var holder = Area8Ui.Rect("fx", canvas.transform, new Vector2(10, 10), active: false);
+        var holder = UiBuilder.Rect("fx", canvas.transform, new Vector2(10, 10), active: false);
         var creator = holder.gameObject.AddComponent<UIEffectCreator>();
         creator.effectAsset = EffectAsset();
         creator.count = 4;
@@ -39,7 +39,7 @@ public class Area8EffectTests
         Assert.Equal(0.8f, creator.effectAsset.GetComponentInChildren<MeshRenderer>().sharedMaterial.GetColor("_TintColor").a, 3);
 
         // Made later by hand and below the canvas.
-        var below = Area8Ui.Rect("fx2", canvas.transform, new Vector2(10, 10)).gameObject.AddComponent<UIEffectCreator>();
+        var below = UiBuilder.Rect("fx2", canvas.transform, new Vector2(10, 10)).gameObject.AddComponent<UIEffectCreator>();
         below.awakeInit = false;
         below.effectAsset = EffectAsset();
         below.isBelow = true; below.sortOrderDiff = 2;
@@ -51,9 +51,9 @@ public class Area8EffectTests
     public void EffectLayerSortsOverParentCanvas()
     {
         Game.Boot();
-        var root = Area8Ui.Canvas("panel");
+        var root = UiBuilder.Canvas("panel");
         root.sortingOrder = 10;
-        var fx = Area8Ui.Rect("fx", root.transform, new Vector2(10, 10)).gameObject;
+        var fx = UiBuilder.Rect("fx", root.transform, new Vector2(10, 10)).gameObject;
         fx.AddComponent<Canvas>().sortingOrder = 2;
         fx.AddComponent<UIEffectLayerUpdate>().isUpdate = true;
         Player.RunFrame();
@@ -68,13 +68,13 @@ public class Area8EffectTests
         var top = new GameObject("panel");
         top.SetActive(false);
         var sp = top.AddComponent(Prefab.FindType("UIEffectScaleParent"));
-        Area8Ui.Set(sp, "_scaleType", "Design");
-        Area8Ui.Set(sp, "designScale", new Vector3(0.5f, 0.5f, 1f));
+        UiBuilder.Set(sp, "_scaleType", "Design");
+        UiBuilder.Set(sp, "designScale", new Vector3(0.5f, 0.5f, 1f));
         var mid = new GameObject("slot").transform; mid.SetParent(top.transform);
         var fx = new GameObject("fx").transform; fx.SetParent(mid); fx.localScale = new Vector3(2, 2, 1);
         var glow = new GameObject("glow").transform; glow.SetParent(fx); glow.localScale = new Vector3(4, 4, 1);
         var s = fx.gameObject.AddComponent(Prefab.FindType("UIEffectScale"));
-        Area8Ui.Set(s, "childHasScale", true);
+        UiBuilder.Set(s, "childHasScale", true);
         top.SetActive(true);
         Player.RunFrame();
         Assert.Equal(new Vector3(1, 1, 1), fx.localScale);
@@ -111,14 +111,14 @@ public class Area8EffectTests
     public void StoryMaskDissolvesInAndOut()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var go = Area8Ui.Rect("story_mask", canvas.transform, new Vector2(1280, 720), active: false).gameObject;
+        var canvas = UiBuilder.Canvas();
+        var go = UiBuilder.Rect("story_mask", canvas.transform, new Vector2(1280, 720), active: false).gameObject;
         var img = go.AddComponent<Image>();
         var mat = new Material(Shader.Find("UI/Dissolution"));
         mat.SetFloat("_DissolutionPower", 0f);
         img.material = mat;
         var mask = go.AddComponent<StoryMaskControllor>();
-        Area8Ui.Set(mask, "_img", img);
+        UiBuilder.Set(mask, "_img", img);
         go.SetActive(true);
         Assert.Equal(-0.1f, mat.GetFloat("_DissolutionPower"), 3);
 
@@ -143,10 +143,10 @@ public class Area8EffectTests
     public void PostBackHintMovesWaitsAndLoopsBack()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var hint = Area8Ui.Rect("hint", canvas.transform, new Vector2(50, 50));
-        var before = Area8Ui.Rect("hand", hint, new Vector2(50, 50)).gameObject;
-        var after = Area8Ui.Rect("hand_press", hint, new Vector2(50, 50)).gameObject;
+        var canvas = UiBuilder.Canvas();
+        var hint = UiBuilder.Rect("hint", canvas.transform, new Vector2(50, 50));
+        var before = UiBuilder.Rect("hand", hint, new Vector2(50, 50)).gameObject;
+        var after = UiBuilder.Rect("hand_press", hint, new Vector2(50, 50)).gameObject;
         var fx = hint.gameObject.AddComponent<PostBackEffect>();
         fx.TweenToScreenPoint(new Vector3(840, 360, 0), 0.5f, 0.25f, "hand", "hand_press");
         Player.RunFrames(15);

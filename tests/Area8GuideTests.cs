@@ -27,15 +27,15 @@ public class Area8GuideTests
     public void HighlightMaskLetsClicksThroughOnlyInItsHole()
     {
         Game.Boot();
-        var es = Area8Ui.Events();
+        var es = UiBuilder.Events();
         var uiCam = OrthoCamera("UICamera", "UICamera");
         var mainCam = OrthoCamera("Main", "MainCamera");
         mainCam.transform.position = new Vector3(1000, 0, -100);
-        var canvas = Area8Ui.Canvas("guide_canvas", uiCam);
-        var button = Area8Ui.Rect("button", canvas.transform, new Vector2(1280, 720)).gameObject;
+        var canvas = UiBuilder.Canvas("guide_canvas", uiCam);
+        var button = UiBuilder.Rect("button", canvas.transform, new Vector2(1280, 720)).gameObject;
         button.AddComponent<Image>();
         var counter = button.AddComponent<ClickCounter>();
-        var mask = Area8Ui.Rect("mask", canvas.transform, new Vector2(1280, 720)).gameObject.AddComponent<GoHighLightMask>();
+        var mask = UiBuilder.Rect("mask", canvas.transform, new Vector2(1280, 720)).gameObject.AddComponent<GoHighLightMask>();
         mask.uiCamera = uiCam; mask.mainCamera = mainCam;
         var target = new GameObject("building").transform;
         target.position = new Vector3(1100, 50, 0);
@@ -47,9 +47,9 @@ public class Area8GuideTests
         Assert.Equal(60f, hole.x, 3); Assert.Equal(10f, hole.y, 3); Assert.Equal(80f, hole.width, 3);
         Assert.Equal(16, mask.mesh.currentVertCount);
         Assert.True(mask.IsTargetRectContainsScreenPoint(new Vector2(740, 410)));
-        Area8Ui.Click(es, new Vector2(740, 410));
+        UiBuilder.Click(es, new Vector2(740, 410));
         Assert.Equal(1, counter.clicks);
-        Area8Ui.Click(es, new Vector2(200, 600));
+        UiBuilder.Click(es, new Vector2(200, 600));
         Assert.Equal(1, counter.clicks);
 
         // The hole follows the target; a lost target empties the mask.
@@ -67,10 +67,10 @@ public class Area8GuideTests
     public void GuideCircleSpawnsOnceOnCanvasLayerAndReplays()
     {
         Game.Boot();
-        var prefab = Area8Ui.BundlePrefab("circle", "{\"name\":\"circle\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"e_ui_circle02\"}],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
-        var canvas = Area8Ui.Canvas();
+        var prefab = UiBuilder.BundlePrefab("circle", "{\"name\":\"circle\",\"components\":[\"Animator\"],\"clips\":[{\"name\":\"idle\"},{\"name\":\"e_ui_circle02\"}],\"children\":[{\"name\":\"ring\",\"components\":[\"MeshRenderer\"]}]}");
+        var canvas = UiBuilder.Canvas();
         canvas.sortingOrder = 7;
-        var holder = Area8Ui.Rect("guide", canvas.transform, new Vector2(10, 10));
+        var holder = UiBuilder.Rect("guide", canvas.transform, new Vector2(10, 10));
         var circle = holder.gameObject.AddComponent<GuideCircleEffect>();
         circle.circlePrefab = prefab;
         circle.offset = new Vector2(30, -20);
@@ -121,9 +121,9 @@ public class Area8GuideTests
     public void DragItemFollowsPointerKeepingItsOffset()
     {
         Game.Boot();
-        var es = Area8Ui.Events();
-        var canvas = Area8Ui.Canvas();
-        var item = Area8Ui.Rect("item", canvas.transform, new Vector2(100, 100), new Vector3(100, 0, 0));
+        var es = UiBuilder.Events();
+        var canvas = UiBuilder.Canvas();
+        var item = UiBuilder.Rect("item", canvas.transform, new Vector2(100, 100), new Vector3(100, 0, 0));
         item.gameObject.AddComponent<Image>();
         item.gameObject.AddComponent<DragItem>();
         var clicks = item.gameObject.AddComponent<ClickCounter>();
@@ -152,15 +152,15 @@ public class Area8GuideTests
     public void GridShowsOnlyCellsNearTheViewAsItScrolls()
     {
         Game.Boot();
-        var es = Area8Ui.Events();
-        var canvas = Area8Ui.Canvas();
-        var view = Area8Ui.Rect("scroll", canvas.transform, new Vector2(100, 400));
+        var es = UiBuilder.Events();
+        var canvas = UiBuilder.Canvas();
+        var view = UiBuilder.Rect("scroll", canvas.transform, new Vector2(100, 400));
         view.gameObject.AddComponent<Image>();
         var scroll = view.gameObject.AddComponent<ScrollRect>();
         scroll.horizontal = false;
-        var content = Area8Ui.Rect("content", view, new Vector2(100, 2000), active: false);
+        var content = UiBuilder.Rect("content", view, new Vector2(100, 2000), active: false);
         scroll.content = content;
-        for (int i = 0; i < 20; i++) Area8Ui.Rect("cell" + i, Area8Ui.Rect("c" + i, content, new Vector2(100, 100)), new Vector2(100, 100));
+        for (int i = 0; i < 20; i++) UiBuilder.Rect("cell" + i, UiBuilder.Rect("c" + i, content, new Vector2(100, 100)), new Vector2(100, 100));
         content.localPosition = new Vector3(0, -800, 0);
         content.gameObject.AddComponent<GridLayoutGroup>();
         var grid = content.gameObject.AddComponent<GridControl>();

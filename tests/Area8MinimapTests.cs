@@ -13,7 +13,7 @@ public class Area8MinimapTests
         ioo.gameManager.gameObject.AddComponent<LuaClient>();
         LuaState lua = LuaClient.GetMainState();
         lua.DoString("seen = {} function mark(tag) return function(p) seen[#seen + 1] = tag .. math.floor(p.x) .. ',' .. math.floor(p.y) end end");
-        var es = Area8Ui.Events();
+        var es = UiBuilder.Events();
         var main = Camera.main;
         main.transform.position = new Vector3(0, 50, 0);
         main.transform.rotation = Quaternion.Euler(90, 0, 0);
@@ -21,8 +21,8 @@ public class Area8MinimapTests
         var uiCam = uiGo.AddComponent<Camera>();
         uiCam.orthographic = true; uiCam.orthographicSize = 360;
         uiGo.transform.position = new Vector3(0, 0, -100);
-        var canvas = Area8Ui.Canvas("main_canvas", uiCam);
-        var rt = Area8Ui.Rect("minimap", canvas.transform, new Vector2(238, 236));
+        var canvas = UiBuilder.Canvas("main_canvas", uiCam);
+        var rt = UiBuilder.Rect("minimap", canvas.transform, new Vector2(238, 236));
         rt.pivot = Vector2.zero;
         var raw = rt.gameObject.AddComponent<RawImage>();
         raw.material = new Material(Shader.Find("UI/Minimap"));

@@ -27,9 +27,9 @@ public class Area8WidgetTests
     public void FadeDrivesGroupAlphaOfGraphicsBelow()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(100, 100));
-        var img = Area8Ui.Rect("icon", panel, new Vector2(50, 50)).gameObject.AddComponent<Image>();
+        var canvas = UiBuilder.Canvas();
+        var panel = UiBuilder.Rect("panel", canvas.transform, new Vector2(100, 100));
+        var img = UiBuilder.Rect("icon", panel, new Vector2(50, 50)).gameObject.AddComponent<Image>();
         img.color = new Color(1, 0, 0, 0.5f);
         var fade = panel.gameObject.AddComponent<UIFade>();
         fade.from = 0; fade.to = 1; fade.duration = 1;
@@ -66,9 +66,9 @@ public class Area8WidgetTests
     public void SmoothProgressShiftsBarAndAnimatesToTarget()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var back = Area8Ui.Rect("bar", canvas.transform, new Vector2(200, 20), active: false);
-        var fill = Area8Ui.Rect("fill", back, new Vector2(200, 20));
+        var canvas = UiBuilder.Canvas();
+        var back = UiBuilder.Rect("bar", canvas.transform, new Vector2(200, 20), active: false);
+        var fill = UiBuilder.Rect("fill", back, new Vector2(200, 20));
         var p = back.gameObject.AddComponent<UISmoothProgress>();
         p._progress = fill;
         p.fillAmount = 0.25f;
@@ -92,27 +92,27 @@ public class Area8WidgetTests
     public void ToggleGroupSwitchesSpriteAndTextStatesOnClicks()
     {
         Game.Boot();
-        var es = Area8Ui.Events();
-        var canvas = Area8Ui.Canvas();
-        var group = Area8Ui.Rect("tabs", canvas.transform, new Vector2(400, 100));
-        var on = Area8Ui.Sprite("on"); var off = Area8Ui.Sprite("off");
+        var es = UiBuilder.Events();
+        var canvas = UiBuilder.Canvas();
+        var group = UiBuilder.Rect("tabs", canvas.transform, new Vector2(400, 100));
+        var on = UiBuilder.Sprite("on"); var off = UiBuilder.Sprite("off");
         var images = new List<Image>(); var texts = new List<Text>();
         for (int i = 0; i < 2; i++)
         {
-            var tab = Area8Ui.Rect("tab" + i, group, new Vector2(100, 100), new Vector3(-100 + 200 * i, 0, 0));
+            var tab = UiBuilder.Rect("tab" + i, group, new Vector2(100, 100), new Vector3(-100 + 200 * i, 0, 0));
             var toggle = tab.gameObject.AddComponent<Toggle>();
             if (i == 0) toggle.isOn = true;
-            var bg = Area8Ui.Rect("bg", tab, new Vector2(100, 100)).gameObject;
+            var bg = UiBuilder.Rect("bg", tab, new Vector2(100, 100)).gameObject;
             var img = bg.AddComponent<Image>();
             var sc = bg.AddComponent<UISpriteChange>();
             sc.spriteNormal = off; sc.spriteHighLighted = on;
             images.Add(img);
-            var label = Area8Ui.Rect("label", tab, new Vector2(80, 30)).gameObject;
+            var label = UiBuilder.Rect("label", tab, new Vector2(80, 30)).gameObject;
             var text = label.AddComponent<Text>();
             text.raycastTarget = false;
             var tc = label.AddComponent<UITextColorChange>();
-            Area8Ui.Set(tc, "_text", text);
-            Area8Ui.Set(tc, "_textFontSize", text);
+            UiBuilder.Set(tc, "_text", text);
+            UiBuilder.Set(tc, "_textFontSize", text);
             tc.textHighLighted = Color.yellow; tc.textNormal = Color.grey;
             tc.textFontSizeHighLighted = 30;
             texts.Add(text);
@@ -133,7 +133,7 @@ public class Area8WidgetTests
         Player.RunFrame();
         Assert.Equal(on, images[1].sprite);
         Assert.Equal(Color.yellow, texts[1].color);
-        Area8Ui.Click(es, new Vector2(740, 360));
+        UiBuilder.Click(es, new Vector2(740, 360));
         Assert.Equal(off, images[1].sprite);
         Assert.Equal(Color.grey, texts[1].color);
         Assert.Equal(26, texts[1].fontSize);
@@ -144,21 +144,21 @@ public class Area8WidgetTests
     public void ButtonUnderNestedCanvasOfCameraCanvasIsClicked()
     {
         Game.Boot();
-        var es = Area8Ui.Events();
+        var es = UiBuilder.Events();
         var camGo = new GameObject("UICamera") { tag = "UICamera" };
         var cam = camGo.AddComponent<Camera>();
         cam.orthographic = true; cam.orthographicSize = 360;
         camGo.transform.position = new Vector3(2000, 0, -100);
-        var canvas = Area8Ui.Canvas("main_canvas", cam);
+        var canvas = UiBuilder.Canvas("main_canvas", cam);
         // A panel with a canvas of its own, as UIEffectLayerUpdate sorts above the parent canvas.
-        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(400, 400));
+        var panel = UiBuilder.Rect("panel", canvas.transform, new Vector2(400, 400));
         panel.gameObject.AddComponent<Canvas>().overrideSorting = true;
-        var button = Area8Ui.Rect("button", panel, new Vector2(100, 100), new Vector3(200, 0, 0)).gameObject;
+        var button = UiBuilder.Rect("button", panel, new Vector2(100, 100), new Vector3(200, 0, 0)).gameObject;
         button.AddComponent<Image>();
         var counter = button.AddComponent<ClickCounter>();
-        Area8Ui.Click(es, new Vector2(840, 360));
+        UiBuilder.Click(es, new Vector2(840, 360));
         Assert.Equal(1, counter.clicks);
-        Area8Ui.Click(es, new Vector2(640, 360));
+        UiBuilder.Click(es, new Vector2(640, 360));
         Assert.Equal(1, counter.clicks);
     }
 
@@ -166,11 +166,11 @@ public class Area8WidgetTests
     public void FollowUiTracksTargetWithOffset()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var target = Area8Ui.Rect("target", canvas.transform, new Vector2(10, 10), new Vector3(100, 50, 0));
-        var panel = Area8Ui.Rect("panel", canvas.transform, new Vector2(10, 10));
+        var canvas = UiBuilder.Canvas();
+        var target = UiBuilder.Rect("target", canvas.transform, new Vector2(10, 10), new Vector3(100, 50, 0));
+        var panel = UiBuilder.Rect("panel", canvas.transform, new Vector2(10, 10));
         panel.localScale = new Vector3(2, 2, 1);
-        var tip = Area8Ui.Rect("tip", panel, new Vector2(10, 10));
+        var tip = UiBuilder.Rect("tip", panel, new Vector2(10, 10));
         var follow = tip.gameObject.AddComponent<UIFollowUI>();
         follow.SetFollowUi(target);
         follow.SetOffset(new Vector2(5, 0));
@@ -189,15 +189,15 @@ public class Area8WidgetTests
         var cam = camGo.AddComponent<Camera>();
         cam.orthographic = true; cam.orthographicSize = 360;
         camGo.transform.position = new Vector3(0, 0, -100);
-        var canvas = Area8Ui.Canvas("main_canvas", cam);
+        var canvas = UiBuilder.Canvas("main_canvas", cam);
         canvas.gameObject.SetActive(false);
         var scaler = canvas.gameObject.AddComponent<CanvasScaler>();
         scaler.referenceResolution = new Vector2(640, 360);
         scaler.matchWidthOrHeight = 0.5f;
         canvas.gameObject.SetActive(true);
-        var a = Area8Ui.Rect("a", canvas.transform, new Vector2(10, 10), new Vector3(0, 0, 0));
-        var b = Area8Ui.Rect("b", canvas.transform, new Vector2(10, 10), new Vector3(300, 400, 0));
-        var line = Area8Ui.Rect("line", canvas.transform, new Vector2(1, 20)).gameObject.AddComponent<UIGeometryGraphic>();
+        var a = UiBuilder.Rect("a", canvas.transform, new Vector2(10, 10), new Vector3(0, 0, 0));
+        var b = UiBuilder.Rect("b", canvas.transform, new Vector2(10, 10), new Vector3(300, 400, 0));
+        var line = UiBuilder.Rect("line", canvas.transform, new Vector2(1, 20)).gameObject.AddComponent<UIGeometryGraphic>();
         line.SrcTran = a; line.DestTran = b;
         Player.RunFrame();
         // The canvas is scaled to the screen at twice the reference resolution: the ends are 1000 screen
@@ -210,9 +210,9 @@ public class Area8WidgetTests
     public void LayoutEntryAnimationSpreadsThenSettlesAndReplaysOnEnable()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var list = Area8Ui.Rect("list", canvas.transform, new Vector2(200, 600));
-        for (int i = 0; i < 3; i++) Area8Ui.Rect("item" + i, list, new Vector2(200, 100));
+        var canvas = UiBuilder.Canvas();
+        var list = UiBuilder.Rect("list", canvas.transform, new Vector2(200, 600));
+        for (int i = 0; i < 3; i++) UiBuilder.Rect("item" + i, list, new Vector2(200, 100));
         var v = list.gameObject.AddComponent<VerticalLayoutGroup>();
         v.spacing = 10; v.padding.top = 5;
         var anim = list.gameObject.AddComponent<UIEnterLayoutAnim>();
@@ -235,8 +235,8 @@ public class Area8WidgetTests
     public void InjuredFadeLerpsColourAndFinishes()
     {
         Game.Boot();
-        var canvas = Area8Ui.Canvas();
-        var img = Area8Ui.Rect("blood", canvas.transform, new Vector2(10, 10)).gameObject.AddComponent<Image>();
+        var canvas = UiBuilder.Canvas();
+        var img = UiBuilder.Rect("blood", canvas.transform, new Vector2(10, 10)).gameObject.AddComponent<Image>();
         var fx = img.gameObject.AddComponent<UIInjuredFade>();
         fx.targetImage = img;
         fx.fromColor = Color.red; fx.toColor = new Color(1, 0, 0, 0); fx.duation = 0.5f;
