@@ -21,10 +21,10 @@ public class Area11PayTests
         PaySDKManager.Instance.Purchase("com.dranonex.dkk.gp.600zs", "1");
         Assert.Empty(answers);
 
-        Area10ConsoleTests.Press("Show|Esc");
-        Area10ConsoleTests.Press("SDK_Tool|");
-        Area10ConsoleTests.Press("IAP初始化");
-        Area10ConsoleTests.Press("IAP支付");
+        ConsoleTests.Press("Show|Esc");
+        ConsoleTests.Press("SDK_Tool|");
+        ConsoleTests.Press("IAP初始化");
+        ConsoleTests.Press("IAP支付");
         Assert.Equal(2, (int)answers.Single()["code"]);
         Assert.Equal("com.dranonex.dkk.gp.600zs", (string)answers[0]["productId"]);
         PaySDKManager.Instance.Purchase("com.other.item", "2");
@@ -32,13 +32,13 @@ public class Area11PayTests
 
         // The test's own call: the store takes the payment; the manager confirms the pending order.
         GooglePlayBilling.AnswerPaid(true);
-        Area10ConsoleTests.Press("IAP支付");
+        ConsoleTests.Press("IAP支付");
         Assert.Equal(1, (int)answers[2]["code"]);
         string order = (string)JsonMapper.ToObject((string)answers[2]["message"])["TransactionID"];
         Assert.Equal(3, (int)answers[3]["code"]);
         Assert.Equal(order, (string)answers[3]["message"]);
         // Nothing is pending any more: confirming again is refused.
-        Area10ConsoleTests.Press("IAP确认");
+        ConsoleTests.Press("IAP确认");
         Assert.Equal(2, (int)answers[4]["code"]);
     }
 

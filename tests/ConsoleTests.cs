@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>
 /// The in-game debug console (DebugDraw and its tabs), driven through the player's GUI and input.
 /// </summary>
-public class Area10ConsoleTests
+public class ConsoleTests
 {
     static List<string> Log;
 
@@ -246,7 +246,7 @@ public class Area10ConsoleTests
 /// <summary>
 /// The console's Lua parts, with the start run against the update server until it brings up Lua.
 /// </summary>
-public class Area10ConsoleLuaTests : IDisposable
+public class ConsoleLuaTests : IDisposable
 {
     readonly UpdateSite site = new UpdateSite();
 
@@ -257,7 +257,7 @@ public class Area10ConsoleLuaTests : IDisposable
         site.Boot();
         Assert.True(Player.RunUntil(() => LuaClient.GetMainState() != null, 1000000), "the start did not bring up Lua");
         Player.RunFrames(2);
-        Area10ConsoleTests.Press("Show|Esc");
+        ConsoleTests.Press("Show|Esc");
         return LuaClient.GetMainState();
     }
 
@@ -266,14 +266,14 @@ public class Area10ConsoleLuaTests : IDisposable
     {
         LuaState L = Boot();
         // The command goes to the scripts' local_command module; without the scripts the Lua error shows.
-        Area10ConsoleTests.TypeInto("执行命令 :", "x");
-        Area10ConsoleTests.Press("执行命令 :");
-        Assert.Contains(Area10ConsoleTests.Lines, l => l.Contains("[Exception]") && l.Contains("Import"));
+        ConsoleTests.TypeInto("执行命令 :", "x");
+        ConsoleTests.Press("执行命令 :");
+        Assert.Contains(ConsoleTests.Lines, l => l.Contains("[Exception]") && l.Contains("Import"));
 
         L.DoString("function Import(path) return { Execute = function(cmd) last = path .. ' ' .. cmd end } end");
         L.DoString("function Last() return last end");
-        Area10ConsoleTests.TypeInto("执行命令 :", "\bsay \"hi\" \\ bye");
-        Area10ConsoleTests.Press("执行命令 :");
+        ConsoleTests.TypeInto("执行命令 :", "\bsay \"hi\" \\ bye");
+        ConsoleTests.Press("执行命令 :");
         Assert.Equal("logic/common/local_command say \"hi\" \\ bye", ioo.gameManager.CallLuaMethod("Last")[0]);
     }
 
@@ -282,18 +282,18 @@ public class Area10ConsoleLuaTests : IDisposable
     {
         LuaState L = Boot();
         L.DoString("local t = {} for i = 1, 100000 do t[i] = { i } end");
-        Area10ConsoleTests.Press("Lua对象|2");
-        Assert.Contains("*Lua对象|2", Area10ConsoleTests.Texts("Button"));
+        ConsoleTests.Press("Lua对象|2");
+        Assert.Contains("*Lua对象|2", ConsoleTests.Texts("Button"));
         int before = Kb();
-        Area10ConsoleTests.Press("Lua GC|L");
-        Area10ConsoleTests.Key(KeyCode.Alpha2);
+        ConsoleTests.Press("Lua GC|L");
+        ConsoleTests.Key(KeyCode.Alpha2);
         Assert.InRange(Kb(), 1, before - 3000);
-        Assert.Contains(Area10ConsoleTests.Lines, l => l.StartsWith("C# Objects : "));
+        Assert.Contains(ConsoleTests.Lines, l => l.StartsWith("C# Objects : "));
     }
 
     static int Kb()
     {
-        string line = Area10ConsoleTests.Lines.Single(l => l.StartsWith("Lua Mem : "));
+        string line = ConsoleTests.Lines.Single(l => l.StartsWith("Lua Mem : "));
         return int.Parse(line.Substring("Lua Mem : ".Length).Split(' ')[0]);
     }
 }
