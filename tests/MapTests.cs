@@ -9,7 +9,7 @@ using Xunit;
 /// The map: AMapView shows AMap (the map SDK stand-in's Java side) under an orthographic camera, places markers and
 /// turns scripted touches into scrolls and zooms.
 /// </summary>
-public class Area11MapTests : IDisposable
+public class MapTests : IDisposable
 {
     readonly int _screenWidth = Screen.width, _screenHeight = Screen.height;
     AMapView _view;
