@@ -8,7 +8,7 @@ using Xunit;
 /// Purchases through PaySDKManager and the billing plug-in stand-in, driven from the debug console's SDK tab as
 /// the code wires it; and the sign-in manager's permission request answered by the Java side.
 /// </summary>
-public class Area11PayTests
+public class PayTests
 {
     [Fact]
     public void PurchaseComesBackUnpaidUnlessTheStoreTakesThePayment()
