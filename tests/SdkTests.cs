@@ -9,7 +9,7 @@ using Xunit;
 /// The SDK layer's other jobs: cross-promotion, REST tracking, analytics fan-out to the vendor SDK stand-ins,
 /// receipt verification and the help desk.
 /// </summary>
-public class Area11SdkTests : IDisposable
+public class SdkTests : IDisposable
 {
     readonly Area11SignInTests _s = new Area11SignInTests();
     public void Dispose() { _s.Dispose(); }
