@@ -11,7 +11,7 @@ using Xunit;
 /// </summary>
 public class SdkTests : IDisposable
 {
-    readonly Area11SignInTests _s = new Area11SignInTests();
+    readonly SignInTests _s = new SignInTests();
     public void Dispose() { _s.Dispose(); }
 
     void SignedIn()
@@ -19,8 +19,8 @@ public class SdkTests : IDisposable
         var account = _s.Servers.AddAccount("guest");
         _s.Start(() => PlayerPrefs.SetString("6wAccessToken", account.token));
         QSDKManager.Instance.DoLogin();
-        Area11SignInTests.Wait(() => _s.Events.Count == 1);
-        Area11SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 1);
+        SignInTests.Wait(() => _s.Events.Count == 1);
+        SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 1);
     }
 
     [Fact]
@@ -28,7 +28,7 @@ public class SdkTests : IDisposable
     {
         _s.Servers.Promotion = "{\"status\":\"1\",\"name\":\"\\\\u65b0 Quest\",\"message\":\"Try it\",\"url\":\"https:\\\\/\\\\/store.example\\\\/app\",\"deeplink\":\"quest:\\\\/\\\\/open\"}";
         _s.Start(() => PlayerPrefs.SetString("6wXSellTimestamp", (DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 4 * 3600).ToString()));
-        Area11SignInTests.Wait(() => AndroidJavaObject.CallLog.Any(c => c.Contains("showXSellDialogPopup")));
+        SignInTests.Wait(() => AndroidJavaObject.CallLog.Any(c => c.Contains("showXSellDialogPopup")));
         Assert.Contains("com.dranonex.sdk.XSellManager.showXSellDialogPopup(\u65b0 Quest, Try it, https://store.example/app, quest://open)", AndroidJavaObject.CallLog);
         Assert.Equal("/prompt.php?client=android&appid=YOUR_SW_ANDROID_APP_ID", _s.Servers.RequestsTo("/prompt.php").Single());
 
@@ -59,7 +59,7 @@ public class SdkTests : IDisposable
         QSDKManager.Instance.LogLevel(5, "castle town");
         QSDKManager.Instance.LogViPurchase("sword", 100f, "gem", 2, "shop");
         LANRENO.LogFacebookId("fb1");
-        Area11SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 5);
+        SignInTests.Wait(() => _s.Servers.RequestsTo("/trk/rest.php").Count == 5);
         var sent = _s.Servers.RequestsTo("/trk/rest.php").Select(u => u.Substring(u.IndexOf("&event="))).ToList();
         Assert.Contains("&event=ftue&step=3", sent);
         Assert.Contains(sent, u => u.StartsWith("&event=lvl&typ=castle%20town&val=5&dur="));
@@ -68,7 +68,7 @@ public class SdkTests : IDisposable
 
         // A heartbeat every 120 seconds of a login.
         Player.RunFrames(121 * 60);
-        Area11SignInTests.Wait(() => _s.Servers.RequestsTo("event=heartbeat").Count == 1);
+        SignInTests.Wait(() => _s.Servers.RequestsTo("event=heartbeat").Count == 1);
         Assert.Contains("&event=heartbeat&int=120&hh=", _s.Servers.RequestsTo("event=heartbeat")[0]);
     }
 
@@ -93,7 +93,7 @@ public class SdkTests : IDisposable
         Assert.Contains(Cyz.Fox.Sent, e => e.StartsWith("event Purchase gem_600 4.98") && e.EndsWith(" USD x1"));
         Assert.Contains("event Ftue Step=2", Cyz.Fox.Sent);
         Assert.Contains(Partytrack.Sent, e => e.StartsWith("payment gem_600 x1 4.98") && e.EndsWith(" USD"));
-        Area11SignInTests.Wait(() => _s.Servers.RequestsTo("&event=purchase&item=gem_600&val=4.99&currency=USD&receipt=r1").Count == 1);
+        SignInTests.Wait(() => _s.Servers.RequestsTo("&event=purchase&item=gem_600&val=4.99&currency=USD&receipt=r1").Count == 1);
     }
 
     [Fact]
@@ -110,14 +110,14 @@ public class SdkTests : IDisposable
 
         var results = new List<bool>();
         LANRENO.Instance.StartCoroutine(SWIapManager.VerifyPurchase("gem_600", receipt, "c2ln", results.Add));
-        Area11SignInTests.Wait(() => results.Count == 1);
+        SignInTests.Wait(() => results.Count == 1);
         Assert.False(results[0]);
 
         _s.Servers.PaidReceipts.Add(receipt);
         var ret = new SWIapManager.VerifyResult();
         LANRENO.Instance.StartCoroutine(SWIapManager.VerifyPurchase("gem_600", receipt, "c2ln", ret));
         LANRENO.Instance.StartCoroutine(SWIapManager.VerifyPurchase("gem_300", receipt, "c2ln", results.Add));
-        Area11SignInTests.Wait(() => results.Count == 2 && ret.val);
+        SignInTests.Wait(() => results.Count == 2 && ret.val);
         Assert.False(results[1]);
     }
 

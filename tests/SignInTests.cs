@@ -14,7 +14,7 @@ using Xunit;
 /// The publisher's sign-in flow through QSDKManager, DranonexManager and SWAccessManager against the sign-in server stand-in;
 /// the test plays the Java side (the webview) with UnitySendMessage, as the Android SDK does.
 /// </summary>
-public class Area11SignInTests : IDisposable
+public class SignInTests : IDisposable
 {
     internal readonly SdkServers Servers = new SdkServers();
     internal readonly List<JsonData> Events = new List<JsonData>();
