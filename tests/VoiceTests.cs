@@ -8,7 +8,7 @@ using Xunit;
 /// Voice chat through IGIMClient and IGIMAndroid against the voice SDK stand-in's Java side: its answers come
 /// through the proxies and run on the main thread through SdkActionQueue.
 /// </summary>
-public class Area11VoiceTests
+public class VoiceTests
 {
     static IGIMClient LoggedIn(string user = "player1")
     {
