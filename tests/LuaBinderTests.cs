@@ -7,7 +7,7 @@ using Xunit;
 /// The Lua binder: the main state the start brings up is bound by LuaBinder.Bind, so scripts reach every
 /// wrap in the repo at LuaBinder's module paths and build delegates through its factories.
 /// </summary>
-public class Area12BinderTests : IDisposable
+public class LuaBinderTests : IDisposable
 {
     readonly UpdateSite site = new UpdateSite();
 
