@@ -9,7 +9,7 @@ using Xunit;
 /// The Lua bridge: the main state the start brings up, with the area 2 wraps bound into it at the
 /// module paths LuaBinder gives them; scripts reach C# through the wraps and C# reaches Lua.
 /// </summary>
-public class Area2LuaTests : IDisposable
+public class LuaBridgeTests : IDisposable
 {
     readonly UpdateSite site = new UpdateSite();
 
