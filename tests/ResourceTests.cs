@@ -5,7 +5,7 @@ using UnityEngine;
 using Assert = Xunit.Assert;
 using Xunit;
 
-public class Area3ResourceTests
+public class ResourceTests
 {
     const string kChar = "Assets/Prefabs/Char/C1.prefab";
 
