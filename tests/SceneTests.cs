@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area3SceneTests
+public class SceneTests
 {
     /// <summary>Plays the scripts' part: once the loading screen has begun, the empty scene is loaded.</summary>
     static void FinishLoad(LoadProcessBase process)
