@@ -97,7 +97,7 @@ public sealed class UpdateSite : IDisposable
     public void Dispose() { Server.Dispose(); }
 }
 
-public class Area3UpdateTests
+public class UpdateTests
 {
     [Fact]
     public void UpdateDownloadsOnlyChangedBundlesRemovesStaleOnesAndWritesTheVersion()
