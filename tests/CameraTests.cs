@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Area 4: the camera controllers, driven by scripted touches through the gesture stand-in.</summary>
-public class Area4CameraTests
+public class CameraTests
 {
     static Camera Boot()
     {
