@@ -5,7 +5,7 @@ using UnityEngine.AI;
 using Xunit;
 
 /// <summary>Area 4: scripts build and drive the camera controllers through their wraps in the start's Lua main state.</summary>
-public class Area4LuaTests : IDisposable
+public class CameraLuaTests : IDisposable
 {
     readonly UpdateSite site = new UpdateSite();
 
