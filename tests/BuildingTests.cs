@@ -6,7 +6,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area5BuildingTests
+public class BuildingTests
 {
     const string kBuild = "Assets/Prefabs/build/b10101/b10101.prefab";
 
