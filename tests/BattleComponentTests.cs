@@ -4,7 +4,7 @@ using UnityChan;
 using UnityEngine;
 using Xunit;
 
-public class Area5ComponentTests
+public class BattleComponentTests
 {
     static Mesh Quad()
     {
