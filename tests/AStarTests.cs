@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Lannotro.Q5.Base;
 using Xunit;
 
-public class Area5PathTests
+public class AStarTests
 {
     // Open ground: every cell of the rectangle exists with weight 1; cells never set are impassable.
     static SceneMap Ground(int w, int h, Func<int, int, bool> skip = null)
