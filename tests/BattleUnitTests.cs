@@ -7,7 +7,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area5UnitTests
+public class BattleUnitTests
 {
     const string kSoldier = "Assets/Prefabs/soldier/s101/s101.prefab";
     const string kHpBar = "Assets/UI/blood/prefab/HpBar.prefab";
