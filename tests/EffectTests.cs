@@ -101,7 +101,7 @@ public static class EffectArt
     }
 }
 
-public class Area6EffectTests
+public class EffectTests
 {
     const string kCast = "Assets/Effects/cast01.prefab";
 
