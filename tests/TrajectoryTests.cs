@@ -4,7 +4,7 @@ using Lannotro.Q5.Base;
 using UnityEngine;
 using Xunit;
 
-public class Area6PathTests
+public class TrajectoryTests
 {
     const string kBurst = "Assets/Effects/burst01.prefab";
     const string kArrow = "Assets/Effects/arrow01.prefab";
