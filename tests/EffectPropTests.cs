@@ -4,7 +4,7 @@ using Lannotro.Q5.Base;
 using UnityEngine;
 using Xunit;
 
-public class Area6PropTests
+public class EffectPropTests
 {
     /// <summary>A component whose fields are set before it wakes, as a scene's or prefab's values are.</summary>
     static T Made<T>(string name, System.Action<T> values, params System.Type[] others) where T : Component
