@@ -7,7 +7,7 @@ using Xunit;
 /// Area 7's ground overlays: the shared placement map data, the placeable-area texture, the home-map
 /// tile mesh with its fade, and the scene grid. The map is 6 wide and 4 high throughout.
 /// </summary>
-public class Area7OverlayTests
+public class GroundOverlayTests
 {
     const string kQuad = "Assets/Prefabs/others/PostTipsQuad.prefab";
     const string kMat = "Assets/Common/Materials/PostTips.mat";
