@@ -8,7 +8,7 @@ using Xunit;
 /// Area 7's building placement: ground tiles and shadows of the buildings, the selection grid, the wall
 /// map data (from Lua through its wrap) and the grid snapping tool.
 /// </summary>
-public class Area7PlacementTests
+public class PlacementTests
 {
     const string kBuild = "Assets/Prefabs/build/b10101/b10101.prefab";
     const string kWall = "Assets/Prefabs/build/wall_1.prefab";
