@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area8AnimTests
+public class UiAnimTests
 {
     [Fact]
     public void ScaleFadeRevealsChildrenOneAfterAnother()
@@ -154,7 +154,7 @@ public class Area8AnimTests
     }
 }
 
-public class Area8TipsTests
+public class ProgressTipsTests
 {
     [Fact]
     public void ProgressTipsFollowAnObjectAndCountDown()
