@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area8EffectTests
+public class UiEffectTests
 {
     static GameObject EffectAsset()
     {
