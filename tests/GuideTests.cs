@@ -12,7 +12,7 @@ public class ClickCounter : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData) { clicks++; }
 }
 
-public class Area8GuideTests
+public class GuideTests
 {
     static Camera OrthoCamera(string name, string tag)
     {
