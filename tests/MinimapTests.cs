@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class Area8MinimapTests
+public class MinimapTests
 {
     [Fact]
     public void MinimapCallsLuaOnPressDragAndRelease()
