@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-public class Area8WidgetTests
+public class WidgetTests
 {
     [Fact]
     public void TimerFiresEachFrameOnceDueUntilReset()
