@@ -7,7 +7,7 @@ using System.Text;
 using Xunit;
 
 /// <summary>ZReader over the native util plugin, and the packet buffers.</summary>
-public class Area9BufferTests
+public class BufferTests
 {
     static List<byte[]> Decode(ZReader reader, byte[] z, int chunk)
     {
