@@ -6,7 +6,7 @@ using System.Threading;
 using Xunit;
 
 /// <summary>NetSession against the stand-in game server on 127.0.0.1.</summary>
-public class Area9NetTests : IDisposable
+public class NetTests : IDisposable
 {
     readonly GameServer _server;
     readonly NetSession _session = new NetSession();
@@ -14,7 +14,7 @@ public class Area9NetTests : IDisposable
     readonly BlockingCollection<string> _disconnects = new BlockingCollection<string>();
     readonly BlockingCollection<string> _messages = new BlockingCollection<string>();
 
-    public Area9NetTests()
+    public NetTests()
     {
         Game.Boot();
         rc4.rc4_key = 0;
