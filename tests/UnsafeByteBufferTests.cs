@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using Xunit;
 
-public class Area9UnsafeByteBufferTests
+public class UnsafeByteBufferTests
 {
     [Fact]
     public void UnsafeByteBufferRoundTripsEveryTypeAndGrows()
