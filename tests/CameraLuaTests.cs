@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-/// <summary>Area 4: scripts build and drive the camera controllers through their wraps in the start's Lua main state.</summary>
+/// <summary>Scripts build and drive the camera controllers through their wraps in the start's Lua main state.</summary>
 public class CameraLuaTests : IDisposable
 {
     readonly UpdateSite site = new UpdateSite();

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Area 4: the camera controllers, driven by scripted touches through the gesture stand-in.</summary>
+/// <summary>The camera controllers, driven by scripted touches through the gesture stand-in.</summary>
 public class CameraTests
 {
     static Camera Boot()

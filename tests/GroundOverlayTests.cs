@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Area 7's ground overlays: the shared placement map data, the placeable-area texture, the home-map
+/// The ground overlays: the shared placement map data, the placeable-area texture, the home-map
 /// tile mesh with its fade, and the scene grid. The map is 6 wide and 4 high throughout.
 /// </summary>
 public class GroundOverlayTests

@@ -6,7 +6,7 @@ using UnityEngine.AI;
 using Xunit;
 
 /// <summary>
-/// The Lua bridge: the main state the start brings up, with the area 2 wraps bound into it at the
+/// The Lua bridge: the main state the start brings up, with the bridge's wraps bound into it at the
 /// module paths LuaBinder gives them; scripts reach C# through the wraps and C# reaches Lua.
 /// </summary>
 public class LuaBridgeTests : IDisposable

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Area 7's building placement: ground tiles and shadows of the buildings, the selection grid, the wall
+/// The building placement: ground tiles and shadows of the buildings, the selection grid, the wall
 /// map data (from Lua through its wrap) and the grid snapping tool.
 /// </summary>
 public class PlacementTests
