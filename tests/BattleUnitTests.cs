@@ -232,7 +232,7 @@ public static class BattleSite
     {
         var site = new UpdateSite();
         for (int i = 0; i < art.Length; i += 2)
-            site.AddBundle("assets/area5/art" + i + ".assetbundle", art[i].ToLowerInvariant(), art[i + 1]);
+            site.AddBundle("assets/battle/art" + i + ".assetbundle", art[i].ToLowerInvariant(), art[i + 1]);
         site.Build();
         site.Boot();
         UpdateSite.RunToResources();

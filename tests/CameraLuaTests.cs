@@ -59,7 +59,7 @@ function Run(cam, player, target, ef, cam2)
   e:CameraJumpToObject(target)
   local to = e:CameraMoveToTargetPos({x = 1, y = 0, z = 1})
   return c, c:GetFactors() == f, f.mainAnimId, moves, c:GetIsCameraAutoMove(), badFactor, badNew, e, to.x, to.z
-end", "area4");
+end", "camera");
         object[] r = ioo.gameManager.CallLuaMethod("Run", cam, player, target, explore, cam2);
 
         var main = Assert.IsType<MainCamControl>(r[0]);

@@ -60,7 +60,7 @@ function Run(gm, tab, panel, cam)
     UnityEngine.AI.NavMeshObstacle.New().radius, tostring(Status.IntToEnum(1)),
     BattlePreset.Assistant.Request('LoadTemplate'), main:GetFactors().minY, tostring(explore), tostring(base),
     late:GetMapData(1, 1), map:GetCurrentZoom(), layer.Count, marker.latitude, camPos.zoom
-end", "area12");
+end", "binder");
         object[] r = ioo.gameManager.CallLuaMethod("Run", ioo.gameManager, tab, panel, cam);
         Assert.Equal(new object[] { "bound", "ObjectTracker", 1.0, LayerName.kUI, NavMeshAreaName.kWalkable, true,
             0.5, "PathPartial", null, 12.0, "ExploreCamControl", "CamCtrlBase", 2.0, 9.0, 0.0, 31.5, 3.0 }, r);
@@ -83,7 +83,7 @@ function Make(path, ret)
 end
 function Last() return last end
 function MakeWithSelf() return System.Action_int(function(self, n) self.got = n end, Obj), Obj end
-Obj = {}", "area12");
+Obj = {}", "binder");
         var go = new GameObject("go");
         var list = new Lannotro.Q5.Base.CallbackList();
         var cases = new (string path, Type type, object ret, object[] args, object result, string seen)[]
@@ -137,7 +137,7 @@ Obj = {}", "area12");
         ((Action<int>)withSelf[0])(9);
         Assert.Equal(9.0, ((LuaTable)withSelf[1])["got"]);
 
-        L.DoString("ok, err = pcall(System.Action, 5) failing = System.Action(function() error('handler failed') end)", "area12");
+        L.DoString("ok, err = pcall(System.Action, 5) failing = System.Action(function() error('handler failed') end)", "binder");
         Assert.Equal(false, L.GetTable("_G")["ok"]);
         Assert.Contains("function expected", (string)L.GetTable("_G")["err"]);
         var e = Assert.Throws<LuaException>(() => ((Action)L.GetTable("_G")["failing"])());

@@ -170,7 +170,7 @@ function Run()
   local okNew, errNew = pcall(BuildingLateMapData.New, 1)
   return kept, lower, temp, off, cleared, m.isCheckTempData, BuildingLateMapData.GetWallMapPageCount(),
     BuildingLateMapData.GetWallUvPointData(0, 0), BuildingLateMapData.GetWallUvPointData(2, 1), ok, err, okNew, errNew
-end", "area7");
+end", "placement");
         object[] r = ioo.gameManager.CallLuaMethod("Run");
         Assert.Equal(new object[] { 4.0, 2.0, 0.0, 0.0, 2.0, true, 9.0 }, r.Take(7).ToArray());
         var first = (BuildingLateMapData.UvPointData)r[7];
