@@ -49,7 +49,7 @@ namespace DalneRio {
 
 				if(config != null){
 					// LogLevel
-					int logLevel = LANRENOData.Instance.debugOn ? (int) 3 : (int) 4;
+					int logLevel = LANRENOData.Instance.debugOn ? 3 : 4;
 					var setLogLevelObj = new object[]{
 						logLevel
 					};
