@@ -66,7 +66,7 @@ public static class Asession
     public static int as_push(IntPtr session, byte[] data, uint len)
     {
         Session s = Get(session);
-        long over = (long)s.send.Length + len - s.capacity;
+        long over = s.send.Length + len - s.capacity;
         if (over > 0) return (int)over;
         s.send = Join(s.send, data, (int)len);
         s.cache = Join(s.cache, data, (int)len);

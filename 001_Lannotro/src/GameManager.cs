@@ -155,7 +155,7 @@ public partial class GameManager : MonoTracker
     {
         if (_versionTip == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(kVersionTipPrefab), transform);
+            GameObject go = Instantiate(Resources.Load<GameObject>(kVersionTipPrefab), transform);
             _versionTip = go.GetComponentInChildren<Text>(true);
         }
         _versionTip.text = version;
@@ -165,7 +165,7 @@ public partial class GameManager : MonoTracker
     {
         if (_delayTip == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load<GameObject>(kDelayTipPrefab), transform);
+            GameObject go = Instantiate(Resources.Load<GameObject>(kDelayTipPrefab), transform);
             _delayTip = go.GetComponent<NetWorkDelay>();
             _delayTip.InitUi();
         }

@@ -20,7 +20,7 @@ public partial class GameManager
     {
         RemoteConfig.LoadRemoteConfig();
 
-        _updateScreen = (GameObject)Instantiate(Resources.Load<GameObject>(kUpdateScreenPrefab));
+        _updateScreen = Instantiate(Resources.Load<GameObject>(kUpdateScreenPrefab));
         AssetUpdateMessage message = _updateScreen.GetComponent<AssetUpdateMessage>();
         message.BeginUpdate();
         yield return new WaitUntil(() => message.isDone);

@@ -79,7 +79,7 @@ namespace LuaInterface
 
     public static class StackTraits<T>
     {
-        public static Action<IntPtr, T> Push = (L, value) => ToLua.Push(L, (object)value);
+        public static Action<IntPtr, T> Push = (L, value) => ToLua.Push(L, value);
         public static Func<IntPtr, int, T> To = (L, pos) => (T)ToLua.ToVarObject(L, pos);
     }
 }
