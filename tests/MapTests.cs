@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using com.amap.api;
 using UnityEngine;
 using UnityEngine.UI;
@@ -21,6 +22,8 @@ public class MapTests : IDisposable
     AMap Map()
     {
         Game.Boot();
+        // A fresh start of the app has no map yet, so the first frame reports the start's zoom and position.
+        typeof(AMap).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Screen.width = Screen.height = 1280;
         var cam = new GameObject("MapCamera", typeof(Camera)).GetComponent<Camera>();
         cam.orthographicSize = 640;
