@@ -276,6 +276,14 @@ class EffectEndAnimate : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The share of animateTime gone; a zero animateTime counts as done.
+	/// </summary>
+	private float GetProgress()
+	{
+		return animateTime > 0f ? curDt / animateTime : 1f;
+	}
+
+	/// <summary>
 	/// Reads startScale and endScale directly, so the start and end arguments only matter for the
 	/// fallback branch.
 	/// </summary>
@@ -283,11 +291,11 @@ class EffectEndAnimate : MonoBehaviour
 	{
 		if (calculateType == CalculateType.Linear)
 		{
-			return startScale + (endScale - startScale) * (animateTime > 0f ? curDt / animateTime : 1f);
+			return startScale + (endScale - startScale) * GetProgress();
 		}
 		else if (calculateType == CalculateType.Interpolate)
 		{
-			return Vector3.Slerp(startScale, endScale, (animateTime > 0f ? curDt / animateTime : 1f));
+			return Vector3.Slerp(startScale, endScale, GetProgress());
 		}
 		else
 		{
@@ -299,13 +307,13 @@ class EffectEndAnimate : MonoBehaviour
 	{
 		if (calculateType == CalculateType.Linear)
 		{
-			return start + (end - start) * (animateTime > 0f ? curDt / animateTime : 1f);
+			return start + (end - start) * GetProgress();
 		}
 		else if (calculateType == CalculateType.Interpolate)
 		{
 			// Lerp clamps t to 0..1. For example, start 1, end 0 and curDt/animateTime 0.25 give
 			// 0.75.
-			return Mathf.Lerp(start, end, (animateTime > 0f ? curDt / animateTime : 1f));
+			return Mathf.Lerp(start, end, GetProgress());
 		}
 		else
 		{
