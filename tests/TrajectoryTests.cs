@@ -10,23 +10,32 @@ public class TrajectoryTests
     const string kArrow = "Assets/Effects/arrow01.prefab";
     const string kSpark = "Assets/Effects/spark01.prefab";
 
-    [Fact]
-    public void MutilProjectileParabolaFiresItsShotsAtItsIntervalCountsEachHitAndClearsAfterTheLast()
+    /// <summary>
+    /// Boots a burst of linear arrows, each hit spawning a spark, and fires it from the origin at (0, 0, 4).
+    /// </summary>
+    static UpdateSite FireBurst(int playTimes, out MutilProjectileParabola shot)
     {
-        using var site = EffectArt.Boot(kBurst, EffectArt.Art("burst01", "MutilProjectileParabola"),
+        var site = EffectArt.Boot(kBurst, EffectArt.Art("burst01", "MutilProjectileParabola"),
             kArrow, EffectArt.Art("arrow01", "ParabolaTrajectory"), kSpark, EffectArt.Art("spark01"));
         var burst = EffectArt.Asset(kBurst).GetComponent<MutilProjectileParabola>();
         burst._flyingPrefab = EffectArt.Asset(kArrow);
         burst._hitPrefab = EffectArt.Asset(kSpark);
-        burst._playTimes = 3;
+        burst._playTimes = playTimes;
         burst._playInterval = 0.1f;
         var arrow = EffectArt.Asset(kArrow).GetComponent<ParabolaTrajectory>();
         arrow.trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
         arrow.linearSpeed = 20;
 
-        var shot = ioo.resourceManager.SpawnGameObject(kBurst).GetComponent<MutilProjectileParabola>();
+        shot = ioo.resourceManager.SpawnGameObject(kBurst).GetComponent<MutilProjectileParabola>();
         shot.SetStartPosition(Vector3.zero);
         shot.SetEndPosition(new Vector3(0, 0, 4));
+        return site;
+    }
+
+    [Fact]
+    public void MutilProjectileParabolaFiresItsShotsAtItsIntervalCountsEachHitAndClearsAfterTheLast()
+    {
+        using var site = FireBurst(3, out var shot);
         Assert.False(shot.IsFinished());
         int most = 0;
         Assert.True(Player.RunUntil(() =>
@@ -44,18 +53,7 @@ public class TrajectoryTests
     [Fact]
     public void MutilProjectileParabolaRetargetedWhileAShotFliesStillFinishes()
     {
-        using var site = EffectArt.Boot(kBurst, EffectArt.Art("burst01", "MutilProjectileParabola"), kArrow, EffectArt.Art("arrow01", "ParabolaTrajectory"));
-        var burst = EffectArt.Asset(kBurst).GetComponent<MutilProjectileParabola>();
-        burst._flyingPrefab = EffectArt.Asset(kArrow);
-        burst._playTimes = 2;
-        burst._playInterval = 0.1f;
-        var arrow = EffectArt.Asset(kArrow).GetComponent<ParabolaTrajectory>();
-        arrow.trajectoryType = ParabolaTrajectory.TrajectoryType.Linear;
-        arrow.linearSpeed = 20;
-
-        var shot = ioo.resourceManager.SpawnGameObject(kBurst).GetComponent<MutilProjectileParabola>();
-        shot.SetStartPosition(Vector3.zero);
-        shot.SetEndPosition(new Vector3(0, 0, 4));
+        using var site = FireBurst(2, out var shot);
         Assert.True(Player.RunUntil(() => EffectArt.Find<ParabolaTrajectory>().Length == 1, 10));
         shot.SetEndPosition(new Vector3(0, 0, 8));
         Assert.True(Player.RunUntil(() => shot.IsFinished(), 120));
