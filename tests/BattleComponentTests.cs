@@ -152,6 +152,12 @@ public class BattleComponentTests
         Assert.False(fade.IsPlaying());
         Assert.Equal(1, calls);
         Assert.Equal(0f, body.GetComponent<MeshRenderer>().sharedMaterials[0].color.a);
+
+        // A fade played again from the finish callback reports its own finish.
+        fade.Play(args => fade.Play(a => calls++));
+        Player.RunFrames(90);
+        Assert.False(fade.IsPlaying());
+        Assert.Equal(2, calls);
     }
 
     [Fact]

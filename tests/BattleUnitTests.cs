@@ -157,16 +157,13 @@ public class BattleUnitTests
     }
 
     [Fact]
-    public void WorkerWalksOnlyOnceItsAgentIsOnAndOtherStaysOnDeath()
+    public void WorkerWalksFromItsFirstGotoAndOtherStaysOnDeath()
     {
         using var site = BootBattle("Assets/Materials/test.mat", "null");
         var worker = Unit<Worker>("worker");
         worker.InitAssetPath(kSoldier);
         worker.Init(801);
-        worker.Goto(new Vector3(2, 0, 0), 0f);
-        Player.RunFrames(30);
-        Assert.Equal(Vector3.zero, worker.GetPosition());
-        worker.SetEnableNavMeshAgent(true);
+        // Its agent starts off; the first Goto turns it on.
         worker.Goto(new Vector3(2, 0, 0), 0f);
         Player.RunFrames(60);
         Assert.Equal(new Vector3(2, 0, 0), worker.GetPosition());

@@ -229,6 +229,19 @@ public class CameraTests
     }
 
     [Fact]
+    public void ExplorationCameraWithoutAPlayerStandsAroundTheOriginAndDrags()
+    {
+        Camera cam = Boot();
+        var ct = new GameObject("CameraTest").AddComponent<CameraTest>();
+        ct.Init(ExploreTable(), "explore", true);
+        Assert.True(ct.isRunning);
+        Assert.Equal(5f, cam.transform.position.y, 3);
+        Assert.Equal(-8.660f, cam.transform.position.z, 3);
+        Drag(new Vector2(640, 360), new Vector2(-30, 0), 10);
+        Assert.True(cam.transform.position.x > 0f);
+    }
+
+    [Fact]
     public void ExplorationCameraDragStopsTheFollowAndKeepsInBoundsAndMovesToTargets()
     {
         Camera cam = Boot();

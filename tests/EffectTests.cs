@@ -196,6 +196,11 @@ public class EffectTests
         Assert.InRange(frames, 42, 46);
         Assert.Equal(new[] { 1, 1, 1, 2, 3 }, seen.Select(c => c.cb));
         Assert.All(seen, c => Assert.Equal(100, c.obj));
+
+        // One to stand on a target that is gone ends at once.
+        info._pointion = EffectInfoBase.Positions.Person;
+        EffectArt.Effect<EndEffect>(101, 1, 2, kEnd);
+        Assert.Contains((101, 3, ""), EffectArt.Calls());
     }
 
     const string kBox = "Assets/Effects/box01.prefab";
@@ -233,6 +238,12 @@ public class EffectTests
         EffectArt.Unit(1, Vector3.zero);
         EffectArt.Effect<EndBoxEffect>(100, 1, 0, kBox, new Vector3(0, 0, 10));
         Assert.True(EffectArt.RunTo(100, 3, new List<(int obj, int cb, string p)>()) > 0);
+
+        // One to stand on a target that is gone ends at once.
+        info._isRotationToTarget = false;
+        info._pointion = EffectInfoBase.Positions.Person;
+        EffectArt.Effect<EndBoxEffect>(101, 1, 2, kBox);
+        Assert.Contains((101, 3, ""), EffectArt.Calls());
     }
 
     [Fact]
@@ -259,6 +270,10 @@ public class EffectTests
         var seen = new List<(int obj, int cb, string p)>();
         EffectArt.RunTo(100, 3, seen);
         Assert.Equal(new[] { (1, "2"), (2, ""), (3, "") }, seen.Select(c => (c.cb, EffectArt.Ids(c.p))));
+
+        // One whose attacker is gone ends at once.
+        EffectArt.Effect<EndBoxLaserEffect>(101, 9, 0, kBox);
+        Assert.Contains((101, 3, ""), EffectArt.Calls());
     }
 
     const string kBuff = "Assets/Effects/buff01.prefab";
@@ -564,6 +579,12 @@ public class EffectTests
         Assert.Equal(new[] { (1, "1000,0,10000"), (1, "-1000,0,10000"), (2, ""), (3, "") }, seen.Select(c => (c.cb, c.p)));
         Assert.Empty(EffectArt.Find<ParabolaTrajectory>());
         Assert.DoesNotContain(EffectArt.Find<GameObjectTracker>(), t => t.name.StartsWith("boom01"));
+
+        // One to stand on a target that is gone ends at once, with no drop.
+        info._pointion = EffectInfoBase.Positions.Person;
+        EffectArt.Effect<EndFireRainEffect>(101, 0, 2, kRain);
+        Assert.Contains((101, 3, ""), EffectArt.Calls());
+        Assert.Empty(EffectArt.Find<ParabolaTrajectory>());
     }
 
     [Fact]

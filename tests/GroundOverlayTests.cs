@@ -213,5 +213,9 @@ public class GroundOverlayTests
             new Vector3(1, 0, 1), new Vector3(1, 0, 2), new Vector3(2, 0, 2), new Vector3(2, 0, 1) }, mesh.vertices);
         Assert.Equal(new[] { 0, 1, 2, 2, 3, 0, 4, 5, 6, 6, 7, 4 }, mesh.triangles);
         Assert.False(go.GetComponent<MeshRenderer>().receiveShadows);
+
+        // A free 196 by 196 map has more vertices than 16-bit indices reach.
+        grid.BuildMesh(new int[196 * 196], 196, 196);
+        Assert.Equal(4 * 196 * 196, mesh.vertexCount);
     }
 }

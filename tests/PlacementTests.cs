@@ -137,6 +137,16 @@ public class PlacementTests
         grid.UpdateMesh2BuildingByBuildingIdList(new int[0]);
         Assert.False(go.activeSelf);
         Assert.Null(go.transform.parent);
+
+        // A 4 by 2 footprint: its ground tile and its grid span 4 along x and 2 along z, in unit cells.
+        Building wide = NewBuilding<Building>(714, kBuild, new Vector3(20, 0, 10), 1, 1, 1);
+        wide.InitBottoms(4, 2);
+        Assert.Equal(new[] { new Vector3(22, 0, 11), new Vector3(22, 0, 9), new Vector3(18, 0, 9), new Vector3(18, 0, 11) }, wide.GetBottomsEdgePos(wide.GetPosition()));
+        grid.UpdateMesh2BuildingByBuildingId(714);
+        Assert.Equal(32, mesh.vertexCount);
+        Assert.Equal(new Vector3(18, 0, 9), mesh.bounds.min);
+        Assert.Equal(new Vector3(22, 0, 11), mesh.bounds.max);
+        Assert.Equal(new[] { new Vector3(22, 0, 11), new Vector3(22, 0, 10), new Vector3(21, 0, 10), new Vector3(21, 0, 11) }, mesh.vertices.Take(4));
     }
 
     [Fact]

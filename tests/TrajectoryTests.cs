@@ -146,7 +146,8 @@ public class TrajectoryTests
         Assert.Equal(1f, accel.transform.position.z, 1);
         Assert.True(Player.RunUntil(() => !accel.isRunning, 300));
         Assert.InRange(Vector3.Distance(accel.transform.position, accel.targetPosition), 0f, 0.5f);
-        Assert.True(accel._startSpeed > 2);
+        // 0.2 more a second from 0.5 s on, whatever the frame rate, for the 3.6 s left to fly.
+        Assert.InRange(accel._startSpeed, 2.6f, 2.9f);
         Player.RunFrames(3);
         Assert.Equal(1, landed);
     }

@@ -240,6 +240,30 @@ public class UpdateTests
     }
 
     [Fact]
+    public void UnknownErrorDialogComesBackWhenTheNetworkDropsBeforeItsRetry()
+    {
+        using (var site = new UpdateSite())
+        {
+            string served = site.Served("e_common015.assetbundle");
+            byte[] good = File.ReadAllBytes(served);
+            File.Delete(served);
+            site.Boot();
+            Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 1000000));
+            Assert.Equal(UpdateError.UnknownError, UpdateInfo.Instance.error);
+            Application.internetReachability = NetworkReachability.NotReachable;
+            try
+            {
+                NativeDialog.Current.Press(true);
+                Assert.True(Player.RunUntil(() => NativeDialog.Current != null, 10));
+            }
+            finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+            File.WriteAllBytes(served, good);
+            Assert.True(Player.RunUntil(() => { NativeDialog.Current?.Press(true); return ioo.resourceManager.isFinish; }, 1000000));
+            Assert.Equal(good, File.ReadAllBytes(UpdateSite.Persistent("assets/effects/e_ui/e_common015.assetbundle")));
+        }
+    }
+
+    [Fact]
     public void ManifestAndBundlesCutOffByALostConnectionAreFetchedOnTheRetry()
     {
         using (var site = new UpdateSite())

@@ -91,8 +91,8 @@ public class AccelTrajectory : Trajectory
             curNodeIndex++;
         }
 
-        // The speed increase is applied once per frame, not per second.
-        _startSpeed += _addSpeed;
+        // The added acceleration is per second, so the speed gained does not depend on the frame rate.
+        _startSpeed += _addSpeed * Time.deltaTime;
 
         Vector3 directionSPeed = (targetPosition - transform.position).normalized;
 

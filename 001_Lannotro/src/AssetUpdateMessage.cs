@@ -204,7 +204,7 @@ public class AssetUpdateMessage : MonoBehaviour {
 
             // With the network up, the updater is paused and restarted from the start on Retry.
             // With no network, Retry only re-arms isUpdating, so the dialog appears again on the
-            // next frame.
+            // next frame; so does a Retry on the first dialog once the network has dropped.
             case UpdateError.UnknownError:
                 if(Util.NetAvailable)
                 {
@@ -216,9 +216,9 @@ public class AssetUpdateMessage : MonoBehaviour {
                         if (Util.NetAvailable)
                         {
                             UpdateInfo.Instance.isPause = false;
-                            this.isUpdating = true;
                             StartCoroutine(AssetUpdater.Instance.RestartUpdateAssets());
                         }
+                        this.isUpdating = true;
                     });
                 }
                 else

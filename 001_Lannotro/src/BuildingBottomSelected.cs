@@ -149,11 +149,11 @@ public class BuildingBottomSelected : PostTipsBase
     {
         Vector3[] vects = new Vector3[4];
 
-        // Height is spread along x and width along z, the same axes as bw and bh in UpdateUVDatas.
-        vects[0] = new Vector3(pos.x + b.GetBottomHeight() / 2, pos.y, pos.z + b.GetBottomWidth() / 2);
-        vects[1] = new Vector3(pos.x + b.GetBottomHeight() / 2, pos.y, pos.z - b.GetBottomWidth() / 2);
-        vects[2] = new Vector3(pos.x - b.GetBottomHeight() / 2, pos.y, pos.z - b.GetBottomWidth() / 2);
-        vects[3] = new Vector3(pos.x - b.GetBottomHeight() / 2, pos.y, pos.z + b.GetBottomWidth() / 2);
+        // Width is spread along x and height along z, the same axes as bw and bh in UpdateUVDatas.
+        vects[0] = new Vector3(pos.x + b.GetBottomWidth() / 2, pos.y, pos.z + b.GetBottomHeight() / 2);
+        vects[1] = new Vector3(pos.x + b.GetBottomWidth() / 2, pos.y, pos.z - b.GetBottomHeight() / 2);
+        vects[2] = new Vector3(pos.x - b.GetBottomWidth() / 2, pos.y, pos.z - b.GetBottomHeight() / 2);
+        vects[3] = new Vector3(pos.x - b.GetBottomWidth() / 2, pos.y, pos.z + b.GetBottomHeight() / 2);
 
         return vects;
 

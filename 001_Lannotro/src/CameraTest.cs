@@ -81,11 +81,16 @@ public class CameraTest : MonoBehaviour {
         }
         if (typeName == "main") {
             controller = new MainCamControl(_mainCamera);
-            controller.SetPlayer(_player);
+            // The controllers take no missing player.
+            if (_player) {
+                controller.SetPlayer(_player);
+            }
             InitMainControllerFactors();
         } else if (typeName == "explore") {
             controller = new ExploreCamControl(_mainCamera);
-            controller.SetPlayer(_player);
+            if (_player) {
+                controller.SetPlayer(_player);
+            }
             // The camera follows only when asked to and a player exists. In every other case auto
             // camera updating is switched off.
             if (isFollowTarget && _player) {
@@ -109,7 +114,8 @@ public class CameraTest : MonoBehaviour {
         ExploreCamFactor f = control.GetFactors();
         float y = (float)(f.distance * System.Math.Sin(f.defaultRotX * Mathf.Deg2Rad));
         float z = -1 * (float)(f.distance * System.Math.Cos(f.defaultRotX * Mathf.Deg2Rad));
-        control.InitCamera(new Vector3(f.defaultX, y, z), new Vector3(f.defaultRotX, f.defaultRotY, 0), _player.transform.position);
+        // Without a player the camera is placed around the origin.
+        control.InitCamera(new Vector3(f.defaultX, y, z), new Vector3(f.defaultRotX, f.defaultRotY, 0), _player ? _player.transform.position : Vector3.zero);
     }
     public void InitMainControllerFactors() {
         MainCamControl control = (MainCamControl)controller;
@@ -128,12 +134,12 @@ public class CameraTest : MonoBehaviour {
             ExploreCamFactor f = ((ExploreCamControl)controller).GetFactors();
             float y = (float)(f.distance * System.Math.Sin(f.defaultRotX * Mathf.Deg2Rad));
             float z = -1 * (float)(f.distance * System.Math.Cos(f.defaultRotX * Mathf.Deg2Rad));
-            Vector3 p = _player.transform.position;
+            Vector3 p = _player ? _player.transform.position : Vector3.zero;
             // Unlike Init, the offset is added to the player's current position and x is taken
             // from the player. For a player at (4, 0, 2) with y 5 and z −8.66, the result is (4,
             // 5, −6.66).
             Vector3 actorPos = new Vector3(p.x, y + p.y, z+p.z);
-            control.InitCamera(actorPos, new Vector3(f.defaultRotX, f.defaultRotY, 0), _player.transform.position);
+            control.InitCamera(actorPos, new Vector3(f.defaultRotX, f.defaultRotY, 0), p);
         } else if (index == 1) {
             MainCamControl control = (MainCamControl)controller;
             control.SetMainData(mainFactors);

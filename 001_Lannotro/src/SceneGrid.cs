@@ -89,6 +89,8 @@ public class SceneGrid : MonoBehaviour
         // Clear comes before the new arrays are set, so triangles never point past a shorter
         // vertex array while they are being replaced.
         mesh.Clear();
+        // 32-bit indices, as a large grid such as 196 by 196 has more than 65535 vertices.
+        mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
         mesh.vertices = verts.ToArray();
         mesh.uv = uvs.ToArray();
         mesh.triangles = triangles.ToArray();

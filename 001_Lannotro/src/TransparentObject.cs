@@ -93,10 +93,12 @@ public class TransparentObject : MonoBehaviour
         _isPlaying = false;
         if (_finishcb != null)
         {
-            _finishcb();
+            Util.VoidDelegateXArgs cb = _finishcb;
 
-            // Cleared after the call so it fires only once per Play.
+            // Cleared before the call so it fires only once per Play, and a Play from inside it
+            // keeps its new callback.
             _finishcb = null;
+            cb();
         }
     }
 

@@ -15,13 +15,16 @@ namespace UnityEngine
 
         public Mesh() { }
 
-        /// <summary>Rejected, as in Unity, while the triangles index past the new array.</summary>
+        public Rendering.IndexFormat indexFormat { get; set; }
+
+        /// <summary>Rejected, as in Unity, while the triangles index past the new array, or past 65535 vertices with 16-bit indices.</summary>
         public Vector3[] vertices
         {
             get { return (Vector3[])_vertices.Clone(); }
             set
             {
                 if (_subMeshes.Any(t => t.Any(i => i >= value.Length))) { Debug.LogError("Mesh.vertices is too small. The supplied vertex array has less vertices than are referenced by the triangles array."); return; }
+                if (indexFormat == Rendering.IndexFormat.UInt16 && value.Length > 65535) { Debug.LogError("Mesh.vertices is too large. A mesh with 16-bit indices may not have more than 65535 vertices."); return; }
                 _vertices = (Vector3[])value.Clone();
             }
         }
@@ -111,4 +114,9 @@ namespace UnityEngine
 namespace UnityEngine
 {
     public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat { UInt16 = 0, UInt32 = 1 }
 }

@@ -136,15 +136,15 @@ namespace Lannotro.Q5.Base
 
 		/// <summary>
 		/// Gives the corners of the footprint around pos in clockwise order starting at +x/+z. The
-		/// x offset uses the bottom height and the z offset uses the bottom width.
+		/// x offset uses the bottom width and the z offset uses the bottom height, as InitBottoms does.
 		/// </summary>
 		public virtual Vector3[] GetBottomsEdgePos(Vector3 pos)
 		{
 			Vector3[] points = new Vector3[4];
-			points[0] = new Vector3(pos.x + GetBottomHeight()/2.0f, pos.y, pos.z + GetBottomWidth()/2.0f);
-			points[1] = new Vector3(pos.x + GetBottomHeight()/2.0f, pos.y, pos.z - GetBottomWidth()/2.0f);
-			points[2] = new Vector3(pos.x - GetBottomHeight()/2.0f, pos.y, pos.z - GetBottomWidth()/2.0f);
-			points[3] = new Vector3(pos.x - GetBottomHeight()/2.0f, pos.y, pos.z + GetBottomWidth()/2.0f);
+			points[0] = new Vector3(pos.x + GetBottomWidth()/2.0f, pos.y, pos.z + GetBottomHeight()/2.0f);
+			points[1] = new Vector3(pos.x + GetBottomWidth()/2.0f, pos.y, pos.z - GetBottomHeight()/2.0f);
+			points[2] = new Vector3(pos.x - GetBottomWidth()/2.0f, pos.y, pos.z - GetBottomHeight()/2.0f);
+			points[3] = new Vector3(pos.x - GetBottomWidth()/2.0f, pos.y, pos.z + GetBottomHeight()/2.0f);
 			return points;
 		}
 

@@ -46,9 +46,9 @@ namespace Lannotro.Q5.Base
 			_colliderListener._onTriggerStayListener = _OnTriggerStay;
 			Character attacker = ObjectManager.Instance.GetObject(_attackerId) as Character;
 			Character target = ObjectManager.Instance.GetObject(_targetId) as Character;
-			// If the target has gone and the effect has to rotate towards it, the effect ends
-			// before it is placed.
-			if(_targetId != 0 && target == null && _endEffectInfo._isRotationToTarget){
+			// If the target has gone and the effect has to rotate towards it or stand on it, the
+			// effect ends before it is placed.
+			if(_targetId != 0 && target == null && (_endEffectInfo._isRotationToTarget || _endEffectInfo._pointion == EffectInfoBase.Positions.Person)){
 				Finish();
 				return ;
 			}

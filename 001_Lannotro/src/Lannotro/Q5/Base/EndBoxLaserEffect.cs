@@ -44,7 +44,12 @@ namespace Lannotro.Q5.Base
 			_colliderListener._onTriggerStayListener = _OnTriggerStay;
 			Character attacker = ObjectManager.Instance.GetObject(_attackerId) as Character;
 			Character target = ObjectManager.Instance.GetObject(_targetId) as Character;
-			// Expects the attacker to still exist; if it is gone, the position read here fails.
+			// With no attacker the effect ends at once, as it stands at the attacker's position.
+			if (attacker == null)
+			{
+				Finish();
+				return;
+			}
 			EffectManager.SetParent(_effect, _effectInfo, target, attacker.transform.position + _offsetPosition, attacker, target, this);
 			_effect.transform.rotation = Quaternion.LookRotation(_direction);
 			// Hidden until the delay has run out; Update turns it back on.

@@ -55,8 +55,15 @@ namespace Lannotro.Q5.Base
 
             var attacker = ObjectManager.Instance.GetObject(_attackerId) as Character;
             var target = ObjectManager.Instance.GetObject(_targetId) as Character;
-            // Parented to the target at the given position plus offset; the attacker and target
-            // may be null here, since neither lookup is checked.
+            // If the target has gone and the effect has to stand on it, the effect ends before it
+            // is placed.
+            if (_targetId != 0 && target == null && _endEffectInfo._pointion == EffectInfoBase.Positions.Person)
+            {
+                Finish();
+                return;
+            }
+            // Parented to the target at the given position plus offset; the attacker may be null
+            // here, since its lookup is not checked.
             EffectManager.SetParent(_effect, _effectInfo, target, _position + _offsetPosition, 
                 attacker, target, this);
             if(_hasDelay)

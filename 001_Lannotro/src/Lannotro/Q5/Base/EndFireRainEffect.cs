@@ -115,6 +115,12 @@ namespace Lannotro.Q5.Base
 
 			Character attacker = ObjectManager.Instance.GetObject (_attackerId) as Character;
 			Character target = ObjectManager.Instance.GetObject (_targetId) as Character;
+			// If the target has gone and the effect has to stand on it, the effect ends before it
+			// is placed.
+			if (_targetId != 0 && target == null && _endEffectInfo._pointion == EffectInfoBase.Positions.Person) {
+				Finish ();
+				return;
+			}
 			EffectManager.SetParent (_effect, _effectInfo, target, _position, attacker, target, this);
 
 			AddFireRain ();

@@ -77,12 +77,13 @@ namespace Lannotro.Q5.Base
 
 	    public override void Goto(Vector3 dest, float range)
 	    {
-	        // Does nothing off the navigation mesh, so no run animation plays either.
+			// The agent is switched on first, as a disabled one is never on the mesh. Off the
+			// navigation mesh nothing more is done, so no run animation plays either.
+			this._navMeshAgent.enabled = true;
 	        if (!this._navMeshAgent.isOnNavMesh)
 	        {
 	            return;
 	        }
-			this._navMeshAgent.enabled = true;
 			this._navMeshAgent.stoppingDistance = range;
 			this._navMeshAgent.SetDestination(dest);
 			base.PlayRunAnimation();

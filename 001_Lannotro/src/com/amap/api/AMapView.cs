@@ -104,16 +104,20 @@ namespace com.amap.api
         private void resize(int w, int h)
         {
             // Two textures swap roles: the previous spare is reused and the current one becomes
-            // the spare, so neither is released here.
+            // the spare. A spare of another size is released and a new texture made instead.
             RenderTexture texture = this.otherTexture;
+            if (texture != null && (texture.width != w || texture.height != h))
+            {
+                texture.Release();
+                texture = null;
+            }
             if (this.rTexure != null)
             {
                 if (this.rTexure == RenderTexture.active) RenderTexture.active = null;
                 this.otherTexture = this.rTexure;
             }
             this.rTexure = texture;
-            // A new texture is made only when there is no spare; a reused spare keeps its old size
-            // even if w and h changed.
+            // A new texture is made only when there is no spare of this size.
             if (this.rTexure == null)
             {
                 this.rTexure = new RenderTexture(w, h, 24, RenderTextureFormat.RGB565);
